@@ -1,0 +1,15 @@
+using System;
+using HitMasters3D.Configs;
+using UnityEngine;
+
+namespace HitMasters3D.Model
+{
+	/// <summary>
+	/// Serializable so Unity stores this state name with its owner.
+	/// </summary>
+	[Serializable]
+	public class EnemyAnimationStates
+	{
+		public string attack;
+	}
+}

@@ -1,0 +1,17 @@
+using System;
+using System.Collections.Generic;
+using HitMasters3D.Configs;
+using HitMasters3D.UI;
+using UnityEngine;
+
+namespace HitMasters3D.Model
+{
+	[Serializable]
+	public class LevelsConfigData : IConfigData
+	{
+		/// <summary>
+		/// Unity serializes List&lt;T&gt; in order, so entry positions stay stable.
+		/// </summary>
+		public List<LevelData> levelsData;
+	}
+}

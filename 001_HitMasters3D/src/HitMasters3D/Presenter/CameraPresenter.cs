@@ -1,0 +1,21 @@
+using HitMasters3D.Systems;
+using Sirenix.OdinInspector;
+using UnityEngine;
+using UnityEngine.Experimental.Rendering.Universal;
+
+namespace HitMasters3D.Presenter
+{
+    public class CameraPresenter : MonoBehaviour
+    {
+        /// <summary>
+        /// Each Awake replaces the shared instance, and it stays null until a CameraPresenter
+        /// wakes.
+        /// </summary>
+        public static ShakeSystem ShakeSystem { get; private set; }
+        
+        private void Awake()
+        {
+            ShakeSystem = new ShakeSystem();
+        }
+    }
+}

@@ -1,0 +1,25 @@
+using Timers;
+using HitMasters3D.Core.Physic;
+using HitMasters3D.Gameplay.Mechanics;
+using HitMasters3D.Presenter;
+using UnityEngine;
+
+namespace HitMasters3D.Systems
+{
+    // Token: 0x0200005C RID: 92
+    public partial class ChaseState : State<EnemyStateMachine>, ITickable
+    {
+        public override void Begin()
+        {
+            StateMachine.Target.HitController.Animation.RefreshAnimatorOnTakeDamage = true;
+            // Speed is read from the target on each entry, so MoveSpeed changes apply at the next
+            // chase.
+            _pathAgent.Speed = StateMachine.Target.MoveSpeed;
+        }
+
+        public override void Stop()
+        {
+            _pathAgent.Stop();
+        }
+    }
+}

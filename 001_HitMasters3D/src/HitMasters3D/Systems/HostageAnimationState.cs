@@ -1,0 +1,12 @@
+using UnityEngine;
+
+namespace HitMasters3D.Systems
+{
+    public class HostageAnimationState : AnimationState
+    {
+        /// <summary>
+        /// Static, so one Wave value is shared by all hostages; settable only here.
+        /// </summary>
+        public static int Wave { get; private set; }
+    }
+}

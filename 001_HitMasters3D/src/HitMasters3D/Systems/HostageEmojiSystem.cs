@@ -1,0 +1,26 @@
+using HitMasters3D.Model.CharacterData;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace HitMasters3D.Systems
+{
+    public class HostageEmojiSystem
+    {
+        public enum EmojiType
+        {
+            /// <summary>
+            /// None is zero, so a default EmojiType means no emoji.
+            /// </summary>
+            None = 0,
+            Help,
+            Saved
+        }
+
+        private CharacterName _characterName;
+        private Dictionary<EmojiType, RectTransform> _roots;
+
+        public void SetEmoji(EmojiType type)
+        {
+        }
+    }
+}

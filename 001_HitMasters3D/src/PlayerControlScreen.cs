@@ -1,0 +1,36 @@
+using HitMasters3D.Input;
+using Module.Ui;
+using UnityEngine;
+using UnityEngine.EventSystems;
+
+public class PlayerControlScreen : AnimatedScreen
+{
+	/// <summary>
+	/// The touch pad is assigned in the Unity Inspector.
+	/// </summary>
+	[SerializeField]
+	private TouchPad touchpad;
+
+	public override string ScreenKey
+	{
+		get
+		{
+			return null;
+		}
+	}
+
+	public override void InitializeButtons()
+	{
+	}
+
+	public override void DeinitializeButtons()
+	{
+	}
+
+	/// <summary>
+	/// Screen data arrives typed as object, so any type can reach here.
+	/// </summary>
+	protected override void OnDataSet(object dataToSet)
+	{
+	}
+}

@@ -1,0 +1,33 @@
+using System;
+using System.Linq;
+using UnityEngine;
+
+namespace Module.Ui
+{
+    public class DialogScreenSettings : ScriptableObject
+    {
+        /// <summary>
+        /// Folder the settings asset lives in.
+        /// </summary>
+        public static readonly string AssetPath = UiConstants.FolderScriptables;
+
+        [Serializable]
+        public class Data
+        {
+            public DialogScreenType type;
+            public string headerText = string.Empty;
+            public string bodyText = string.Empty;
+        }
+
+        [SerializeField]
+        private Data[] dialogSettings = null;
+
+        public Data FindSettings(DialogScreenType type)
+        {
+            // When several entries share a type, only the first is used; returns null when the
+            // type is missing.
+            var dialog = dialogSettings.FirstOrDefault(item => item.type == type);
+            return dialog;
+        }
+    }
+}

@@ -1,0 +1,57 @@
+using System.Collections.Generic;
+
+namespace Module.Ui
+{
+    /// <summary>
+    /// Keeps open views stacked with the most recently shown on top of the list, at index 0.
+    /// </summary>
+    public static class ViewsSorter
+    {
+        public const float OffsetZ = 10f;
+        public const int OrderOffset = 10;
+        const int OffsetZDirection = -1;
+
+        static List<ISortableView> views = new List<ISortableView>();
+
+        public static void OnViewShowed(ISortableView viewInfo)
+        {
+            // Removing first keeps a view listed only once when shown again, moving it to the
+            // front.
+            views.Remove(viewInfo);
+            views.Insert(0, viewInfo);
+
+            SortViews();
+        }
+
+        public static void OnViewHided(ISortableView animatorView)
+        {
+            views.Remove(animatorView);
+
+            SortViews();
+        }
+
+        public static void SortViews()
+        {
+            // Drops destroyed or null entries so the loop never calls into them.
+            views.RemoveAll(view => view == null);
+            for (int itemIndex = 0; itemIndex < views.Count; itemIndex++)
+            {
+                views[itemIndex].SortingOrder = GetSortingOrder(itemIndex);
+                views[itemIndex].PositionZ = GetPositionZ(itemIndex);
+                views[itemIndex].ApplySortableSettings();
+            }
+        }
+
+        static float GetPositionZ(int index)
+        {
+            // Each step moves the view toward the camera, e.g. index 2 gives -20.
+            return index * OffsetZ * OffsetZDirection;
+        }
+
+        static int GetSortingOrder(int itemIndex)
+        {
+            // Starts at 1, so index 0 gets order 1.
+            return itemIndex + 1;
+        }
+    }
+}
