@@ -1,0 +1,20 @@
+// Stand-in for the Unity engine: Debug (console log) and Gizmos (no drawing).
+using System;
+
+namespace UnityEngine;
+
+public static class Debug
+{
+    public static void Log(object message) => Console.WriteLine(message);
+    public static void LogWarning(object message) => Console.WriteLine("Warning: " + message);
+    public static void LogError(object message) => Console.WriteLine("Error: " + message);
+    public static void DrawLine(Vector3 start, Vector3 end, Color color = default, float duration = 0f) { }
+    public static void DrawRay(Vector3 start, Vector3 dir, Color color = default, float duration = 0f) { }
+}
+
+public static class Gizmos
+{
+    public static Color color { get; set; } = Color.white;
+    public static void DrawSphere(Vector3 center, float radius) { }
+    public static void DrawLine(Vector3 from, Vector3 to) { }
+}

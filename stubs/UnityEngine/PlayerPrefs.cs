@@ -1,0 +1,49 @@
+// Stand-in for the Unity engine: PlayerPrefs, kept in memory and written to PlayerPrefs.json under persistentDataPath.
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Text.Json;
+
+namespace UnityEngine;
+
+public static class PlayerPrefs
+{
+    // Values are kept as "i:5", "f:1.5" or "s:text" so that a key keeps its type across runs.
+    static Dictionary<string, string> s_Values = new();
+    static string s_LoadedFrom;
+    static readonly object s_Lock = new();
+    static readonly CultureInfo Inv = CultureInfo.InvariantCulture;
+
+    static string FilePath => Path.Combine(Application.persistentDataPath, "PlayerPrefs.json");
+    static Dictionary<string, string> Values()
+    {
+        if (s_LoadedFrom == FilePath) return s_Values;
+        s_LoadedFrom = FilePath;
+        s_Values = File.Exists(FilePath) ? JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(FilePath)) ?? new() : new();
+        return s_Values;
+    }
+    static string Get(string key, char type)
+    {
+        lock (s_Lock) return Values().TryGetValue(key, out var v) && v[0] == type ? v.Substring(2) : null;
+    }
+    static void Set(string key, char type, string value) { lock (s_Lock) { Values()[key] = type + ":" + value; Write(); } }
+    static void Write()
+    {
+        Directory.CreateDirectory(Application.persistentDataPath);
+        File.WriteAllText(FilePath, JsonSerializer.Serialize(Values()));
+    }
+
+    public static int GetInt(string key) => GetInt(key, 0);
+    public static int GetInt(string key, int defaultValue) => Get(key, 'i') is string v ? int.Parse(v, Inv) : defaultValue;
+    public static void SetInt(string key, int value) => Set(key, 'i', value.ToString(Inv));
+    public static float GetFloat(string key) => GetFloat(key, 0f);
+    public static float GetFloat(string key, float defaultValue) => Get(key, 'f') is string v ? float.Parse(v, Inv) : defaultValue;
+    public static void SetFloat(string key, float value) => Set(key, 'f', value.ToString("R", Inv));
+    public static string GetString(string key) => GetString(key, "");
+    public static string GetString(string key, string defaultValue) => Get(key, 's') ?? defaultValue;
+    public static void SetString(string key, string value) => Set(key, 's', value ?? "");
+    public static bool HasKey(string key) { lock (s_Lock) return Values().ContainsKey(key); }
+    public static void DeleteKey(string key) { lock (s_Lock) { if (Values().Remove(key)) Write(); } }
+    public static void DeleteAll() { lock (s_Lock) { Values().Clear(); Write(); } }
+    public static void Save() { lock (s_Lock) Write(); }
+}
