@@ -1,4 +1,5 @@
 using System;
+using HitMasters3D.Manager;
 using Module.Ui;
 using UnityEngine;
 using UnityEngine.UI;
@@ -11,7 +12,7 @@ public class InGameScreen : AnimatedScreen
     #endregion
 
     #region Screen API
-    public override string ScreenKey => ScreensKeys.IN_GAME;
+    public override string ScreenKey => ModuleScreenKey.Ingame;
     
     public override void InitializeButtons()
     {
@@ -41,6 +42,19 @@ public class InGameScreenData
 {
     public event Action<float> LvlProgressChanged;
     public int LevelNum { get; private set; }
+
+    private readonly int _moneyAtStart;
+
+    /// <summary>
+    /// The money earned since the level's screen data was made.
+    /// </summary>
+    public int money => EconomicSystem.MoneyAmount - _moneyAtStart;
+
+    public InGameScreenData(int levelNum)
+    {
+        LevelNum = levelNum;
+        _moneyAtStart = EconomicSystem.MoneyAmount;
+    }
 
     /// <summary>
     /// Does nothing when no handler is subscribed.

@@ -11,7 +11,7 @@ public class LoadingPageScreen : AnimatedScreen
     #endregion
 
     #region Screen API
-    public override string ScreenKey => ScreensKeys.LOADING_PAGE;
+    public override string ScreenKey => ModuleScreenKey.Loading;
     #endregion
     
     #region Base

@@ -26,7 +26,7 @@ public class LoseScreen : AnimatedScreen
     #endregion
     
     #region Screen API
-    public override string ScreenKey => ScreensKeys.LOSE;
+    public override string ScreenKey => ModuleScreenKey.LoseMenu;
     #endregion
 
     #region Base
@@ -69,6 +69,10 @@ public class LoseScreen : AnimatedScreen
 
     public override void DeinitializeButtons()
     {
+        restartButton.onClick.RemoveAllListeners();
+        continueButton.onClick.RemoveAllListeners();
+        noThanksButton.onClick.RemoveAllListeners();
+        if (_timerCoroutine != null) StopCoroutine(_timerCoroutine);
             
     }
     

@@ -1,7 +1,12 @@
 public class LoseScreenData
 {
 	/// <summary>
-	/// The private setter means only this class can assign LevelNum.
+	/// The private setter means only this class can assign CurrentLevel.
 	/// </summary>
-	public int LevelNum { get; private set; }
+	public int CurrentLevel { get; private set; }
+
+	public LoseScreenData(int currentLevel)
+	{
+		CurrentLevel = currentLevel;
+	}
 }

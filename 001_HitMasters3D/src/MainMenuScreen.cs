@@ -1,4 +1,5 @@
 using HitMasters3D.Component;
+using HitMasters3D.Manager;
 using Module.Ui;
 using UnityEngine;
 using UnityEngine.UI;
@@ -24,7 +25,7 @@ public class MainMenuScreen : AnimatedScreen
 	{
 		get
 		{
-			return null;
+			return ModuleScreenKey.MainMenu;
 		}
 	}
 
@@ -37,21 +38,32 @@ public class MainMenuScreen : AnimatedScreen
 
 	public override void InitializeButtons()
 	{
+		settingsButton.onClick.AddListener(OnSettingsButtonClicked);
+		shopButton.onClick.AddListener(OnShopButtonClicked);
 	}
 
 	public override void DeinitializeButtons()
 	{
+		settingsButton.onClick.RemoveListener(OnSettingsButtonClicked);
+		shopButton.onClick.RemoveListener(OnShopButtonClicked);
 	}
 
 	private void OnSettingsButtonClicked()
 	{
+		UiScreenManager.Instance.ShowScreen(ModuleScreenKey.Settings, null);
 	}
 
 	private void OnShopButtonClicked()
 	{
+		GameManager.Instance.OpenShop();
 	}
 
 	protected override void OnDataSet(object dataToSet)
 	{
+		if (dataToSet is not MainMenuScreenData data) return;
+
+		moneyAmountText.text = data.MoneyAmount.ToString();
+		if (data.MapProgressData != null)
+			mapProgressComponent.Init(data.MapProgressData);
 	}
 }

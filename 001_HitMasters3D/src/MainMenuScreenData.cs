@@ -6,4 +6,10 @@ public class MainMenuScreenData
 	public int MoneyAmount { get; private set; }
 
 	public MapProgressData MapProgressData { get; private set; }
+
+	public MainMenuScreenData(int moneyAmount, MapProgressData mapProgressData)
+	{
+		MoneyAmount = moneyAmount;
+		MapProgressData = mapProgressData;
+	}
 }

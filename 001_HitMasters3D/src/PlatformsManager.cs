@@ -1,5 +1,6 @@
+using HitMasters3D.Manager;
 using HitMasters3D.Presenter;
-using HitMasters3D.Timers;
+using Timers;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -25,6 +26,11 @@ public class PlatformsManager : MonoBehaviour, ITickable
 
     private List<PlatformPresenter> _passedPlatforms;
     public PlatformPresenter ActivePlatform { get; private set; }
+
+    /// <summary>
+    /// Every platform has died and been paid.
+    /// </summary>
+    public bool IsCleared => _passedPlatforms != null && _passedPlatforms.Count == 0;
 
     /// <summary>
     /// Collects child PlatformPresenters in hierarchy order. Children without one are skipped.
@@ -54,6 +60,11 @@ public class PlatformsManager : MonoBehaviour, ITickable
     /// _passedPlatforms is a separate list, so removing cleared platforms never shrinks the
     /// serialized platforms list.
     /// </summary>
+    private void Awake()
+    {
+        DoAwake();
+    }
+
     private void DoAwake()
     {
         Instance = this;

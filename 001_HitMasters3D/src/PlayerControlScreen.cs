@@ -15,16 +15,23 @@ public class PlayerControlScreen : AnimatedScreen
 	{
 		get
 		{
-			return null;
+			return ModuleScreenKey.PlayerControl;
 		}
 	}
 
 	public override void InitializeButtons()
 	{
+		touchpad.PointerDownFirstTime += OnTouchPadPointerDownFirstTime;
 	}
 
 	public override void DeinitializeButtons()
 	{
+		touchpad.PointerDownFirstTime -= OnTouchPadPointerDownFirstTime;
+	}
+
+	private void OnTouchPadPointerDownFirstTime(PointerEventData eventData)
+	{
+		(data as PlayerControlScreenData)?.OnPointerDownFirstTime();
 	}
 
 	/// <summary>
@@ -32,5 +39,6 @@ public class PlayerControlScreen : AnimatedScreen
 	/// </summary>
 	protected override void OnDataSet(object dataToSet)
 	{
+		base.OnDataSet(dataToSet);
 	}
 }

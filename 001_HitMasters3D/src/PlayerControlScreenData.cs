@@ -9,5 +9,6 @@ public class PlayerControlScreenData
 
 	public void OnPointerDownFirstTime()
 	{
+		PointerDownFirstTime?.Invoke();
 	}
 }

@@ -1,4 +1,4 @@
-using HitMasters3D.Timers;
+using Timers;
 using Module.Ui;
 using UnityEngine;
 
@@ -23,7 +23,7 @@ public class RewardItemDemonstrationScreen : AnimatedScreen, ITickable
 	{
 		get
 		{
-			return null;
+			return ModuleScreenKey.RewardItemDemonstrationMenu;
 		}
 	}
 
@@ -37,5 +37,9 @@ public class RewardItemDemonstrationScreen : AnimatedScreen, ITickable
 
 	protected override void OnDataSet(object dataToSet)
 	{
+		if (dataToSet is not RewardItemDemonstrationData data) return;
+
+		Instantiate(data.Item, itemParent);
+		vfx.Play();
 	}
 }

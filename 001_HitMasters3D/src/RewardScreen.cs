@@ -1,4 +1,6 @@
-using HitMasters3D.Timers;
+using HitMasters3D.Manager;
+using Module.MarketingSDK;
+using Timers;
 using Module.Ui;
 using UnityEngine;
 using UnityEngine.UI;
@@ -18,7 +20,7 @@ public class RewardScreen : AnimatedScreen, ITickable
 	{
 		get
 		{
-			return null;
+			return ModuleScreenKey.RewardMenu;
 		}
 	}
 
@@ -28,10 +30,14 @@ public class RewardScreen : AnimatedScreen, ITickable
 
 	public override void InitializeButtons()
 	{
+		getRewardButton.onClick.AddListener(OnGetRewardButtonClick);
+		loseRewardButton.onClick.AddListener(OnLoseRewardButtonClick);
 	}
 
 	public override void DeinitializeButtons()
 	{
+		getRewardButton.onClick.RemoveListener(OnGetRewardButtonClick);
+		loseRewardButton.onClick.RemoveListener(OnLoseRewardButtonClick);
 	}
 
 	/// <summary>
@@ -39,17 +45,29 @@ public class RewardScreen : AnimatedScreen, ITickable
 	/// </summary>
 	public override void Hide()
 	{
+		base.Hide();
 	}
 
+	/// <summary>
+	/// The gift is given once the rewarded video pays; a video that fails leaves the screen open.
+	/// </summary>
 	private void OnGetRewardButtonClick()
 	{
+		Module.MarketingSDK.AdsManager.AttemptShowAd(AdType.RewardedVideo, this, () =>
+		{
+			ItemsManager.Instance.UnlockAndSelectActiveGiftItem();
+			UiScreenManager.Instance.HideScreen(ScreenKey);
+		});
 	}
 
 	private void OnLoseRewardButtonClick()
 	{
+		ItemsManager.Instance.LoseActiveGiftItem();
+		UiScreenManager.Instance.HideScreen(ScreenKey);
 	}
 
 	protected override void OnDataSet(object dataToSet)
 	{
+		base.OnDataSet(dataToSet);
 	}
 }

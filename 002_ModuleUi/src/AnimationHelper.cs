@@ -9,8 +9,8 @@ namespace Module.Ui
     /// </summary>
     public class HideState : StateMachineBehaviour
     {
-        public event Action OnHideBegin;
-        public event Action OnHideEnd;
+        public event Action OnBegin;
+        public event Action OnEnd;
 
         Animator animator;
 
@@ -22,12 +22,12 @@ namespace Module.Ui
         public override void OnStateEnter(Animator _animator, AnimatorStateInfo stateInfo, int layerIndex)
         {
             // Fires once per entry into the state, so re-entering it raises the event again.
-            OnHideBegin?.Invoke();
+            OnBegin?.Invoke();
         }
 
         public override void OnStateExit(Animator _animator, AnimatorStateInfo stateInfo, int layerIndex)
         {
-            OnHideEnd?.Invoke();
+            OnEnd?.Invoke();
         }
     }
 
@@ -37,8 +37,8 @@ namespace Module.Ui
     /// </summary>
     public class ShowState : StateMachineBehaviour
     {
-        public event Action OnStateEntered;
-        public event Action OnStateExited;
+        public event Action OnBegin;
+        public event Action OnEnd;
 
         Animator animator;
 
@@ -51,7 +51,7 @@ namespace Module.Ui
 
         public override void OnStateEnter(Animator _animator, AnimatorStateInfo stateInfo, int layerIndex)
         {
-            OnStateEntered?.Invoke();
+            OnBegin?.Invoke();
         }
 
         public override void OnStateUpdate(Animator _animator, AnimatorStateInfo stateInfo, int layerIndex)
@@ -64,7 +64,7 @@ namespace Module.Ui
         /// </summary>
         public override void OnStateExit(Animator _animator, AnimatorStateInfo stateInfo, int layerIndex)
         {
-            OnStateExited?.Invoke();
+            OnEnd?.Invoke();
         }
     }
 }

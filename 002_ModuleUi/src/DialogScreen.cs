@@ -15,7 +15,7 @@ namespace Module.Ui
         [SerializeField]
         protected TMP_Text bodyText = null;
 
-        public override string ScreenKey => ScreenKeys.Dialog;
+        public override string ScreenKey => ModuleScreenKey.Dialog;
 
         /// <summary>
         /// Clears existing listeners first so repeated initialization does not stack close

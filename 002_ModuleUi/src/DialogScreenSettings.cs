@@ -7,7 +7,7 @@ namespace Module.Ui
     public class DialogScreenSettings : ScriptableObject
     {
         /// <summary>
-        /// Folder the settings asset lives in.
+        /// Resources path of the settings asset.
         /// </summary>
         public static readonly string AssetPath = UiConstants.FolderScriptables;
 

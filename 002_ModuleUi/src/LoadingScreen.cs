@@ -5,7 +5,7 @@ namespace Module.Ui
 {
     public class LoadingScreen : AnimatedScreen
     {
-        public override string ScreenKey => ScreenKeys.Loading;
+        public override string ScreenKey => ModuleScreenKey.Loading;
 
         private void Awake()
         {

@@ -35,6 +35,9 @@ namespace Module.Ui
             Instance = this;
 
             Instantiate(eventSystemPrefab);
+
+            viewsStorage = Resources.Load<ViewsStorage>(ViewsStorage.AssetPath);
+            dialogPopupSettings = Resources.Load<DialogScreenSettings>(DialogScreenSettings.AssetPath);
         }
 
         public AnimatedScreen ShowDialogScreen(DialogScreenType dialogScreenType)
@@ -45,11 +48,11 @@ namespace Module.Ui
             DialogScreenSettings.Data data = new DialogScreenSettings.Data() { headerText = settings.headerText, bodyText = settings.bodyText };
 
             // The as-cast yields null if the Dialog prefab is not a DialogScreen.
-            var dialog = ShowScreen(ScreenKeys.Dialog, data) as DialogScreen;
+            var dialog = ShowScreen(ModuleScreenKey.Dialog, data) as DialogScreen;
             // Removes the dialog from tracking once its hide finishes.
             dialog.SetHideEndCallback((BaseView) =>
             {
-                HideScreen(ScreenKeys.Dialog);
+                HideScreen(ModuleScreenKey.Dialog);
             });
             return dialog;
         }
@@ -137,6 +140,8 @@ namespace Module.Ui
 
         public T GetActiveScreen<T>(string key) where T : AnimatedScreen
         {
+            // Screens destroyed at the end of their hide leave the list first.
+            activeScreens.RemoveAll(screen => screen == null);
             // Returns the first match by ScreenKey; null when none is found or when the type
             // differs from T.
             return activeScreens.Find((e) => e.ScreenKey == key) as T;

@@ -1,3 +1,4 @@
+using System;
 using UnityEngine;
 
 namespace Module.Ui
@@ -10,5 +11,13 @@ namespace Module.Ui
     {
         public static readonly string AssetPath = "Configuration/Views Storage";
         public AnimatedScreen[] animatorScreens;
+
+        /// <summary>
+        /// The screen prefab whose ScreenKey is key; null when none is stored.
+        /// </summary>
+        public AnimatedScreen GetScreen(string key)
+        {
+            return Array.Find(animatorScreens, screen => screen.ScreenKey == key);
+        }
     }
 }

@@ -5,9 +5,9 @@ namespace UnityEngine;
 
 public static class Debug
 {
-    public static void Log(object message) => Console.WriteLine(message);
-    public static void LogWarning(object message) => Console.WriteLine("Warning: " + message);
-    public static void LogError(object message) => Console.WriteLine("Error: " + message);
+    public static void Log(object message) { Console.WriteLine(message); Application.Log(message?.ToString(), LogType.Log); }
+    public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); Application.Log(message?.ToString(), LogType.Warning); }
+    public static void LogError(object message) { Console.WriteLine("Error: " + message); Application.Log(message?.ToString(), LogType.Error); }
     public static void DrawLine(Vector3 start, Vector3 end, Color color = default, float duration = 0f) { }
     public static void DrawRay(Vector3 start, Vector3 dir, Color color = default, float duration = 0f) { }
 }

@@ -28,7 +28,12 @@ public static class Application
     static string s_Persistent = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".unity-standin", "persistent");
     public static bool isPlaying => true;
     public static string persistentDataPath { get => s_Persistent; set => s_Persistent = value; }
+    public delegate void LogCallback(string condition, string stackTrace, LogType type);
+    public static event LogCallback logMessageReceived;
+    internal static void Log(string message, LogType type) => logMessageReceived?.Invoke(message, "", type);
 }
+
+public enum LogType { Error, Assert, Warning, Log, Exception }
 
 public static class Screen
 {

@@ -81,7 +81,7 @@ public class Transform : Component
         }
         return t;
     }
-    internal bool IsChildOf(Transform p) { for (var t = this; t != null; t = t.m_Parent) if (t == (object)p) return true; return false; }
+    public bool IsChildOf(Transform p) { for (var t = this; t != null; t = t.m_Parent) if (t == (object)p) return true; return false; }
 
     public int GetSiblingIndex() => m_Parent != null ? m_Parent.m_Children.IndexOf(this) : 0;
     public void SetSiblingIndex(int index)

@@ -31,8 +31,30 @@ namespace HitMasters3D {
 
         private Animator _animator = null; 
 
+        /// <summary>
+        /// The colliders that stand for the body while it follows the animation; off while it is
+        /// a ragdoll.
+        /// </summary>
+        private Collider[] _colliders = new Collider[0];
+
         private void Awake() {
             _animator = GetComponent<Animator>();
+
+            // Every ragdoll rigidbody's bone, and the static bone of the same name.
+            ragdollSkeletonRigidbodies = ragdollSkeleton.GetComponentsInChildren<Rigidbody>();
+            _ragdollSkeletonBones = Array.ConvertAll(ragdollSkeletonRigidbodies, body => body.transform);
+            Transform[] staticBones = staticSkeleton.GetComponentsInChildren<Transform>();
+            _staticSkeletonBones = Array.ConvertAll(_ragdollSkeletonBones, bone => Array.Find(staticBones, staticBone => staticBone.name == bone.name));
+        }
+
+        public void SetColliders(Collider[] colliders) {
+            _colliders = colliders;
+        }
+
+        private void SetCollidersEnabled(bool value) {
+            foreach(Collider bodyCollider in _colliders) {
+                bodyCollider.enabled = value;
+            }
         }
 
         private void Start() {
@@ -61,8 +83,9 @@ namespace HitMasters3D {
             ragdollSkeleton.localPosition = new Vector3();
         }
 
-        public void TurnOnActiveRagdoll() {
+        public void SetRagdoll() {
             slaveController.SwitchSlaveState(false);
+            SetCollidersEnabled(false);
 
             // The default joint limits are applied before the bodies turn dynamic, so the first
             // simulated step already uses them.
@@ -79,6 +102,7 @@ namespace HitMasters3D {
         /// </summary>
         public void TurnOffActiveRagdollAndFollowAnimation() {
             slaveController.SwitchSlaveState(true);
+            SetCollidersEnabled(true);
 
             SetJointsData(_jointsDataForAnimationFollowing);
 

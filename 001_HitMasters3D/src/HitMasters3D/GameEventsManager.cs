@@ -1,15 +1,11 @@
 using HitMasters3D.Controller;
-using HitMasters3D.Data;
 using HitMasters3D.Gameplay;
 using HitMasters3D.Presenter;
-using Common.IoC;
 using Game.Services;
-using HitMasters3D.Service;
 using HitMasters3D.Commands;
 using System.Collections;
 using System;
 using UnityEngine;
-using HitMasters3D.Sound;
 using Timers;
 
 namespace HitMasters3D
@@ -18,7 +14,7 @@ namespace HitMasters3D
     /// Single persistent instance that survives scene loads. Any later copy destroys its own
     /// GameObject.
     /// </summary>
-    public class GameEventsManager : MonoBehaviour, ITickable
+    public partial class GameEventsManager : MonoBehaviour, ITickable
     {
         public static GameEventsManager Instance = null;
 
@@ -31,7 +27,7 @@ namespace HitMasters3D
 
         private CharacterPresenter[] _allCharacters = null;
 
-        private void Awawke()
+        private void Awake()
         {
             if(Instance == null)
             {

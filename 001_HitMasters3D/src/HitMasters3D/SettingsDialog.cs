@@ -1,4 +1,4 @@
-using HitMasters3D.Sound;
+using HitMasters3D.Manager;
 using Module.Ui;
 using UnityEngine;
 using UnityEngine.UI;
@@ -21,24 +21,29 @@ namespace HitMasters3D
         {
         }
         #region Overrides
-        public override string ScreenKey { get; }
+        public override string ScreenKey { get; } = ModuleScreenKey.Settings;
         public override void InitializeButtons()
         {
             // UnityEvent keeps duplicate listeners, so calling this twice without
             // DeinitializeButtons would run each handler twice per change.
             audioToggle.onValueChanged.AddListener(OnAudioToggleValueChanged);
             hapticToggle.onValueChanged.AddListener(OnHapticToggleValueChanged);
+            closeButton.onClick.AddListener(OnCloseButtonClicked);
         }
         public override void DeinitializeButtons()
         {
             // Removal only works with the same method groups that were added.
             audioToggle.onValueChanged.RemoveListener(OnAudioToggleValueChanged);
             hapticToggle.onValueChanged.RemoveListener(OnHapticToggleValueChanged);
+            closeButton.onClick.RemoveListener(OnCloseButtonClicked);
         }
         
         public override void Show()
         {
             base.Show();
+            // The toggles show the saved states without switching them again.
+            audioToggle.SetIsOnWithoutNotify(SFXManager.Instance.IsActive);
+            hapticToggle.SetIsOnWithoutNotify(HapticManager.Instance.IsActive);
         }
         protected override void OnDataSet(object dataToSet)
         {
@@ -47,14 +52,15 @@ namespace HitMasters3D
         #endregion
         private void OnAudioToggleValueChanged(bool value)
         {
-            if (value)
-            {
-                return;
-            }
+            SFXManager.Instance.SetActiveState(value);
         }
         private void OnHapticToggleValueChanged(bool value)
         {
-            
+            HapticManager.Instance.SetActiveState(value);
+        }
+        private void OnCloseButtonClicked()
+        {
+            UiScreenManager.Instance.HideScreen(ScreenKey);
         }
     }
 }

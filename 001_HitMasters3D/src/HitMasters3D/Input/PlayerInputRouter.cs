@@ -5,26 +5,66 @@ using HitMasters3D.Presenter;
 using HitMasters3D.Systems;
 using UnityEngine;
 using UnityEngine.EventSystems;
-using UnityEngine.Serialization;
 using Utilities;
-using Zenject;
 
 namespace HitMasters3D.Input
 {
-    public class PlayerInputRouter
+    public class PlayerInputRouter : MonoBehaviour
     {
         private ThrowingSystem _throwingSystem;
 
+        private TouchPad _touchPad;
+
         private Camera MainCamera => Camera.main;
+
+        public void Init(TouchPad touchPad)
+        {
+            _touchPad = touchPad;
+
+            if (enabled && gameObject.activeInHierarchy)
+                _touchPad.PointerDownFirstTime += OnPointerDownFirstTime;
+        }
+
+        /// <summary>
+        /// The player hands in the throwing system its taps drive.
+        /// </summary>
+        public void SetThrowingSystem(ThrowingSystem throwingSystem)
+        {
+            _throwingSystem = throwingSystem;
+        }
+
+        private void OnEnable() => DoOnEnable();
+
+        private void OnDisable() => DoOnDisable();
+
+        private void Update() => UpdateLocal(Time.deltaTime);
 
         public void DoOnEnable()
         {
             TouchPad.PointerUp += OnPointerDown;
+
+            if (_touchPad)
+                _touchPad.PointerDownFirstTime += OnPointerDownFirstTime;
         }
 
         public void DoOnDisable()
         {
             TouchPad.PointerUp -= OnPointerDown;
+
+            if (_touchPad)
+                _touchPad.PointerDownFirstTime -= OnPointerDownFirstTime;
+        }
+
+        /// <summary>
+        /// A tap throws at the point under the pointer.
+        /// </summary>
+        private void OnPointerDownFirstTime(PointerEventData eventData)
+        {
+            if (_throwingSystem == null)
+                return;
+
+            _throwingSystem.Aim(eventData.position);
+            _throwingSystem.Throw();
         }
 
         /// <summary>

@@ -1,6 +1,4 @@
-using AppsFlyerSDK;
 using HitMasters3D.Model;
-using HitMasters3D.Service;
 using System;
 using UnityEngine;
 

@@ -3,7 +3,6 @@ using HitMasters3D.Model;
 using HitMasters3D.Service;
 using Controller;
 using Services.Saving;
-using Bitgem.VFX.StylisedWater;
 using Controller.Player;
 using Publisher;
 
@@ -37,6 +36,10 @@ namespace HitMasters3D.Manager
             LevelLoaderController.OnSceneUnloading += OnSceneUnloading;
 
             ActivePlatformTargetsList.SomethingChanged += OnActivePlatformTargetsListChanged;
+
+            LevelStatesManager.Begin += OnLevelBegin;
+            LevelStatesManager.LateWin += OnLevelLateWin;
+            LevelStatesManager.Lose += OnLevelLose;
         }
 
 
@@ -47,6 +50,10 @@ namespace HitMasters3D.Manager
             LevelLoaderController.OnSceneUnloading -= OnSceneUnloading;
             
             ActivePlatformTargetsList.SomethingChanged -= OnActivePlatformTargetsListChanged;
+
+            LevelStatesManager.Begin -= OnLevelBegin;
+            LevelStatesManager.LateWin -= OnLevelLateWin;
+            LevelStatesManager.Lose -= OnLevelLose;
         }
 
         private void OnLoading() =>
@@ -183,6 +190,8 @@ namespace HitMasters3D.Manager
                 : gameData.adRevenue + _inGameScreenData.money;
 
             SavingSystem.SaveGameData(gameData);
+
+            GoToNextLevel();
         }
 
         /// <summary>

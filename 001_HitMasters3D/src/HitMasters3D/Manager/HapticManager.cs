@@ -1,6 +1,5 @@
 using UnityEngine;
 using Lofelt.NiceVibrations;
-using Plugins.Lorlania.Sound.Scripts;
 
 using SoundManager = Plugins.MiroTec.SoundManager;
 

@@ -1,12 +1,15 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Security.Cryptography;
 using HitMasters3D.Model;
+using Newtonsoft.Json;
 using UnityEngine;
 
 namespace HitMasters3D.Manager
 {
+    [DefaultExecutionOrder(-1000)]
     public class ItemsManager : MonoBehaviour
     {
         public static ItemsManager Instance;
@@ -16,18 +19,27 @@ namespace HitMasters3D.Manager
         private const string _saveFileName = "ItemsData";
 
         /// <summary>
+        /// Every weapon item, in the order their saved states are written.
+        /// </summary>
+        [SerializeField] private WeaponItemData[] weaponItems = new WeaponItemData[0];
+
+        /// <summary>
         /// Every selection is saved at once, so callers need no separate save.
         /// </summary>
         public static void SetSelectedItem(WeaponItemData itemData)
         {
             SelectedItem = itemData;
+            SaveManager.Settings.WeaponItemsData.ForEach(item => item.selected = item == itemData);
             SaveData();
         }
 
         private void Awake()
         {
             Instance = this;
+            SaveManager.Settings.WeaponItemsData.Clear();
+            SaveManager.Settings.WeaponItemsData.AddRange(weaponItems);
             LoadData();
+            if (!GiftItemExists && !AllItemsUnlocked()) SetNextGiftItem();
         }
 
         private void OnEnable()
@@ -148,21 +160,32 @@ namespace HitMasters3D.Manager
 
         public static void SaveData()
         {
-            // While a gift exists, only locked items are serialized; otherwise every item is.
-            WeaponItemDataSerializationArray data = ItemsManager.GiftItemExists
-                ? new WeaponItemDataSerializationArray(
-                    SaveManager.Settings.WeaponItemsData.FindAll(item => item.Unlocked == false).ToArray())
-                : new WeaponItemDataSerializationArray(
+            // Every item is written, since the order of the records tells the items apart.
+            WeaponItemDataSerializationArray data = new WeaponItemDataSerializationArray(
                     SaveManager.Settings.WeaponItemsData.ToArray());
+            File.WriteAllText(GetFilePath(), JsonConvert.SerializeObject(data));
         }
 
+        /// <summary>
+        /// Puts the saved states back on the items and finds the selected item and the gift again.
+        /// </summary>
         private static void LoadData()
         {
+            var items = SaveManager.Settings.WeaponItemsData;
+            if (File.Exists(GetFilePath()))
+            {
+                var data = JsonConvert.DeserializeObject<WeaponItemDataSerializationArray>(File.ReadAllText(GetFilePath()));
+                for (int i = 0; i < Mathf.Min(items.Count, data.array.Length); i++)
+                    data.array[i].ApplyTo(items[i]);
+            }
+
+            SelectedItem = items.Find(item => item.selected);
+            GiftItem = items.Find(item => item.IsGift);
         }
 
         private static string GetFilePath()
         {
-            return "";
+            return Path.Combine(Application.persistentDataPath, _saveFileName + ".json");
         }
     }
 }

@@ -86,6 +86,11 @@ namespace HitMasters3D.Manager
             Debug.Log("FootSteps stopped");
         }
 
+        /// <summary>
+        /// The game's services as the registry holds them.
+        /// </summary>
+        public T GetService<T>() => HitMasters3D.Service.Context.GetService<T>();
+
         public void SetActiveState(bool value)
         {
             IsActive = value;

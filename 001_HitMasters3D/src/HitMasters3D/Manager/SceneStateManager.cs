@@ -1,4 +1,6 @@
 using System;
+using Game.Services;
+using HitMasters3D.Commands;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -30,6 +32,7 @@ namespace HitMasters3D.Manager
                     break;
                 case SceneState.Loaded:
                     Loaded?.Invoke();
+                    Services.Get<IEventProvider>()?.RaiseEvent(new OnSceneLoadedEvent());
                     break;
                 case SceneState.Unloading:
                     Unloading?.Invoke();

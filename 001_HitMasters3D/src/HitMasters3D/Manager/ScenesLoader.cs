@@ -34,6 +34,7 @@ namespace HitMasters3D.Manager
 
         private void Start()
         {
+            StartGame();
         }
 
         private void OnSceneLoaded(Scene scene, LoadSceneMode mode)
@@ -42,6 +43,8 @@ namespace HitMasters3D.Manager
             SceneNum = sceneNames.IndexOf(scene.name);
 
             DataManager.Data.Player.CurrentScene = SceneNum;
+
+            SceneLoaded?.Invoke(scene, mode);
 
             // Build indices are compared to SceneState values, so the build order must match the
             // enum's numbers.
@@ -76,11 +79,11 @@ namespace HitMasters3D.Manager
 
         public void LoadNextLevel()
         {
-            // The stored scene index is loaded as is. Past the end of the list it wraps to 1, and
+            // The stored scene index is loaded as is. Past the last stage it wraps to the first, and
             // non-stage values load nothing.
             int nextSceneNum = DataManager.Data.Player.CurrentScene;
-            if (nextSceneNum >= sceneNames.Count)
-                nextSceneNum = 1;
+            if (nextSceneNum > (int)SceneState.Stage_4)
+                nextSceneNum = (int)SceneState.Stage_1;
 
             switch ((SceneState)nextSceneNum)
             {
@@ -112,17 +115,18 @@ namespace HitMasters3D.Manager
         {
             int nextSceneNum = SceneManager.GetActiveScene().buildIndex + 1;
 
-            if (nextSceneNum >= sceneNames.Count)
-                nextSceneNum = 1;
+            if (nextSceneNum > (int)SceneState.Stage_4)
+                nextSceneNum = (int)SceneState.Stage_1;
 
             LoadSceneAsync(sceneNames[nextSceneNum]);
         }
         private void LoadSceneAsync(string name)
         {
-            // Additive mode keeps the current scene loaded alongside the new one.
-            loadingOperation = SceneManager.LoadSceneAsync(name, LoadSceneMode.Additive);
+            // Single mode replaces the level; the boot objects are kept under DontDestroyOnLoad.
+            loadingOperation = SceneManager.LoadSceneAsync(name, LoadSceneMode.Single);
 
             SceneStateManager.SetState(SceneState.Loading);
+            SceneLoadingAsync?.Invoke(loadingOperation);
         }
 
         private void Update()

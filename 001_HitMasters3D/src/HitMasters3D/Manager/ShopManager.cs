@@ -1,10 +1,21 @@
+using HitMasters3D.Model;
+using HitMasters3D.Service;
 using UnityEngine;
 
 namespace HitMasters3D.Manager
 {
+    /// <summary>
+    /// Sets up the shop: its services are registered before the tabs wake.
+    /// </summary>
+    [DefaultExecutionOrder(-1000)]
     public class ShopManager : MonoBehaviour
     {
         public static ShopManager Instance;
+
+        /// <summary>
+        /// The shop's prices and rewards.
+        /// </summary>
+        [SerializeField] private ShopData shopData;
 
         /// <summary>
         /// This stays null until Start runs, so ExitShop called earlier throws.
@@ -14,6 +25,11 @@ namespace HitMasters3D.Manager
         private void Awake()
         {
             Instance = SingletonExtension.Singleton(Instance, gameObject);
+
+            Context.Register(new ModelController(shopData.shop));
+            Context.Register(new PlayerInventoryService());
+            Context.Register(new AudioService());
+            Context.Register(new MaxSdkService());
         }
 
         private void Start()
@@ -21,7 +37,7 @@ namespace HitMasters3D.Manager
             DataManager.Data.Player.CurrentGun = 0;
             DataManager.Data.Player.CurrentKnife = 0;
             DataManager.Data.Player.CurrentSkin = 0;
-            DataManager.Data.Player.CurrentScene = 1;
+            DataManager.Data.Player.CurrentScene = (int)SceneState.Stage_1;
             DataManager.Data.Player.MoneyAmount = 99999;
 
             _shopScrennData = new ShopScreenData();
@@ -61,6 +77,8 @@ namespace HitMasters3D.Manager
 
         private void OnDestroy()
         {
+            if (Instance == this)
+                Instance = null;
         }
     }
 }

@@ -1,5 +1,4 @@
 using System;
-using HitMasters3D.Configs;
 using UnityEngine;
 
 namespace HitMasters3D.Model

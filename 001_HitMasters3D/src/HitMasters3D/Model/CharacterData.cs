@@ -18,6 +18,14 @@ namespace HitMasters3D.Model
 			HostageBoy,
 			HostageGirl
 		}
+
+		/// <summary>
+		/// The Animator's "Stance" values.
+		/// </summary>
+		public enum StanceState
+		{
+			Idle
+		}
 		
 		public int maxHealth;
 		public float movementSpeed;

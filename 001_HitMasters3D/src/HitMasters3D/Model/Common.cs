@@ -21,6 +21,11 @@ namespace HitMasters3D.Model
         }
 
         /// <summary>
+        /// The price of a random unlock in the shop's common tab.
+        /// </summary>
+        public int BoostPriceInCoins => PurchasePrice;
+
+        /// <summary>
         /// Integer division truncates the factor, so any factor below 200 doubles the price. For
         /// example, 250 gives 1 + 2 = 3 times.
         /// </summary>

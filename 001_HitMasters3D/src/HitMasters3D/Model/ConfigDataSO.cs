@@ -9,6 +9,6 @@ namespace HitMasters3D.Model
 	{
 		[SerializeField]
 		protected T _data;
-		public T Data { get; }
+		public T Data => _data;
 	}
 }

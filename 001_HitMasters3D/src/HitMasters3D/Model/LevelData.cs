@@ -1,3 +1,4 @@
+using HitMasters3D.Service;
 using UnityEngine;
 
 namespace HitMasters3D.Model
@@ -11,5 +12,7 @@ namespace HitMasters3D.Model
 		public int levelNum;
 		public int enemiesAmount;
 		public int moneyAmount;
+		public bool isActive;
+		public BossLevelType bossLevelType;
 	}
 }

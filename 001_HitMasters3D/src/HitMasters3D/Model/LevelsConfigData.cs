@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using HitMasters3D.Configs;
-using HitMasters3D.UI;
 using UnityEngine;
 
 namespace HitMasters3D.Model

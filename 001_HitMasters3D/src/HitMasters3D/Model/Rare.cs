@@ -28,6 +28,16 @@ namespace HitMasters3D.Model
         }
 
         /// <summary>
+        /// The price of a random unlock in the shop's rare tab.
+        /// </summary>
+        public int UnlockPriceInCoins => PurchasePrice;
+
+        /// <summary>
+        /// The money a rewarded video pays in the rare tab.
+        /// </summary>
+        public int Reward => adRevenue;
+
+        /// <summary>
         /// The multiplier is never below 2. For example, a factor of 50 gives 1 + 0 = 1, which is
         /// raised to 2.
         /// </summary>

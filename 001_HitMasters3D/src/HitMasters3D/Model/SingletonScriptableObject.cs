@@ -15,6 +15,9 @@ namespace HitMasters3D.Model
         {
             get
             {
+                // The asset is found in Resources under the type's name.
+                if (_instance == null)
+                    _instance = Resources.Load<T>(typeof(T).Name);
                 return _instance;
             }
         }

@@ -2,6 +2,7 @@ using HitMasters3D.Presenter;
 using Newtonsoft.Json;
 using System;
 using UnityEngine;
+using UnityEngine.AddressableAssets;
 
 namespace HitMasters3D.Model
 {
@@ -20,9 +21,13 @@ namespace HitMasters3D.Model
             Epic
         }
 
-        public event Action GiftProgressChanged;
-        public event Action Unlocked;
-        public event Action<int> AdsWatchedAmountChanged;
+        /// <summary>
+        /// Raised with the gift progress after each change. A plain delegate field, so the items'
+        /// owner can drop every handler at once.
+        /// </summary>
+        public Action<int> amountGiftsChanged;
+        public event Action OnLockChanged;
+        public event Action<int> OnAdsWatchedAmountChanged;
 
         public Sprite originalSprite;
         public Sprite outlinedSprite;
@@ -42,6 +47,54 @@ namespace HitMasters3D.Model
         public int adsWatchAmountToUnlock;
         public int adsWatchedAmount;
 
+        [field: SerializeField] public AssetReference ModelAsset { get; private set; }
+
+        // The callers' names for the serialized fields above, whose names keep the saved values.
+        public int ID => GetInstanceID();
+        public Sprite ItemLogo => originalSprite;
+        public Sprite ItemSilhouette => silhouetteSprite;
+        public bool IsUnlockedByReward => unlocksAsGift;
+        public bool IsLockedByRV => unlocksWatchingAd;
+        public bool IsNeededToWatch => unlocksWatchingAd && adsWatchedAmount < adsWatchAmountToUnlock;
+        public int AmountOfAdsToWatch => adsWatchAmountToUnlock;
+        public int AmountOfAdsWatched => adsWatchedAmount;
+        public bool IsLocked => !IsUnlocked;
+        public bool Unlocked { get => IsUnlocked; set => IsUnlocked = value; }
+
+        public bool IsGift
+        {
+            get => activeGift;
+            set => activeGift = value;
+        }
+
+        /// <summary>
+        /// Setting a new value raises OnLockChanged.
+        /// </summary>
+        public bool IsUnlocked
+        {
+            get => unlocked;
+            set
+            {
+                if (unlocked == value) return;
+                unlocked = value;
+                OnLockChanged?.Invoke();
+            }
+        }
+
+        /// <summary>
+        /// Whole steps of giftProgress; setting goes through GiftProgressApplyChange.
+        /// </summary>
+        public int GiftProgress
+        {
+            get => (int)giftProgress;
+            set => GiftProgressApplyChange(value - giftProgress);
+        }
+
+        /// <summary>
+        /// The level that gives this gift item, or Constants.ClearString when no level does.
+        /// </summary>
+        public string ReceivingLevelNumber => giftUnlockLevel > 0 ? giftUnlockLevel.ToString() : Constants.ClearString;
+
         public bool GiftProgressFilled()
             => giftProgress >= 100;
 
@@ -52,13 +105,13 @@ namespace HitMasters3D.Model
         public void GiftProgressApplyChange(float value)
         {
             giftProgress = Mathf.Clamp(giftProgress + value, 0, 100f);
-            GiftProgressChanged?.Invoke();
+            amountGiftsChanged?.Invoke(GiftProgress);
         }
 
         public void UnlockItem()
         {
             unlocked = true;
-            Unlocked?.Invoke();
+            OnLockChanged?.Invoke();
         }
 
         /// <summary>
@@ -68,7 +121,7 @@ namespace HitMasters3D.Model
         public void ApplyChangeAdsWatchedAmount(int value)
         {
             adsWatchedAmount += value;
-            AdsWatchedAmountChanged?.Invoke(adsWatchedAmount);
+            OnAdsWatchedAmountChanged?.Invoke(adsWatchedAmount);
         }
 
         public WeaponItemDataSerialization GetSerializationObject() =>
@@ -76,8 +129,8 @@ namespace HitMasters3D.Model
 
         public void ClearEvents()
         {
-            GiftProgressChanged = null;
-            Unlocked = null;
+            amountGiftsChanged = null;
+            OnLockChanged = null;
         }
 
         /// <summary>
@@ -89,13 +142,13 @@ namespace HitMasters3D.Model
             giftProgress = 0;
 
         /// <summary>
-        /// This has the same effect as UnlockItem, including raising Unlocked for any subscribers.
+        /// This has the same effect as UnlockItem, including raising OnLockChanged for any subscribers.
         /// </summary>
         [ContextMenu("ForceUnlock")]
-        void Unlock()
+        public void Unlock()
         {
             unlocked = true;
-            Unlocked?.Invoke();
+            OnLockChanged?.Invoke();
         }
     }
 }

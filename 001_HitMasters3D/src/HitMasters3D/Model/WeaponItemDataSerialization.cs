@@ -17,5 +17,38 @@ namespace HitMasters3D.Model
 		public bool unlocksWatchingAd;
 		public int adsWatchAmountToUnlock;
 		public int adsWatchedAmount;
+
+		public WeaponItemDataSerialization()
+		{
+		}
+
+		public WeaponItemDataSerialization(WeaponItemData data)
+		{
+			selected = data.selected;
+			unlocked = data.unlocked;
+			activeGift = data.activeGift;
+			giftProgress = data.giftProgress;
+			giftUnlockLevel = data.giftUnlockLevel;
+			unlocksAsGift = data.unlocksAsGift;
+			unlocksWatchingAd = data.unlocksWatchingAd;
+			adsWatchAmountToUnlock = data.adsWatchAmountToUnlock;
+			adsWatchedAmount = data.adsWatchedAmount;
+		}
+
+		/// <summary>
+		/// Puts the saved state back on the item.
+		/// </summary>
+		public void ApplyTo(WeaponItemData data)
+		{
+			data.selected = selected;
+			data.unlocked = unlocked;
+			data.activeGift = activeGift;
+			data.giftProgress = giftProgress;
+			data.giftUnlockLevel = giftUnlockLevel;
+			data.unlocksAsGift = unlocksAsGift;
+			data.unlocksWatchingAd = unlocksWatchingAd;
+			data.adsWatchAmountToUnlock = adsWatchAmountToUnlock;
+			data.adsWatchedAmount = adsWatchedAmount;
+		}
 	}
 }

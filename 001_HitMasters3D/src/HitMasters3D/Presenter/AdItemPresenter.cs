@@ -1,11 +1,9 @@
-using _Game.Core.Services.SharedData;
 using HitMasters3D.Model;
 using MoreMountains.NiceVibrations;
 using TMPro;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using Zenject;
 
 namespace HitMasters3D.Presenter
 {

@@ -1,6 +1,5 @@
 using HitMasters3D.Model;
 using UnityEngine;
-using HitMasters3D.Extensions;
 using System;
 using HitMasters3D.Service;
 
@@ -9,9 +8,9 @@ namespace HitMasters3D.Presenter
     [RequireComponent(typeof(Collider))]
     public class BodyPart : MonoBehaviour, IHittable
     {
-        [SerializeField] private Type type;
+        [SerializeField] public Type type;
 
-        [SerializeField] private Person person;
+        [SerializeField] public Person person;
 
         public event Action<Type, Vector3, Person> WasHit;
         public event Action<Type> Hitting;
@@ -66,14 +65,18 @@ namespace HitMasters3D.Presenter
             None,
             Limb,
             Body,
-            Head
+            Head,
+            Hips,
+            Pelvis,
+            Chest
         }
 
         public enum Person
         {
             None,
             Enemy,
-            Hostage
+            Hostage,
+            Character
         }
     }
 }

@@ -1,7 +1,5 @@
 using HitMasters3D.Systems;
-using Sirenix.OdinInspector;
 using UnityEngine;
-using UnityEngine.Experimental.Rendering.Universal;
 
 namespace HitMasters3D.Presenter
 {
@@ -15,7 +13,12 @@ namespace HitMasters3D.Presenter
         
         private void Awake()
         {
-            ShakeSystem = new ShakeSystem();
+            ShakeSystem = new ShakeSystem(transform);
+        }
+
+        private void LateUpdate()
+        {
+            ShakeSystem.UpdateLocal(Time.deltaTime);
         }
     }
 }

@@ -7,7 +7,6 @@ using HitMasters3D.Systems;
 using Timers;
 using UnityEngine;
 using UnityEngine.AI;
-using UnityEngine.Serialization;
 using CharacterData = HitMasters3D.Model.CharacterData;
 
 namespace HitMasters3D.Presenter
@@ -54,6 +53,8 @@ namespace HitMasters3D.Presenter
 
         public ActiveRagdollController ActiveRagdollController { get; private set; }
 
+        public Animator Animator => animator;
+
 
 
         public event Action Killed;
@@ -80,14 +81,14 @@ namespace HitMasters3D.Presenter
 
             
 
-            CharacterStateMachine = GetComponent<CharacterStateMachine>();
+            CharacterStateMachine = new CharacterStateMachine(this);
 
             CharacterAnimationSystem = new CharacterAnimationSystem(animator);
 
             CharacterAnimationSystem.SetParameterValue("Stance", (int)CharacterData.StanceState.Idle);
 
 
-            FaceSystem = new FaceSystem(SkinnedMeshRenderer, faceMaterialIndex);
+            FaceSystem = new FaceSystem(SkinnedMeshRenderer, faceMaterialIndex, characterName);
 
             ActiveRagdollController = GetComponent<ActiveRagdollController>();
 
@@ -107,7 +108,33 @@ namespace HitMasters3D.Presenter
         {
             CharacterStateMachine.Init();
             HealthSystem=new HealthSystem(maxHealth);
-            
+            HealthSystem.Died += Kill;
+        }
+
+        /// <summary>
+        /// A fresh HealthSystem at maxHealth; the character dies when it runs out.
+        /// </summary>
+        protected void SetHealthy()
+        {
+            HealthSystem = new HealthSystem(maxHealth);
+            HealthSystem.Died += Kill;
+        }
+
+        /// <summary>
+        /// The agent, if any, may move again.
+        /// </summary>
+        public void StartMoving()
+        {
+            if (_navMeshAgent)
+                _navMeshAgent.isStopped = false;
+        }
+
+        public virtual void StopMoving(bool hide)
+        {
+            MovementSystem.Stop();
+
+            if (hide)
+                gameObject.SetActive(false);
         }
 
         protected virtual void OnEnable()
@@ -167,15 +194,27 @@ namespace HitMasters3D.Presenter
         }
 
 
+        /// <summary>
+        /// Seconds a knocked-over character lies as a ragdoll before it follows its animation
+        /// again.
+        /// </summary>
+        protected const float RagdollRecoveryDelay = 1f;
+
         protected virtual System.Collections.IEnumerator DeactivateActiveRagdoll(Action onEnd)
         {
             yield return null;
-         
+            yield return new WaitForSeconds(RagdollRecoveryDelay);
+
+            ActiveRagdollController.TurnOffActiveRagdollAndFollowAnimation();
+            onEnd?.Invoke();
         }
 
+        /// <summary>
+        /// Back on its feet, the character stands idle.
+        /// </summary>
         protected virtual void OnDeactivateActiveRagdollEnd()
         {
-            
+            CharacterAnimationSystem.SetBoolState(CharacterAnimationState.IdleState, true);
         }
         
 
@@ -192,9 +231,12 @@ namespace HitMasters3D.Presenter
         /// </summary>
         public void Kill()
         {
+            // Kill also answers Died; unsubscribed first, it runs once.
+            HealthSystem.Died -= Kill;
             HealthSystem.Kill();
             OnDied();
             Utilize();
+            Killed?.Invoke();
         }
         
         protected virtual void OnDied()

@@ -75,6 +75,7 @@ namespace HitMasters3D.Presenter
             BlockAllButtons();
 
             _playerInventoryService.Coins -= _data.BoostPriceInCoins;
+            _data.IncreasePurchasePrice();
             
             UnlockRandomItem();
             UnblockAllButtons();

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using HitMasters3D.Entity;
 using HitMasters3D.Infra;
+using HitMasters3D.Manager;
 using HitMasters3D.Systems;
 using UnityEngine;
 using UnityEngine.Animations;
@@ -44,8 +45,52 @@ namespace HitMasters3D.Presenter
 
         private ParentConstraint[] _parentConstraints;
 
+        private PlayerPresenter _player;
+
+        /// <summary>
+        /// The Animator bool the enemy's driving animation plays by.
+        /// </summary>
+        public static int AnimatorParameterIsDriving { get; } = Animator.StringToHash("IsDriving");
+
+        /// <summary>
+        /// The enemy last marked by a killing hit.
+        /// </summary>
+        public static CharacterPresenter DamagedCharacter { get; set; }
+
+        /// <summary>
+        /// Health the player loses to one strike.
+        /// </summary>
+        [field: SerializeField] public float Damage { get; private set; } = 20f;
+
+        [field: SerializeField] public float MoveSpeed { get; private set; } = 3.5f;
+
+        public EnemyWeapon Weapon { get; private set; }
+
+        public DamageReceivingSystem HitController => _damageSystem;
+
+        /// <summary>
+        /// True once the enemy died or is being removed.
+        /// </summary>
+        public bool IsDestroying { get; private set; }
+
+        /// <summary>
+        /// True while the player's shoot ray has one of the living enemy's parts among its
+        /// potential targets.
+        /// </summary>
+        public bool IsTargeted => !IsDestroying && _player && _player.AccessibilityRay.potentialtargets.Exists(target => target && target.IsChildOf(transform));
+
+        private Animator _currentAnimator => animator;
+
+        public void Init(PlayerPresenter player)
+        {
+            _player = player;
+            Init();
+        }
+
         public override void Init()
         {
+            base.Init();
+
             var (healthBarCreation, rendering, damaging, activating) = GameManager.Instance.BotEnemyHealthBarPreferences;
 
             // _damageSystem must already be assigned when Init runs, since only the damaging flag
@@ -62,6 +107,13 @@ namespace HitMasters3D.Presenter
             EnemyStateMachine = enemyFsm;
             AnimationSystem = new EnemyAnimationSystem(this);
             GroundingCheckSystem = new GroundingCheckSystem(this);
+            Weapon = new EnemyWeapon(this);
+        }
+
+        public override void StopMoving(bool hide)
+        {
+            EnemyStateMachine?.StopActiveState();
+            base.StopMoving(hide);
         }
 
         protected override void OnEnable()
@@ -138,6 +190,8 @@ namespace HitMasters3D.Presenter
         }
 
         public void DeactivateAimHelpers() => SetActiveAimHelpersFollowingParent(false);
+
+        private void Died() => Kill();
 
         public void Response(Vector3 forceDirection)
         {
@@ -222,6 +276,10 @@ namespace HitMasters3D.Presenter
 
         protected override void OnDied()
         {
+            base.OnDied();
+            IsDestroying = true;
+            EnemyStateMachine?.StopActiveState();
+
             GameManager.Instance.IncrementPlayerScore();
 
             GameManager.Instance.PlayerPresenter.ProcessDeadBody(this);
@@ -290,6 +348,8 @@ namespace HitMasters3D.Presenter
                     }
                 }
             }
+
+            Weapon.OnStrike();
         }
 
         protected virtual void TakeDamage(BodyPart.Type bodyType)
@@ -336,6 +396,8 @@ namespace HitMasters3D.Presenter
                         break;
 
                     default:
+
+                        IsDestroying = true;
 
                         // The path and the enemy are released before the object is destroyed.
                         GameManager.Instance.AppearingEnemyGenerator.DisposePath(this);

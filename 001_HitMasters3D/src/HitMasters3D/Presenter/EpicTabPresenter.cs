@@ -1,7 +1,3 @@
-using HitMasters.Components.Models;
-using HitMasters.Components.Ui.Common;
-using HitMasters.Repository;
-using HitMasters.Systems;
 using HitMasters3D.Model;
 using HitMasters3D.Repository;
 using HitMasters3D.Systems;

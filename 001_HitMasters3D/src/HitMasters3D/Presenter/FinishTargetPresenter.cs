@@ -1,5 +1,6 @@
 using System;
 using HitMasters3D.Infra;
+using HitMasters3D.Manager;
 using UnityEngine;
 
 namespace HitMasters3D.Presenter
@@ -17,6 +18,8 @@ namespace HitMasters3D.Presenter
         public event Action BecameUnacceptable;
 
         public bool Acceptable { get; private set; }
+        public bool IsTargeted { get; private set; }
+        public bool IsDestroying { get; private set; }
         public Transform SensitivePart { get; }
         public float DeathHeightThreshold { get; set; }
 

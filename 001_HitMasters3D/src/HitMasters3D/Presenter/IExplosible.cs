@@ -8,5 +8,7 @@ namespace HitMasters3D.Presenter
 		/// Passes the exploding object so one handler can serve many sources.
 		/// </summary>
 		event Action<IExplosible> Exploded;
+
+		void Explode();
 	}
 }

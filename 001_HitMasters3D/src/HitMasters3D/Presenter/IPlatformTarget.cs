@@ -20,6 +20,10 @@ namespace HitMasters3D.Presenter
 
         bool Acceptable { get; }
 
+        bool IsTargeted { get; }
+
+        bool IsDestroying { get; }
+
         void Activate();
 
         void Remove();

@@ -10,7 +10,7 @@ namespace HitMasters3D.Presenter
 {
     public class ItemPresenter : MonoBehaviour, IPointerDownHandler
     {
-        public event Action<WeaponItemData> OnPointerDownPerforming;
+        public event Action<WeaponItemData> OnSelecting;
         public event Action Unlocked;
 
         [SerializeField] protected Image defaultBackgroundImage;
@@ -22,6 +22,7 @@ namespace HitMasters3D.Presenter
         private Coroutine _scalingUpRoutine;
         private Vector3 _originalLocalScale;
         public WeaponItemData Data { get; private set; }
+        public bool IsLocked => !_itemData.IsUnlocked;
         protected WeaponItemData _itemData;
 
         /// <summary>
@@ -112,15 +113,15 @@ namespace HitMasters3D.Presenter
 
         public virtual void OnPointerDown(PointerEventData eventData)
         {
-            OnPointerDownPerforming?.Invoke(_itemData);
+            OnSelecting?.Invoke(_itemData);
         }
 
         protected void OnPointerDownPerfomed()
         {
-            OnPointerDownPerforming?.Invoke(_itemData);
+            OnSelecting?.Invoke(_itemData);
         }
 
-        public void Select()
+        public void ShowSelection()
         {
             selectedBackgroundImage.gameObject.SetActive(true);
         }

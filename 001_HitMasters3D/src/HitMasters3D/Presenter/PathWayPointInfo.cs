@@ -21,5 +21,23 @@ namespace HitMasters3D.Presenter
         /// </summary>
         [Min(0.1f)]
         public float speedMultiplier;
+
+        [Space]
+        public Color pointColor = Color.white;
+        public float pointGizmosSize = 0.2f;
+        public Color tangentColor = Color.black;
+        public float tangentGizmosDistance = 0.5f;
+        public float tangentGizmosSize = 0.1f;
+
+        public CinemachinePath.Waypoint point => waypoint;
+
+        public PathWayPointInfo()
+        {
+        }
+
+        public PathWayPointInfo(CinemachinePath.Waypoint point)
+        {
+            waypoint = point;
+        }
     }
 }

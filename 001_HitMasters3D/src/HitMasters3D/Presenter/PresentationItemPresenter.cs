@@ -1,7 +1,6 @@
 using DG.Tweening;
 using HitMasters.Components;
 using HitMasters3D.Model;
-using Sirenix.OdinInspector;
 using UnityEngine;
 
 namespace HitMasters3D.Presenter

@@ -1,7 +1,4 @@
 using System;
-using HitMasters.Repository;
-using HitMasters.Services;
-using HitMasters.Systems;
 using HitMasters3D.Model;
 using HitMasters3D.Repository;
 using HitMasters3D.Systems;
@@ -63,6 +60,7 @@ namespace HitMasters3D.Presenter
             BlockAllButtons();
 
             _playerInventoryService.Coins -= _data.UnlockPriceInCoins;
+            _data.IncreasePurchasePrice();
 
             UnlockRandomItem();
             UnblockAllButtons();

@@ -1,7 +1,5 @@
 using System;
 using DG.Tweening;
-using HitMasters.Components.Models;
-using HitMasters.Services;
 using HitMasters3D.Model;
 using HitMasters3D.Systems;
 using TMPro;

@@ -1,8 +1,5 @@
 using HitMasters3D.Configs;
-using HitMasters3D.Gameplay;
-using HitMasters3D.Gameplay.PlayerStates;
 using HitMasters3D.Input;
-using HitMasters3D.UI;
 using Module.Features;
 using Module.MarketingSDK;
 using UnityEngine;

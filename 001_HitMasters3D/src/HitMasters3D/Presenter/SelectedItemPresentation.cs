@@ -1,4 +1,3 @@
-using HitMasters.Components.Models;
 using UnityEngine;
 
 namespace HitMasters3D.Presenter

@@ -2,10 +2,9 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using HitMasters.Components.Interfaces.View;
-using HitMasters.Components.Models;
-using HitMasters.Repository;
+using Game.Services;
 using HitMasters3D.Model;
+using HitMasters3D.Service;
 using UnityEngine;
 using UnityEngine.AddressableAssets;
 using UnityEngine.UI;
@@ -28,9 +27,23 @@ namespace HitMasters3D.Presenter
         
         private Coroutine _itemsInitRoutine;
 
+        // The shop's services, registered by ShopManager (the event bus by the boot's Global).
+        protected ModelController _modelController;
+        protected PlayerInventoryService _playerInventoryService;
+        protected AudioService _audioService;
+        protected MaxSdkService _maxSdkService;
+        protected IEventProvider _eventBus;
+
         private void Awake()
         {
             bgImage = GetComponent<Image>();
+            _modelController = Context.GetService<ModelController>();
+            _playerInventoryService = Context.GetService<PlayerInventoryService>();
+            _audioService = Context.GetService<AudioService>();
+            _maxSdkService = Context.GetService<MaxSdkService>();
+            _eventBus = Context.GetService<IEventProvider>();
+            // The tab shows the weapon items of its rarity.
+            FillGrid(SaveManager.Settings.WeaponItemsData.FindAll(item => item.rarityType == RarityType).ToArray());
         }
 
         protected virtual void OnDisable()
@@ -43,9 +56,11 @@ namespace HitMasters3D.Presenter
             foreach (var itemData in itemsData)
             {
                 ItemPresenter item;
-                // Ad-locked items are created without Init.
                 if (itemData.IsLockedByRV)
+                {
                     item = Instantiate(adItemPresenter, grid.transform.GetChild(0), true);
+                    item.Init(itemData);
+                }
                 else if (itemData.IsUnlockedByReward)
                 {
                     item = Instantiate(rewardItemPresenter, grid.transform.GetChild(0), true);

@@ -32,6 +32,7 @@ namespace HitMasters3D.Presenter
         private Vector2 _throwingStartRotation = new Vector2(-150, 150);
         private RaycastHit _rayHit;
         private Vector3 _direction;
+        private float _speed = 1f;
 
         private void Awake()
         {
@@ -52,7 +53,7 @@ namespace HitMasters3D.Presenter
         {
             if (_rigidbody != null)
             {
-                _rigidbody.velocity = _direction;
+                _rigidbody.velocity = _direction * _speed;
 
                 // Half extents are 0.5 times the multiplier on each axis (0.47 after Start, 0.5
                 // once the spin branch has run), probing 0.1 units ahead each physics step.
@@ -72,7 +73,7 @@ namespace HitMasters3D.Presenter
                     // While spinning with nothing ahead, the box widens to a full unit and
                     // velocity follows the object's own facing instead of _direction.
                     boxCastScaleMultiplier = 1f;
-                    _rigidbody.velocity = _transform.forward;
+                    _rigidbody.velocity = _transform.forward * _speed;
                 }
             }
         }
@@ -94,11 +95,12 @@ namespace HitMasters3D.Presenter
             _direction = Vector3.forward;
         }
         
-        public void Throw(Vector3 direction)
+        public void Throw(Vector3 direction, float speed = 1f)
         {
-            // Normalized so the velocity set each physics step is one unit per second; a zero
+            // Normalized so the velocity set each physics step is speed units per second; a zero
             // vector leaves the object still.
             _direction = direction.normalized;
+            _speed = speed;
             stuckPoint.parent = null;
             
             _spinningMoveRoutine = StartCoroutine(SpinnigMoveRoutine(_direction));
@@ -106,11 +108,18 @@ namespace HitMasters3D.Presenter
 
         public ThrowingObjectPresenter Clone()
         {
-            return null;
+            return Instantiate(this);
         }
 
         public void FixToPoint(Transform point)
         {
+            // Just thrown, the object has nothing to fix to: it only takes stuckPoint back.
+            if (point == null)
+            {
+                stuckPoint.SetParent(_transform);
+                return;
+            }
+
             _transform.SetParent(point);
 
             _transform.localPosition = Vector3.zero;
@@ -122,6 +131,7 @@ namespace HitMasters3D.Presenter
 
         public void Utilize()
         {
+            Destroy(gameObject);
         }
 
         private IEnumerator SpinnigMoveRoutine(Vector3 direction)
@@ -148,6 +158,10 @@ namespace HitMasters3D.Presenter
 
         private void HandleCollision(Collider collider, Vector3[] contacts)
         {
+            // Once stuck (disabled below), further contacts of the same step are ignored.
+            if (!enabled)
+                return;
+
             // Expects at least one contact; contacts[0] throws on an empty array.
             var collisionPoint = contacts.Length > 1 ? (contacts[0] + contacts[1]) * .5f : contacts[0];
 
@@ -159,6 +173,11 @@ namespace HitMasters3D.Presenter
             // Facing is pulled 20% from the reverse of travel toward +Z; thrown along +X this
             // gives (-0.8, 0, 0.2) before normalizing.
             stuckPoint.forward = Vector3.Lerp(-_direction, Vector3.forward, .2f);
+
+            // Stuck, it spins and flies no more; something hittable is hit along the flight.
+            _spinningMoveRoutine = null;
+            enabled = false;
+            collider.GetComponent<IHittable>()?.Hit(_direction, collisionPoint);
         }
 
         private void FreezeRigidbody()

@@ -59,7 +59,7 @@ namespace HitMasters3D.Presenter
 
         public PathWayPointInfo GetPointData(CinemachinePath.Waypoint point)
         {
-            return displayList.Find(item => item.point == point);
+            return displayList.Find(item => item.point.Equals(point));
         }
         
         private void InEditorUpdate()
@@ -74,7 +74,7 @@ namespace HitMasters3D.Presenter
         private void RemovePointsFromDisplayList()
         {
             // Drops entries whose point equals none of the current waypoints.
-            displayList.RemoveAll(point => SmoothPath.m_Waypoints.All(thatPoint => thatPoint != point.point));
+            displayList.RemoveAll(point => SmoothPath.m_Waypoints.All(thatPoint => !thatPoint.Equals(point.point)));
         }
 
         private void OnDrawGizmos()
@@ -87,7 +87,7 @@ namespace HitMasters3D.Presenter
                 var wayPoint = SmoothPath.m_Waypoints[i];
                 // Drawing also adds a default entry for any waypoint without one, so the list
                 // fills as the scene view repaints.
-                var info = displayList.Find(item => item.point == wayPoint);
+                var info = displayList.Find(item => item.point.Equals(wayPoint));
                 if (info == null)
                 {
                     info = new PathWayPointInfo(wayPoint);

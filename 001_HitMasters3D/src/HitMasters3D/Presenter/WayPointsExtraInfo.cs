@@ -41,7 +41,7 @@ namespace HitMasters3D.Presenter
         public WayPointInfo GetPointData(CinemachineSmoothPath.Waypoint point)
         {
             // Null when no entry holds that waypoint.
-            return displayList.Find(item => item.point == point);
+            return displayList.Find(item => item.point.Equals(point));
         }
         
         private void InEditorUpdate()
@@ -56,7 +56,7 @@ namespace HitMasters3D.Presenter
         private void RemovePointsFromDisplayList()
         {
             // Removes entries whose point equals no current waypoint.
-            displayList.RemoveAll(point => SmoothPath.m_Waypoints.All(thatPoint => thatPoint != point.point));
+            displayList.RemoveAll(point => SmoothPath.m_Waypoints.All(thatPoint => !thatPoint.Equals(point.point)));
         }
 
         private void OnDrawGizmos()
@@ -68,7 +68,7 @@ namespace HitMasters3D.Presenter
             {
                 var wayPoint = SmoothPath.m_Waypoints[i];
                 // Missing entries are created here, so drawing is what fills the list.
-                var info = displayList.Find(item => item.point == wayPoint);
+                var info = displayList.Find(item => item.point.Equals(wayPoint));
                 if (info == null)
                 {
                     info = new WayPointInfo(wayPoint);

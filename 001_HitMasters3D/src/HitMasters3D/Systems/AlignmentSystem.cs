@@ -12,6 +12,12 @@ namespace HitMasters3D.Systems
         private Vector3 _startRotation;
         private Bounds _boundsToDraw;
 
+        public AlignmentSystem(Transform transform)
+        {
+            _transform = transform;
+            _startRotation = transform.rotation.eulerAngles;
+        }
+
         public void UpdateLocal(float deltaTime)
         {
             // An empty list returns early, which also avoids dividing by zero below.

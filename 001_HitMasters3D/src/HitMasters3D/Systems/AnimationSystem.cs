@@ -13,19 +13,36 @@ namespace HitMasters3D.Systems
         protected Animator _animator;
         protected List<int> _hashes;
 
+        protected AnimationSystem(Animator animator, T animationState)
+        {
+            _animator = animator;
+            AnimationState = animationState;
+            _hashes = new List<int>();
+            InitHashes();
+        }
+
         /// <summary>
         /// Hashes are Animator parameter IDs, such as those from Animator.StringToHash.
         /// </summary>
         public void SetBoolState(int hash, bool value)
         {
+            if (_animator)
+                _animator.SetBool(hash, value);
         }
 
         public void TriggerState(int hash)
         {
+            if (_animator)
+                _animator.SetTrigger(hash);
         }
 
+        /// <summary>
+        /// Turns every bool state of this system off.
+        /// </summary>
         public void Stop()
         {
+            foreach (var hash in _hashes)
+                SetBoolState(hash, false);
         }
 
         /// <summary>

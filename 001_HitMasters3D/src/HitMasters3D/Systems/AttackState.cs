@@ -1,5 +1,3 @@
-using HitMasters3D.Config;
-
 namespace HitMasters3D.Systems
 {
     // Token: 0x0200005B RID: 91

@@ -1,4 +1,3 @@
-using HitMasters3D.Model.CharacterData;
 using HitMasters3D.Presenter;
 
 namespace HitMasters3D.Systems
@@ -9,5 +8,18 @@ namespace HitMasters3D.Systems
     public class CharacterStateMachine : StateMachine<CharacterStateMachine>
     {
         public CharacterPresenter CharacterPresenter { get; private set; }
+
+        public CharacterStateMachine(CharacterPresenter characterPresenter)
+        {
+            CharacterPresenter = characterPresenter;
+        }
+
+        /// <summary>
+        /// Starts the machine afresh: a state left from an earlier activation is stopped.
+        /// </summary>
+        public void Init()
+        {
+            StopActiveState();
+        }
     }
 }

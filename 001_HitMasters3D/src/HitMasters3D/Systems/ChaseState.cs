@@ -1,6 +1,4 @@
 using Timers;
-using HitMasters3D.Core.Physic;
-using HitMasters3D.Gameplay.Mechanics;
 using HitMasters3D.Presenter;
 using UnityEngine;
 
@@ -19,6 +17,9 @@ namespace HitMasters3D.Systems
 
         public override void Stop()
         {
+            if (_chasing != null)
+                StateMachine.Target.StopCoroutine(_chasing);
+            _chasing = null;
             _pathAgent.Stop();
         }
     }

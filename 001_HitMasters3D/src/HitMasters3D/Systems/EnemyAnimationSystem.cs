@@ -1,3 +1,4 @@
+using HitMasters3D.Presenter;
 using UnityEngine;
 
 namespace HitMasters3D.Systems
@@ -7,8 +8,18 @@ namespace HitMasters3D.Systems
     /// </summary>
     public class EnemyAnimationSystem : AnimationSystem<EnemyAnimationState>
     {
+        /// <summary>
+        /// While set, a hit that damages the enemy turns its bool states off (ChaseState sets it).
+        /// </summary>
+        public bool RefreshAnimatorOnTakeDamage { get; set; }
+
+        public EnemyAnimationSystem(EnemyPresenter enemy) : base(enemy.Animator, new EnemyAnimationState())
+        {
+        }
+
         protected override void InitHashes()
         {
+            _hashes.Add(EnemyAnimationState.AttackState);
         }
     }
 }

@@ -14,12 +14,33 @@ namespace HitMasters3D.Systems
         public bool Dead => Health == 0;
         public bool Damaged => Health < MaxHealth;
 
-        public void TakeDamage(int damage)
+        public HealthSystem(int maxHealth)
         {
+            MaxHealth = maxHealth;
+            Health = maxHealth;
+        }
+
+        /// <summary>
+        /// Health never drops below zero; Died is raised once, when it reaches zero.
+        /// </summary>
+        public void ApplyDamage(int damage)
+        {
+            if (Dead)
+                return;
+
+            Health = Math.Max(0, Health - damage);
+
+            if (Dead)
+                Died?.Invoke();
         }
 
         public void Kill()
         {
+            if (Dead)
+                return;
+
+            Health = 0;
+            Died?.Invoke();
         }
     }
 }

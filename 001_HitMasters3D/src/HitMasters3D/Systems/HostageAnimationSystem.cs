@@ -1,4 +1,5 @@
 using static HitMasters3D.Systems.HostageAnimationState;
+using UnityEngine;
 
 namespace HitMasters3D.Systems
 {
@@ -8,8 +9,13 @@ namespace HitMasters3D.Systems
     /// </summary>
     public class HostageAnimationSystem : AnimationSystem<HostageAnimationState>
     {
+        public HostageAnimationSystem(Animator animator) : base(animator, new HostageAnimationState())
+        {
+        }
+
         protected override void InitHashes()
         {
+            _hashes.Add(Wave);
         }
     }
 }

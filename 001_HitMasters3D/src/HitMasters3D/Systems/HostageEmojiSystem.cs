@@ -1,4 +1,4 @@
-using HitMasters3D.Model.CharacterData;
+using static HitMasters3D.Model.CharacterData;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -19,8 +19,13 @@ namespace HitMasters3D.Systems
         private CharacterName _characterName;
         private Dictionary<EmojiType, RectTransform> _roots;
 
+        /// <summary>
+        /// Shows the root of the type and hides the others; None hides them all.
+        /// </summary>
         public void SetEmoji(EmojiType type)
         {
+            foreach (var root in _roots)
+                root.Value.gameObject.SetActive(root.Key == type);
         }
     }
 }

@@ -8,5 +8,10 @@ namespace HitMasters3D.Systems
     public class HostageStateMachine : StateMachine<HostageStateMachine>
     {
         public HostagePresenter HostagePresenter { get; private set; }
+
+        public HostageStateMachine(HostagePresenter hostagePresenter)
+        {
+            HostagePresenter = hostagePresenter;
+        }
     }
 }

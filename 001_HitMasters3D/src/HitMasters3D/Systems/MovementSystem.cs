@@ -9,16 +9,50 @@ namespace HitMasters3D.Systems
 
         private readonly Transform _objectToRotate;
 
+        /// <summary>
+        /// A character without an agent neither moves nor turns.
+        /// </summary>
+        public MovementSystem(NavMeshAgent agent)
+        {
+            _agent = agent;
+            _objectToRotate = agent ? agent.transform : null;
+        }
+
+        public float Speed
+        {
+            set
+            {
+                if (_agent)
+                    _agent.speed = value;
+            }
+        }
+
         public void MoveToTarget(Transform target)
         {
+            if (!_agent)
+                return;
+
+            _agent.isStopped = false;
+            _agent.SetDestination(target.position);
         }
 
         public void Stop()
         {
+            if (_agent)
+                _agent.isStopped = true;
         }
 
         public void FaceToTarget(Transform target)
         {
+            if (!_objectToRotate)
+                return;
+
+            var direction = target.position - _objectToRotate.position;
+            if (direction == Vector3.zero)
+                return;
+
+            var targetRotation = Quaternion.LookRotation(direction, Vector3.up).eulerAngles;
+            _objectToRotate.rotation = FaceRotation(_objectToRotate.rotation.eulerAngles, targetRotation);
         }
 
         /// <summary>

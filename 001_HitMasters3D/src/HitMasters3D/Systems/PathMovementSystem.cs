@@ -33,25 +33,97 @@ namespace HitMasters3D.Systems
         private bool _movementStopped;
         private int _activePointIndex = 0;
 
+        /// <summary>
+        /// The path's waypoint settings come from its WayPointsCinemachinePathExtraInfo.
+        /// </summary>
+        public PathMovementSystem(CinemachinePath path, Transform transform, float speed)
+        {
+            _path = path;
+            _wayPointExtraInfo = path.GetComponent<WayPointsCinemachinePathExtraInfo>();
+            _pathWorldPosition = path.transform.position;
+            _transform = transform;
+            Speed = speed;
+            _speedMultiplier = 1f;
+        }
+
+        /// <summary>
+        /// Moves on until a stop point is reached; there the movement stays stopped.
+        /// </summary>
         public void UpdateLocal(float deltaTime)
         {
+            if (_movementStopped)
+                return;
+
+            if (!_movementStarted)
+            {
+                _movementStarted = true;
+                MovementStarted?.Invoke();
+            }
+
+            Move(deltaTime, _speedMultiplier);
         }
 
         private void StopMovement(PathWayPointInfo pointInfo)
         {
+            _movementStopped = true;
+            _activePoint = pointInfo;
+            _activePointIndex = _currentPointIndex;
+
+            StopPointReached?.Invoke(pointInfo);
+            MovementStopped?.Invoke();
         }
 
+        /// <summary>
+        /// _position is the distance travelled; each waypoint passed may change the speed
+        /// multiplier or stop the movement.
+        /// </summary>
         private void Move(float deltaTime, float speedMultiplier)
         {
+            _position += Speed * speedMultiplier * deltaTime;
+
+            var pathPosition = GetPosition(_position);
+            SetPosition(pathPosition);
+
+            // In path units the whole part of a position is the waypoint last passed.
+            var passedPointIndex = Mathf.FloorToInt(_path.ToNativePathUnits(pathPosition, m_PositionUnits));
+            while (_currentPointIndex < passedPointIndex)
+            {
+                _currentPointIndex++;
+
+                var pointInfo = _wayPointExtraInfo ? _wayPointExtraInfo.GetPointData(_path.m_Waypoints[_currentPointIndex]) : null;
+                if (pointInfo == null)
+                    continue;
+
+                if (pointInfo.speedUp)
+                    _speedMultiplier = pointInfo.speedMultiplier;
+
+                if (pointInfo.stop)
+                {
+                    StopMovement(pointInfo);
+                    return;
+                }
+            }
         }
 
         private void SetPosition(float position)
         {
+            _transform.position = _path.EvaluatePositionAtUnit(position, m_PositionUnits);
         }
 
+        /// <summary>
+        /// The path position, in m_PositionUnits, that lies the given distance from the path's start.
+        /// </summary>
         private float GetPosition(float distanceAlongPath)
         {
-            return default;
+            switch (m_PositionUnits)
+            {
+                case CinemachinePathBase.PositionUnits.PathUnits:
+                    return _path.ToNativePathUnits(distanceAlongPath, CinemachinePathBase.PositionUnits.Distance);
+                case CinemachinePathBase.PositionUnits.Normalized:
+                    return distanceAlongPath / _path.PathLength;
+                default:
+                    return distanceAlongPath;
+            }
         }
     }
 }

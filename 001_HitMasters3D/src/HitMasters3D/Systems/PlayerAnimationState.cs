@@ -9,6 +9,14 @@ namespace HitMasters3D.Systems
 	/// </summary>
 	public class PlayerAnimationState : AnimationState
 	{
+		public PlayerAnimationState()
+		{
+			Idle = Animator.StringToHash("Idle");
+			SpecialIdle = Animator.StringToHash("SpecialIdle");
+			Move = Animator.StringToHash("Move");
+			Throw = Animator.StringToHash("Throw");
+		}
+
 		public static int Idle { get; private set; }
 		public static int SpecialIdle { get; private set; }
 		public static int Move { get; private set; }

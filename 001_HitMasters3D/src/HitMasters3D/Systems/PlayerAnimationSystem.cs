@@ -1,5 +1,6 @@
 using static HitMasters3D.Systems.PlayerAnimationState;
 using Timers;
+using UnityEngine;
 
 namespace HitMasters3D.Systems
 {
@@ -8,8 +9,16 @@ namespace HitMasters3D.Systems
     /// </summary>
     public class PlayerAnimationSystem : AnimationSystem<PlayerAnimationState>, ITickable
     {
+        public PlayerAnimationSystem(Animator animator) : base(animator, new PlayerAnimationState())
+        {
+        }
+
         protected override void InitHashes()
         {
+            _hashes.Add(Idle);
+            _hashes.Add(SpecialIdle);
+            _hashes.Add(Move);
+            _hashes.Add(Throw);
         }
     }
 }

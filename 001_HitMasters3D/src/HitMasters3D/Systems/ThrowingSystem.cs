@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.CompilerServices;
-using HitMasters3D.Core;
 using HitMasters3D.Presenter;
 using Timers;
 using UnityEngine;

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 
 namespace Module.MarketingSDK
 {
@@ -10,6 +11,7 @@ namespace Module.MarketingSDK
     {
         private int interstitialsCooldown;
         private int interstitialsStartLevel;
+        private readonly Dictionary<AdType, DateTime> lastAdWatchTimes = new Dictionary<AdType, DateTime>();
 
         public virtual bool CanProposeAdsInGame { get; } = true;
         
@@ -25,11 +27,13 @@ namespace Module.MarketingSDK
 
         public void Deinitialize()
         {
-            
+            lastAdWatchTimes.Clear();
         }
 
         public virtual bool IsAdProposeAvailable(AdType adType)
         {
+            // Interstitials wait for the configured start level.
+            if (adType == AdType.Interstitial && CurrentLevel < interstitialsStartLevel) return false;
             return IsMinSecondsBetweenAdsPassed(adType);
         }
 
@@ -41,7 +45,9 @@ namespace Module.MarketingSDK
             }
             else
             {
-                return true;
+                // Only interstitials wait for the cooldown since the last interstitial.
+                return adType != AdType.Interstitial ||
+                       (DateTime.UtcNow - GetLastAdWatchTime(AdType.Interstitial)).TotalSeconds >= interstitialsCooldown;
             }
         }
 
@@ -57,7 +63,7 @@ namespace Module.MarketingSDK
 
         private DateTime GetLastAdWatchTime(AdType adType)
         {
-            return DateTime.MinValue;
+            return lastAdWatchTimes.TryGetValue(adType, out var dateTime) ? dateTime : DateTime.MinValue;
         }
 
         private void SetLastAdWatchTime(AdType adType, DateTime dateTime)
@@ -66,7 +72,7 @@ namespace Module.MarketingSDK
             {
                 case AdType.Interstitial: break;
                 case AdType.Banner: break;
-                case AdType.VideoReward: break;
+                case AdType.RewardedVideo: break;
                 case AdType.TutorialAdInVideoReel: break;
                 case AdType.LevelComplete: break;
                 case AdType.LevelFail: break;
@@ -74,6 +80,8 @@ namespace Module.MarketingSDK
                 // BattlePassAd never reaches this switch.
                 default: throw new ArgumentOutOfRangeException(nameof(adType), adType, null);
             }
+
+            lastAdWatchTimes[adType] = dateTime;
         }
 
         /// <summary>

@@ -32,12 +32,13 @@ namespace Module.MarketingSDK
 
         public static bool CanProposeAdsInGame()
         {
-            return false;
+            return initialData != null && initialData.adsLimiter.CanProposeAdsInGame;
         }
         
         public static bool IsAdAvailable(AdType adType)
         {
-            return false;
+            return adsImplementation != null && initialData.adsLimiter.IsAdProposeAvailable(adType) &&
+                   adsImplementation.IsAdAvailable(adType);
         }
 
         private static InitialData initialData;
@@ -56,21 +57,140 @@ namespace Module.MarketingSDK
         
         public static void SetData(InitialData _initialData, IAdsImplementation _adsImplementation)
         {
+            initialData = _initialData;
+            adsImplementation = _adsImplementation;
         }
         
-        internal static void Initialize([Optional] Action callback) {}
-        internal static void Deinitialize() {}
+        internal static void Initialize([Optional] Action callback)
+        {
+            adsImplementation.OnAdShowedEvent += OnAdShowedEvent;
+            adsImplementation.OnAdHidedEvent += OnAdHidedEvent;
+            adsImplementation.OnAdShowFailedEvent += OnAdShowFailedEvent;
+            adsImplementation.OnAdAvailabilityChangedEvent += OnAdAvailabilityChangedEvent;
+            adsImplementation.OnShouldGiveRewardEvent += OnShouldGiveRewardEvent;
+            initialData.adsLimiter.Initialize();
+            adsImplementation.Initialize(() =>
+            {
+                adsImplementation.LoadMediatorAds(AdType.Interstitial);
+                adsImplementation.LoadMediatorAds(AdType.RewardedVideo);
+                callback?.Invoke();
+            });
+        }
 
-        public static void AttemptShowAd(AdType adType, object handler, [Optional] Action callback, [Optional] string placement) {}
-        public static void HideAd(AdType adType) {}
+        internal static void Deinitialize()
+        {
+            adsImplementation.OnAdShowedEvent -= OnAdShowedEvent;
+            adsImplementation.OnAdHidedEvent -= OnAdHidedEvent;
+            adsImplementation.OnAdShowFailedEvent -= OnAdShowFailedEvent;
+            adsImplementation.OnAdAvailabilityChangedEvent -= OnAdAvailabilityChangedEvent;
+            adsImplementation.OnShouldGiveRewardEvent -= OnShouldGiveRewardEvent;
+            initialData.adsLimiter.Deinitialize();
+            adsImplementation.Deinitialize();
+            callbacks.Clear();
+        }
 
-        private static void OnShouldGiveRewardEvent(string placement) {}
-        private static void OnAdAvailabilityChangedEvent(AdType adType) {}
-        private static void OnAdShowedEvent(AdType adType) {}
-        private static void OnAdHidedEvent(AdType adType) {}
-        private static void OnAdShowFailedEvent(AdType adType) {}
+        /// <summary>
+        /// The callback runs when the ad pays its reward. An ad that is not available fails at once.
+        /// </summary>
+        public static void AttemptShowAd(AdType adType, object handler, [Optional] Action callback, [Optional] string placement)
+        {
+            if (!IsAdAvailable(adType))
+            {
+                OnAdFailed?.Invoke(handler, adType);
+                return;
+            }
 
-        private static object GetRequestedHandler(AdType adType) { return default; }
-        private static void ShowEditorAd(AdType adType, string placement) {}
+            switch (adType)
+            {
+                case AdType.RewardedVideo: requestedRewardedVideoHandler = handler; break;
+                case AdType.Interstitial: requestedInterstitialHandler = handler; break;
+                case AdType.Banner: requestedBannerHandler = handler; break;
+            }
+
+            callbacks.RemoveAll(item => item.Item1 == handler);
+            if (callback != null)
+                callbacks.Add((handler, callback));
+
+            // A banner shows beside the game; full-screen ads pause it.
+            if (adType != AdType.Banner)
+                initialData.SetGamePaused(true, handler);
+#if UNITY_EDITOR
+            ShowEditorAd(adType, placement);
+#else
+            adsImplementation.ShowMediatorAds(adType, placement);
+#endif
+        }
+
+        public static void HideAd(AdType adType)
+        {
+            adsImplementation.HideMediatorAds(adType);
+        }
+
+        private static void OnShouldGiveRewardEvent(string placement)
+        {
+            var handler = requestedRewardedVideoHandler;
+            OnShouldGiveReward?.Invoke(handler, placement);
+
+            var index = callbacks.FindIndex(item => item.Item1 == handler);
+            if (index < 0) return;
+            var callback = callbacks[index].Item2;
+            callbacks.RemoveAt(index);
+            callback();
+        }
+
+        private static void OnAdAvailabilityChangedEvent(AdType adType)
+        {
+            OnAdAvailabilityChanged?.Invoke();
+        }
+
+        private static void OnAdShowedEvent(AdType adType)
+        {
+            OnAdShowed?.Invoke(GetRequestedHandler(adType), adType);
+        }
+
+        private static void OnAdHidedEvent(AdType adType)
+        {
+            var handler = GetRequestedHandler(adType);
+            // A callback whose ad closed without paying is dropped.
+            callbacks.RemoveAll(item => item.Item1 == handler);
+            if (adType != AdType.Banner)
+                initialData.SetGamePaused(false, handler);
+            initialData.adsLimiter.UpdateLastAdWatchTime(adType);
+            OnAdHided?.Invoke(handler, adType);
+            adsImplementation.LoadMediatorAds(adType);
+        }
+
+        private static void OnAdShowFailedEvent(AdType adType)
+        {
+            var handler = GetRequestedHandler(adType);
+            callbacks.RemoveAll(item => item.Item1 == handler);
+            if (adType != AdType.Banner)
+                initialData.SetGamePaused(false, handler);
+            OnAdFailed?.Invoke(handler, adType);
+            adsImplementation.LoadMediatorAds(adType);
+        }
+
+        private static object GetRequestedHandler(AdType adType)
+        {
+            switch (adType)
+            {
+                case AdType.RewardedVideo: return requestedRewardedVideoHandler;
+                case AdType.Interstitial: return requestedInterstitialHandler;
+                case AdType.Banner: return requestedBannerHandler;
+                default: return null;
+            }
+        }
+
+        /// <summary>
+        /// The editor has no ad network: the ad shows, pays a rewarded video's reward and closes at
+        /// once.
+        /// </summary>
+        private static void ShowEditorAd(AdType adType, string placement)
+        {
+            OnAdShowedEvent(adType);
+            if (adType == AdType.RewardedVideo)
+                OnShouldGiveRewardEvent(placement);
+            OnAdHidedEvent(adType);
+        }
     }
 }

@@ -10,7 +10,11 @@ namespace Module.MarketingSDK
         None,
         Interstitial,
         RewardedVideo,
-        Banner
+        Banner,
+        BattlePassAd,
+        TutorialAdInVideoReel,
+        LevelComplete,
+        LevelFail
     }
 
     public interface IAdsImplementation

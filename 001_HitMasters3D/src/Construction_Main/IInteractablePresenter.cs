@@ -1,0 +1,7 @@
+namespace Construction_Main
+{
+    public interface IInteractablePresenter
+    {
+        void TurnOf();
+    }
+}

@@ -1,0 +1,8 @@
+namespace Controller.Player
+{
+    public enum States
+    {
+        Idle,
+        Run
+    }
+}

@@ -1,0 +1,8 @@
+namespace HitMasters3D.Service
+{
+    public enum BossLevelType
+    {
+        None,
+        Boss
+    }
+}

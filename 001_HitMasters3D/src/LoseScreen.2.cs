@@ -1,9 +1,0 @@
-using Module.Ui;
-using UnityEngine;
-
-/// <summary>
-/// Adds no members; all behaviour comes from AnimatedScreen.
-/// </summary>
-public class LoseScreen : AnimatedScreen
-{
-}

@@ -1,0 +1,9 @@
+namespace Module.Shared
+{
+    public enum GameStateType
+    {
+        None,
+        Gold,
+        Lose
+    }
+}
