@@ -11,7 +11,8 @@ public class AdsLifecycle : MonoBehaviour
 
     private void Awake()
     {
-   
+        // Not away yet: a focus gain with no loss before it (as at start) shows nothing.
+        enterBackgroundDate = System.DateTime.Now;
     }
 
     private void Update()
