@@ -20,6 +20,7 @@ namespace Tests
             Directory.CreateDirectory(Application.persistentDataPath);
             PlayerPrefs.DeleteAll();
             Time.timeScale = 1f;
+            HitMasters3D.Manager.LevelStatesManager.SetState(HitMasters3D.Manager.LevelState.None);
             Application.logMessageReceived += OnLog;
         }
 

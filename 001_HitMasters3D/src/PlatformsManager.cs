@@ -234,6 +234,17 @@ public class PlatformsManager : MonoBehaviour, ITickable
             {
                 ActivePlatform = platform;
                 activePlatformNumber = Mathf.Abs(ActivePlatform.Number);
+
+            }
+        }
+
+        // Once the level has begun, the active platform's targets come at the player.
+        if (ActivePlatform != null && LevelStatesManager.State == LevelState.Begin)
+        {
+            foreach (var target in ActivePlatform.Targets)
+            {
+                if (!target.Activated && !target.IsDestroying)
+                    target.Activate();
             }
         }
 

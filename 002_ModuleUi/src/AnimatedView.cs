@@ -53,8 +53,8 @@ namespace Module.Ui
             // Unscaled time keeps the show and hide animations running while the game's time scale
             // is zero.
             mainAnimator.updateMode = AnimatorUpdateMode.UnscaledTime;
-            // Subscribes on every Show; EndHide is the only place that unsubscribes, so showing
-            // again before a hide finishes adds a second handler to each state.
+            // A screen shown again is subscribed once: EndHide would otherwise run once per Show.
+            StateMachineUnsubscribeEvents();
             StateMachineSubscribeEvents();
             SetStrigger(ShowKey);
             mainCanvas.enabled = true;

@@ -33,7 +33,7 @@ namespace Module.Ui
         public static void SortViews()
         {
             // Drops destroyed or null entries so the loop never calls into them.
-            views.RemoveAll(view => view == null);
+            views.RemoveAll(view => view is UnityEngine.Object unityObject ? unityObject == null : view == null);
             for (int itemIndex = 0; itemIndex < views.Count; itemIndex++)
             {
                 views[itemIndex].SortingOrder = GetSortingOrder(itemIndex);

@@ -5,6 +5,7 @@ using Game.Services;
 using HitMasters3D.Commands;
 using System.Collections;
 using System;
+using System.Linq;
 using UnityEngine;
 using Timers;
 
@@ -108,6 +109,18 @@ namespace HitMasters3D
         {
             // This is a snapshot, so characters spawned after the scene loads are not included.
             _allCharacters = GameObject.FindObjectsOfType<CharacterPresenter>();
+
+            // The scene's explosive objects explode through the Explosion event.
+            foreach (var explosible in GameObject.FindObjectsOfType<MonoBehaviour>().OfType<IExplosible>())
+            {
+                explosible.Exploded -= OnExploded;
+                explosible.Exploded += OnExploded;
+            }
+        }
+
+        private void OnExploded(IExplosible explosible)
+        {
+            Explosion?.Invoke(explosible);
         }
         private void OnLevelBegin()
         {

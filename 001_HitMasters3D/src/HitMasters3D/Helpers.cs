@@ -17,6 +17,8 @@ namespace HitMasters3D
 
         public static void DestroyChildren(this Transform transform)
         {
+            for (int i = transform.childCount - 1; i >= 0; i--)
+                Object.Destroy(transform.GetChild(i).gameObject);
         }
     }
 }

@@ -14,14 +14,17 @@ namespace HitMasters3D.Component
         {
             if (levelsRoot.childCount > 0)
             {
-                for (int levelMarkNum = 0; levelMarkNum < levelsRoot.childCount; levelMarkNum++)
+                // The marks of an earlier Init go; the template (child 0) stays.
+                for (int levelMarkNum = levelsRoot.childCount - 1; levelMarkNum > 0; levelMarkNum--)
                 {
-                    Destroy(levelsRoot.GetChild(levelMarkNum));
+                    Destroy(levelsRoot.GetChild(levelMarkNum).gameObject);
                 }
             }
 
             // The first child serves as the template for the cloned marks.
             var levelMark = levelsRoot.GetChild(0).GetComponent<LevelMark>().Image;
+            // The template is the location's first level, which is always reached.
+            levelMark.sprite = data.SpriteMarks[1];
 
             // Clones start at 1, with the template standing for position 0, giving
             // LocationLevelCount marks.
@@ -37,9 +40,9 @@ namespace HitMasters3D.Component
                 childTransform!.anchoredPosition = new Vector2((posOffset * levelMarkNum) / 100, 0f);
                 var image = childTransform.GetComponent<LevelMark>().Image;
 
-                // Sprite names must parse as integers; a mark counts as reached when the current
-                // level is at or past that number.
-                if (data.CurrentLevel >= int.Parse(image.sprite.name.Normalize()))
+                // A mark counts as reached when the current level's place in its location is at or
+                // past the mark's place.
+                if (data.CurrentLevel % data.LocationLevelCount >= levelMarkNum)
                 {
                     // SpriteMarks needs two entries: index 1 for reached, index 0 for not reached.
                     image.sprite = data.SpriteMarks[1];

@@ -1,4 +1,5 @@
 using Construction_Main;
+using Controller.Player;
 using HitMasters3D.Gameplay.LevelStages;
 using HitMasters3D.Input.InputHandlersStrategy;
 using HitMasters3D.Presenter;
@@ -56,11 +57,11 @@ namespace HitMasters3D.Input
         }
 
         /// <summary>
-        /// A tap throws at the point under the pointer.
+        /// A tap throws at the point under the pointer, unless input is view-only (after a lose).
         /// </summary>
         private void OnPointerDownFirstTime(PointerEventData eventData)
         {
-            if (_throwingSystem == null)
+            if (_throwingSystem == null || PlayerControlController.Instance.Mode == PlayerControlMode.ViewInput)
                 return;
 
             _throwingSystem.Aim(eventData.position);

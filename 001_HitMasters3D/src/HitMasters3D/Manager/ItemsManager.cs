@@ -48,12 +48,15 @@ namespace HitMasters3D.Manager
             // otherwise a disabled or destroyed instance would still receive level events.
             LevelStatesManager.LoadNextLevel += OnLoadNextLevel;
             LevelStatesManager.Win += OnLevelWin;
+            // Every unlock (the shop's, a gift's) is saved at once.
+            foreach (var item in weaponItems) item.OnLockChanged += SaveData;
         }
 
         private void OnDisable()
         {
             LevelStatesManager.LoadNextLevel -= OnLoadNextLevel;
             LevelStatesManager.Win -= OnLevelWin;
+            foreach (var item in weaponItems) item.OnLockChanged -= SaveData;
         }
 
         public static bool GiftProgressFilled()
@@ -138,6 +141,8 @@ namespace HitMasters3D.Manager
             // NextGiftUnlockLevel.
             SaveManager.Settings.UIsData.GiftData.ShowRewardAfterLevel =
                 SaveManager.Settings.Level == SaveManager.Settings.NextGiftUnlockLevel;
+            // With every item unlocked there is no gift to give.
+            if (!GiftItemExists) SaveManager.Settings.UIsData.GiftData.ShowRewardAfterLevel = false;
             Debug.Log($"SaveManager.Settings.Level = {SaveManager.Settings.Level}");
             if (SaveManager.Settings.UIsData.GiftData.ShowRewardAfterLevel) GiftItem.GiftProgress++;
         }
@@ -163,6 +168,7 @@ namespace HitMasters3D.Manager
             // Every item is written, since the order of the records tells the items apart.
             WeaponItemDataSerializationArray data = new WeaponItemDataSerializationArray(
                     SaveManager.Settings.WeaponItemsData.ToArray());
+            Directory.CreateDirectory(Application.persistentDataPath);
             File.WriteAllText(GetFilePath(), JsonConvert.SerializeObject(data));
         }
 

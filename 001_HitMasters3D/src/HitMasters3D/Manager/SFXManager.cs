@@ -21,7 +21,10 @@ namespace HitMasters3D.Manager
         [SerializeField] private AudioClip[] footStepClips;
         [SerializeField] private float pauseBetweenClips;
         [SerializeField] private float multiplier;
-        private static int Active { get; set; }
+        /// <summary>
+        /// The saved sound state; sound is on (1) until the player turns it off.
+        /// </summary>
+        private static int Active { get => PlayerPrefs.GetInt(key, 1); set => PlayerPrefs.SetInt(key, value); }
         public bool IsActive { get; private set; }
         public bool FootStepsPlaying { get; private set; } = false;
 
@@ -30,6 +33,7 @@ namespace HitMasters3D.Manager
             _audioSource = GetComponent<AudioSource>();
 
             Instance = SingletonExtension.Singleton(Instance, gameObject);
+            SetActiveState(Active == 1);
         }
 
         /// <summary>
@@ -94,6 +98,9 @@ namespace HitMasters3D.Manager
         public void SetActiveState(bool value)
         {
             IsActive = value;
+            Active = value ? 1 : 0;
+            // Sound off silences every clip of this source.
+            _audioSource.volume = value ? 1f : 0f;
         }
     }
 }

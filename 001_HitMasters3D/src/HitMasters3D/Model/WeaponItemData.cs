@@ -47,7 +47,7 @@ namespace HitMasters3D.Model
         public int adsWatchAmountToUnlock;
         public int adsWatchedAmount;
 
-        [field: SerializeField] public AssetReference ModelAsset { get; private set; }
+        [field: SerializeField] public AssetReference ModelAsset { get; private set; } = new AssetReference();
 
         // The callers' names for the serialized fields above, whose names keep the saved values.
         public int ID => GetInstanceID();

@@ -89,8 +89,10 @@ namespace HitMasters3D.Presenter
 
         public override void UnblockAllButtons()
         {
-            unlockRandomRVButton.interactable = true;
-            unlockRandomWithMoneyButton.interactable = true;
+            if (IsUnlocking) return;
+            unlockRandomRVButton.interactable = CanUnlockRandomItem();
+            unlockRandomWithMoneyButton.interactable =
+                CanUnlockRandomItem() && _playerInventoryService.Coins >= _data.BoostPriceInCoins;
         }
     }
 }

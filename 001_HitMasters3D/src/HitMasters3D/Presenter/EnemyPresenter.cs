@@ -191,7 +191,14 @@ namespace HitMasters3D.Presenter
 
         public void DeactivateAimHelpers() => SetActiveAimHelpersFollowingParent(false);
 
-        private void Died() => Kill();
+        /// <summary>
+        /// A body already dead (or removed) is only pushed: it dies, and scores, once.
+        /// </summary>
+        private void Died()
+        {
+            if (!IsDestroying)
+                Kill();
+        }
 
         public void Response(Vector3 forceDirection)
         {
@@ -228,6 +235,8 @@ namespace HitMasters3D.Presenter
 
         public override void Activate()
         {
+            Activated = true;
+
             SetActiveAimHelpersFollowingParent(false);
 
             FinishTriggerChecker trigger = GetComponent<FinishTriggerChecker>();

@@ -89,7 +89,9 @@ namespace HitMasters3D.Presenter
 
         public override void UnblockAllButtons()
         {
-            unlockRandomWithMoneyButton.interactable = true;
+            if (IsUnlocking) return;
+            unlockRandomWithMoneyButton.interactable =
+                CanUnlockRandomItem() && _playerInventoryService.Coins >= _data.UnlockPriceInCoins;
             earnMoneyRVButton.interactable = true;
         }
     }

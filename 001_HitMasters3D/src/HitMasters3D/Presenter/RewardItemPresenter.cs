@@ -31,6 +31,7 @@ namespace HitMasters3D.Presenter
         /// </summary>
         protected override void OnUnlocked()
         {
+            base.OnUnlocked();
             rewardingLevelMarkRoot.gameObject.SetActive(false);
         }
     }

@@ -34,6 +34,11 @@ namespace HitMasters3D.Presenter
         protected MaxSdkService _maxSdkService;
         protected IEventProvider _eventBus;
 
+        /// <summary>
+        /// True while a random unlock runs; the tab's buttons stay blocked until it ends.
+        /// </summary>
+        protected bool IsUnlocking { get; private set; }
+
         private void Awake()
         {
             bgImage = GetComponent<Image>();
@@ -48,6 +53,8 @@ namespace HitMasters3D.Presenter
 
         protected virtual void OnDisable()
         {
+            // Disabling stops the unlock's coroutine.
+            IsUnlocking = false;
             ClearGrid();
         }
 
@@ -103,6 +110,7 @@ namespace HitMasters3D.Presenter
                 Where(item => item.IsLocked).
                 ToList();
 
+            IsUnlocking = true;
             Random random = new Random();
             items = items.OrderBy(item => random.Next()).ToList();
             // There must be at least one locked item. With none, Next(0) returns 0 and items[0]
@@ -113,6 +121,8 @@ namespace HitMasters3D.Presenter
                 // highlight sequence does not decide it.
                 var item = items[new System.Random().Next(items.Count)];
                 item.Unlock();
+                IsUnlocking = false;
+                UnblockAllButtons();
             }));
         }
         

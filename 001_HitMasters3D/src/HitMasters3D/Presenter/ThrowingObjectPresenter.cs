@@ -56,8 +56,8 @@ namespace HitMasters3D.Presenter
                 _rigidbody.velocity = _direction * _speed;
 
                 // Half extents are 0.5 times the multiplier on each axis (0.47 after Start, 0.5
-                // once the spin branch has run), probing 0.1 units ahead each physics step.
-                if (Physics.BoxCast(_transform.position,Vector3.one / 2 * boxCastScaleMultiplier, _direction, out _rayHit, Quaternion.identity, .1f))
+                // once the spin branch has run), probing the step's travel ahead, at least 0.1 units.
+                if (Physics.BoxCast(_transform.position,Vector3.one / 2 * boxCastScaleMultiplier, _direction, out _rayHit, Quaternion.identity, Mathf.Max(.1f, _speed * Time.fixedDeltaTime)))
                 {
                     _rigidbody.position = _rayHit.point;
                     HandleCollision(_rayHit.collider, new[] { _rayHit.point });

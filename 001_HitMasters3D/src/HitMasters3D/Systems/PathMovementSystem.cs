@@ -14,6 +14,16 @@ namespace HitMasters3D.Systems
         public float Speed { get; private set; }
 
         /// <summary>
+        /// Standing at a stop point until Continue is called.
+        /// </summary>
+        public bool IsStopped => _movementStopped;
+
+        /// <summary>
+        /// The last waypoint is reached: the movement has stopped for good.
+        /// </summary>
+        public bool IsFinished => _currentPointIndex >= _path.m_Waypoints.Length - 1;
+
+        /// <summary>
         /// PathUnits counts waypoints, so 1.5 lies halfway between the second and third waypoints
         /// rather than 1.5 world units along.
         /// </summary>
@@ -47,7 +57,7 @@ namespace HitMasters3D.Systems
         }
 
         /// <summary>
-        /// Moves on until a stop point is reached; there the movement stays stopped.
+        /// Moves on until a stop point is reached; there the movement stays stopped until Continue.
         /// </summary>
         public void UpdateLocal(float deltaTime)
         {
@@ -61,6 +71,15 @@ namespace HitMasters3D.Systems
             }
 
             Move(deltaTime, _speedMultiplier);
+        }
+
+        /// <summary>
+        /// Leaves the stop point: the next UpdateLocal raises MovementStarted and moves on.
+        /// </summary>
+        public void Continue()
+        {
+            _movementStopped = false;
+            _movementStarted = false;
         }
 
         private void StopMovement(PathWayPointInfo pointInfo)
@@ -102,6 +121,12 @@ namespace HitMasters3D.Systems
                     StopMovement(pointInfo);
                     return;
                 }
+            }
+
+            if (IsFinished)
+            {
+                _movementStopped = true;
+                MovementStopped?.Invoke();
             }
         }
 

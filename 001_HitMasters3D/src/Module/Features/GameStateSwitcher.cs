@@ -4,7 +4,8 @@ using Module.Shared;
 namespace Module.Features
 {
     /// <summary>
-    /// Switches the level's outcome through LevelStatesManager: Gold is a win.
+    /// Switches the level's outcome through LevelStatesManager: Gold is a win, and stays the
+    /// outcome while the next level loads.
     /// </summary>
     public class GameStateSwitcher
     {
@@ -12,7 +13,7 @@ namespace Module.Features
         {
             public GameStateType CurrentGameState => LevelStatesManager.State switch
             {
-                LevelState.Win => GameStateType.Gold,
+                LevelState.Win or LevelState.LoadNextLevel => GameStateType.Gold,
                 LevelState.Lose => GameStateType.Lose,
                 _ => GameStateType.None
             };

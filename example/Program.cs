@@ -1,0 +1,115 @@
+// The start: loads the boot scene as the engine would, then plays one short session through the
+// game's own code, feeding touches and running frames; each step is printed.
+using System;
+using System.IO;
+using System.Linq;
+using HitMasters3D.Input;
+using HitMasters3D.Manager;
+using HitMasters3D.Presenter;
+using Module.Ui;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+namespace Example
+{
+    public static class Program
+    {
+        private const int LoadFrames = 1200;
+
+        public static int Main()
+        {
+            // A fresh device: the session starts at level 1 with no money.
+            Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "game-start", Guid.NewGuid().ToString("N"));
+            PlayerPrefs.DeleteAll();
+            Scenes.Register();
+
+            Step("Boot: loading the boot scene");
+            SceneManager.LoadScene(Scenes.Boot);
+            float shownProgress = -1f;
+            ScenesLoader.Instance.SceneLoadingAsyncProgressChanged += (operation, progress) =>
+            {
+                if (progress - shownProgress < 0.3f && progress < 1f) return;
+                shownProgress = progress;
+                Step($"Loading page: {progress:P0}");
+            };
+            EconomicSystem.MoneyAmountChanged += amount => Step($"Money: {amount}");
+
+            WaitForLevel("Stage_1");
+            Step($"Control screen waits for the first touch: {Screens.IsScreenActive(ModuleScreenKey.PlayerControl)}");
+            Step($"Main menu: money {Text<MainMenuScreen>(ModuleScreenKey.MainMenu, "moneyAmountText")}");
+
+            ThrowAtEnemies();
+            Expect(Host.RunUntil(() => LevelStatesManager.State == LevelState.LoadNextLevel, 600), "the level is won");
+            Step("Level won: the next level loads");
+
+            WaitForLevel("Stage_2");
+            Touch(new Vector2(Screen.width / 2f, Screen.height / 2f));
+            Step($"Level {Text<InGameScreen>(ModuleScreenKey.Ingame, "progressBarLvlNum")} begins; the enemies come");
+            Expect(Host.RunUntil(() => Screens.IsScreenActive(ModuleScreenKey.LoseMenu), 3000), "the player is killed");
+            Step($"Lose screen: level {Text<LoseScreen>(ModuleScreenKey.LoseMenu, "levelNumText")}");
+
+            var lose = Screens.GetActiveScreen<LoseScreen>(ModuleScreenKey.LoseMenu);
+            var restart = Host.Get<Button>(lose, "restartButton");
+            Expect(Host.RunUntil(() => restart.gameObject.activeSelf, 600), "the countdown ends");
+            Step("Countdown over: restart shows; restart");
+            Host.Click(restart.gameObject);
+            WaitForLevel("Stage_2");
+            Step("Level restarted");
+
+            Step("Session over");
+            return 0;
+        }
+
+        private static UiScreenManager Screens => UiScreenManager.Instance;
+
+        private static void Step(string text) => Console.WriteLine("== " + text);
+
+        private static void Expect(bool done, string what)
+        {
+            if (!done)
+                throw new InvalidOperationException("The session stopped: " + what + " did not happen.");
+        }
+
+        private static string Text<T>(string key, string field) where T : AnimatedScreen =>
+            Host.Get<Text>(Screens.GetActiveScreen<T>(key), field).text;
+
+        private static void WaitForLevel(string scene)
+        {
+            Expect(Host.RunUntil(() => SceneManager.GetActiveScene().name == scene && !Screens.IsScreenActive(ModuleScreenKey.Loading), LoadFrames, realTime: true), scene + " loads");
+            Host.Frames(2);
+            Step($"{scene} loaded: level {SaveManager.Settings.Level}");
+        }
+
+        /// <summary>
+        /// A tap on the control screen's touch pad at a screen point.
+        /// </summary>
+        private static void Touch(Vector2 position)
+        {
+            var pad = Host.Get<TouchPad>(Screens.GetActiveScreen<PlayerControlScreen>(ModuleScreenKey.PlayerControl), "touchpad");
+            Host.PointerDown(pad.gameObject, position);
+            Host.PointerUp(pad.gameObject, position);
+        }
+
+        /// <summary>
+        /// Taps at each standing enemy until every one is down.
+        /// </summary>
+        private static void ThrowAtEnemies()
+        {
+            for (int taps = 0; taps < 60; taps++)
+            {
+                var enemy = UnityEngine.Object.FindObjectsOfType<EnemyPresenter>().FirstOrDefault(e => !e.IsDestroying);
+                if (enemy == null || (taps > 0 && LevelStatesManager.State != LevelState.Begin))
+                    return;
+
+                var target = Camera.main.WorldToScreenPoint(enemy.SensitivePart.position);
+                Touch(new Vector2(target.x, target.y));
+                if (taps == 0)
+                    Step($"First touch: level {Text<InGameScreen>(ModuleScreenKey.Ingame, "progressBarLvlNum")} begins");
+                Host.Frames(40);
+                Step($"Throw at {enemy.name}: health {enemy.HealthSystem.Health}{(enemy.IsDestroying ? ", killed" : "")}");
+            }
+            throw new InvalidOperationException("The session stopped: the enemies were not killed.");
+        }
+    }
+}
