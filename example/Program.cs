@@ -3,9 +3,11 @@
 using System;
 using System.IO;
 using System.Linq;
+using HitMasters3D;
 using HitMasters3D.Input;
 using HitMasters3D.Manager;
 using HitMasters3D.Presenter;
+using HitMasters3D.Model;
 using Module.Ui;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -35,10 +37,18 @@ namespace Example
             };
             EconomicSystem.MoneyAmountChanged += amount => Step($"Money: {amount}");
 
+            PlatformsManager.PlatformCleared += () => Step("Platform cleared");
+            LevelStatesManager.Win += () => Step("Level won");
+
             WaitForLevel("Stage_1");
             Step($"Control screen waits for the first touch: {Screens.IsScreenActive(ModuleScreenKey.PlayerControl)}");
-            Step($"Main menu: money {Text<MainMenuScreen>(ModuleScreenKey.MainMenu, "moneyAmountText")}");
+            Step($"Main menu: money {Text<MainMenuScreen>(ModuleScreenKey.MainMenu, "moneyAmountText")}, map at level {Host.Get<Text>(Host.Get<HitMasters3D.Component.MapProgressComponent>(Screens.GetActiveScreen<MainMenuScreen>(ModuleScreenKey.MainMenu), "mapProgressComponent"), "currentLevelNumText").text}");
 
+            VisitShop();
+            WaitForLevel("Stage_1");
+
+            GameEventsManager.Instance.Explosion += explosible => Step("Barrel explodes");
+            ThrowAtBarrel();
             ThrowAtEnemies();
             Expect(Host.RunUntil(() => LevelStatesManager.State == LevelState.LoadNextLevel, 600), "the level is won");
             Step("Level won: the next level loads");
@@ -59,6 +69,27 @@ namespace Example
 
             Step("Session over");
             return 0;
+        }
+
+        /// <summary>
+        /// The main menu's shop button opens the shop scene: a random common weapon is bought with
+        /// money, then the exit button leads back to the level.
+        /// </summary>
+        private static void VisitShop()
+        {
+            Host.Click(Host.Get<Button>(Screens.GetActiveScreen<MainMenuScreen>(ModuleScreenKey.MainMenu), "shopButton").gameObject);
+            var tab = UnityEngine.Object.FindObjectOfType<CommonTabPresenter>();
+            var buy = Host.Get<Button>(tab, "unlockRandomWithMoneyButton");
+            Expect(Host.RunUntil(() => buy.interactable, 120), "the shop opens");
+            Step($"Shop: money {EconomicSystem.MoneyAmount}, a random common weapon costs {Host.Get<Text>(tab, "unlockRandomWithMoneyAmountText").text}");
+            int unlocked = SaveManager.Settings.WeaponItemsData.Count(item => item.IsUnlocked);
+            Host.Click(buy.gameObject);
+            Expect(Host.RunUntil(() => SaveManager.Settings.WeaponItemsData.Count(item => item.IsUnlocked) > unlocked, 300), "a weapon unlocks");
+            var bought = SaveManager.Settings.WeaponItemsData.Last(item => item.IsUnlocked);
+            var prices = HitMasters3D.Service.Context.GetService<HitMasters3D.Service.ModelController>();
+            Step($"Bought: {bought.name}; money {EconomicSystem.MoneyAmount}, the next one costs {prices.GetData(HitMasters3D.Repository.LevelEventHandlerProvider.LevelManager.WeaponBoostData.AssetGuid).PurchasePrice}");
+            Host.Click(UnityEngine.Object.FindObjectOfType<ExitButton>().gameObject);
+            Step("Shop exit: back to the level");
         }
 
         private static UiScreenManager Screens => UiScreenManager.Instance;
@@ -92,6 +123,31 @@ namespace Example
         }
 
         /// <summary>
+        /// The screen point to tap so that the knife, thrown from the mount point toward the aim
+        /// point (the thrower's camera depth along the pointer's ray), passes through the target.
+        /// </summary>
+        private static Vector2 AimAt(Vector3 target)
+        {
+            var camera = Camera.main.transform;
+            var mount = GameManager.Instance.PlayerPresenter.ThrowingSystem.MountPoint.position;
+            var direction = (target - mount).normalized;
+            float depth = Host.Get<ThrowingObjectData>(GameManager.Instance.PlayerPresenter, "throwingObject").cameraFarFlipPlane;
+            float along = (depth - Vector3.Dot(mount - camera.position, camera.forward)) / Vector3.Dot(direction, camera.forward);
+            var point = Camera.main.WorldToScreenPoint(mount + direction * along);
+            return new Vector2(point.x, point.y);
+        }
+
+        /// <summary>
+        /// The first touch begins the level and throws at the barrel beside the first enemies.
+        /// </summary>
+        private static void ThrowAtBarrel()
+        {
+            Touch(AimAt(UnityEngine.Object.FindObjectOfType<BarrelPresenter>().transform.position));
+            Step($"First touch: level {Text<InGameScreen>(ModuleScreenKey.Ingame, "progressBarLvlNum")} begins; a knife flies at the barrel");
+            Host.Frames(60);
+        }
+
+        /// <summary>
         /// Taps at each standing enemy until every one is down.
         /// </summary>
         private static void ThrowAtEnemies()
@@ -99,15 +155,13 @@ namespace Example
             for (int taps = 0; taps < 60; taps++)
             {
                 var enemy = UnityEngine.Object.FindObjectsOfType<EnemyPresenter>().FirstOrDefault(e => !e.IsDestroying);
-                if (enemy == null || (taps > 0 && LevelStatesManager.State != LevelState.Begin))
+                if (enemy == null || LevelStatesManager.State != LevelState.Begin)
                     return;
 
-                var target = Camera.main.WorldToScreenPoint(enemy.SensitivePart.position);
-                Touch(new Vector2(target.x, target.y));
-                if (taps == 0)
-                    Step($"First touch: level {Text<InGameScreen>(ModuleScreenKey.Ingame, "progressBarLvlNum")} begins");
-                Host.Frames(40);
-                Step($"Throw at {enemy.name}: health {enemy.HealthSystem.Health}{(enemy.IsDestroying ? ", killed" : "")}");
+                Touch(AimAt(enemy.SensitivePart.position));
+                string name = enemy.name;
+                Host.Frames(80);
+                Step($"Throw at {name}: health {enemy.HealthSystem.Health}{(enemy.IsDestroying ? ", killed" : "")}");
             }
             throw new InvalidOperationException("The session stopped: the enemies were not killed.");
         }

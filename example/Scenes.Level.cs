@@ -130,11 +130,15 @@ namespace Example
         {
             var player = Character<PlayerPresenter>("Player", at, 10, BodyPart.Person.Character,
                 ("Hips", BodyPart.Type.Body, new Vector3(0f, 1f, 0f)), ("Head", BodyPart.Type.Head, new Vector3(0f, 1.7f, 0f)));
+            // The stand-in has no floor: the player's parts are held where the ground would hold them.
+            foreach (var body in player.GetComponentsInChildren<Rigidbody>())
+                if (body.GetComponent<BodyPart>() != null)
+                    body.constraints = RigidbodyConstraints.FreezePosition;
             Child(player, "PlayerCameraTarget").AddComponent<PlayerCameraTargetPresenter>();
             var mount = Child(player, "MountPoint");
             mount.transform.localPosition = new Vector3(0.3f, 1.5f, 0.5f);
             Host.Set(player, "mountPoint", mount.transform);
-            Host.Set(player, "throwingObject", new ThrowingObjectData { throwingObject = KnifePrefab, movementSpeed = 20f, rotationSpeed = 720f, cameraFarFlipPlane = 15f, reloadingRate = 0.3f });
+            Host.Set(player, "throwingObject", new ThrowingObjectData { throwingObject = KnifePrefab, movementSpeed = 20f, rotationSpeed = 720f, cameraFarFlipPlane = 60f, reloadingRate = 0.3f });
             if (path != null)
                 Host.Set(player.gameObject.AddComponent<Movement>(), "path", path);
             return player;
@@ -197,7 +201,7 @@ namespace Example
             Host.Set(platform, "money", money);
             Host.Set(platform, "length", 10);
             foreach (var x in enemiesX)
-                Enemy(platform.transform, new Vector3(x, 0f, z));
+                Enemy(platform.transform, new Vector3(x, 0f, z)).name = $"Enemy at ({x}, {z})";
             return platform;
         }
 
@@ -214,7 +218,7 @@ namespace Example
             {
                 platforms.Add(Platform(12f, 50, -1.5f, 1.5f));
                 var barrel = Child(platforms[0], "Barrel", typeof(BoxCollider), typeof(BarrelPresenter));
-                barrel.transform.localPosition = new Vector3(3f, 0.5f, 0f);
+                barrel.transform.localPosition = new Vector3(4f, 0.5f, 0f);
                 platforms.Add(Platform(28f, 100, 0f));
             }
             else

@@ -73,6 +73,8 @@ namespace Example
             Widget<TextMeshProUGUI>(rare, "earnMoneyRVButtonMoneyAmountText");
 
             new GameObject("ExitButton", typeof(Button), typeof(ExitButton));
+            // The player the shop previews the weapons on.
+            Player(Vector3.zero);
         }
     }
 }

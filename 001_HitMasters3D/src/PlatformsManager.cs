@@ -123,6 +123,8 @@ public class PlatformsManager : MonoBehaviour, ITickable
             platform = _passedPlatforms[0];
         }
         PlayerStats.AddMoney(platform.CurrentMoney);
+        // Paid here, so the platform leaves the list Update pays from.
+        _passedPlatforms.Remove(platform);
         platform.CustomClear();
         ProvideTargetsToCamera();
     }

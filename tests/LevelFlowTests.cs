@@ -1,0 +1,127 @@
+using System.Collections.Generic;
+using System.Linq;
+using Example;
+using Game.Services;
+using HitMasters3D;
+using HitMasters3D.Commands;
+using HitMasters3D.Manager;
+using HitMasters3D.Presenter;
+using Module.Ui;
+using Services.Saving;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// The game's spine, played through the start's scenes: boot, level load, begin, win, lose.
+    /// </summary>
+    public class LevelFlowTests : GameTest
+    {
+        private readonly List<string> _states = new List<string>();
+
+        private static UiScreenManager Screens => UiScreenManager.Instance;
+
+        /// <summary>
+        /// Boots the game and runs until the first level has loaded (the loading page takes real time).
+        /// </summary>
+        private void Boot()
+        {
+            Scenes.Register();
+            SceneManager.LoadScene(Scenes.Boot);
+            SceneStateManager.Loading += () => _states.Add("Loading");
+            SceneStateManager.Loaded += () => _states.Add("Loaded");
+            LevelStatesManager.Begin += () => _states.Add("Begin");
+            LevelStatesManager.Win += () => _states.Add("Win");
+            LevelStatesManager.LateWin += () => _states.Add("LateWin");
+            LevelStatesManager.Lose += () => _states.Add("Lose");
+            LevelStatesManager.LoadNextLevel += () => _states.Add("LoadNextLevel");
+            WaitForLevel("Stage_1");
+        }
+
+        private static void WaitForLevel(string scene)
+        {
+            Assert.True(Host.RunUntil(() => SceneManager.GetActiveScene().name == scene && !Screens.IsScreenActive(ModuleScreenKey.Loading), 1200, realTime: true));
+            Host.Frames(2);
+        }
+
+        private static void FirstTouch()
+        {
+            var pad = Host.Get<HitMasters3D.Input.TouchPad>(Screens.GetActiveScreen<PlayerControlScreen>(ModuleScreenKey.PlayerControl), "touchpad");
+            Host.PointerDown(pad.gameObject, new Vector2(540f, 1500f));
+            Host.PointerUp(pad.gameObject, new Vector2(540f, 1500f));
+            Host.Frame();
+        }
+
+        [Fact]
+        public void ALevelFromLoadToBeginToWin()
+        {
+            Boot();
+            Assert.Equal("Loading", _states.First());
+            Assert.Equal("Loaded", _states.Last());
+            Assert.True(Screens.IsScreenActive(ModuleScreenKey.PlayerControl));
+            Assert.True(Screens.IsScreenActive(ModuleScreenKey.MainMenu));
+            int begun = 0;
+            HitMasters3D.Services.Get<IEventProvider>().Subscribe<BeginLevelEvent>(() => begun++);
+
+            FirstTouch();
+            Assert.Equal(LevelState.Begin, LevelStatesManager.State);
+            Assert.Equal(1, begun);
+            Assert.Equal("1", Host.Get<UnityEngine.UI.Text>(Screens.GetActiveScreen<InGameScreen>(ModuleScreenKey.Ingame), "progressBarLvlNum").text);
+            Assert.True(Host.RunUntil(() => !Screens.IsScreenActive(ModuleScreenKey.MainMenu), 10));
+
+            // Both platforms cleared: each pays once; the level is won and the next one loads.
+            var manager = PlatformsManager.Instance;
+            manager.ClearActiveOrNextPlatformTargets();
+            Host.Frames(5);
+            Assert.Equal(50, EconomicSystem.MoneyAmount);
+            Assert.False(Global().Config.IsPlayerWinState);
+            manager.ClearActiveOrNextPlatformTargets();
+            Assert.True(Host.RunUntil(() => LevelStatesManager.State == LevelState.LoadNextLevel, 30));
+            Host.Frames(5);
+            Assert.Equal(150, EconomicSystem.MoneyAmount);
+            // LateWin is raised after Win; its first listener, the game manager, moves on to the next level.
+            Assert.Contains("Begin,Win,LoadNextLevel,Loading,Loading,LateWin", string.Join(",", _states));
+            Assert.Equal(150, SavingSystem.LoadGameData().adRevenue);
+            Assert.Equal(2, SaveManager.Settings.Level);
+
+            WaitForLevel("Stage_2");
+            Assert.Equal((int)SceneState.Stage_2, DataManager.Data.Player.CurrentScene);
+            Assert.Empty(Errors);
+        }
+
+        private static HitMasters3D.Configs.Global Global() => HitMasters3D.Configs.Global.Instance;
+
+        [Fact]
+        public void ALose_SlowsTimeUntilTheLoseScreen_NoThanksRestarts()
+        {
+            Boot();
+            FirstTouch();
+            int noThanks = 0;
+            HitMasters3D.Services.Get<IEventProvider>().Subscribe<OnLoseScreenNoThanksButtonClickedEvent>(() => noThanks++);
+
+            var player = GameManager.Instance.PlayerPresenter;
+            player.ProcessBecomingUnmovable(BodyPart.Type.Head, BodyPart.Person.Character);
+            Assert.Equal(0.3f, Time.timeScale);
+            Assert.Equal(0.006f, Time.fixedDeltaTime, 4);
+
+            // The fail state turns the level lost: normal time again, view-only input, lose screen.
+            Host.Frames(2);
+            Assert.Equal(LevelState.Lose, LevelStatesManager.State);
+            Assert.Equal(1f, Time.timeScale);
+            Assert.Equal(0.02f, Time.fixedDeltaTime, 4);
+            Assert.Equal(Controller.Player.PlayerControlMode.ViewInput, Controller.Player.PlayerControlController.Instance.Mode);
+            Assert.True(Host.RunUntil(() => Screens.IsScreenActive(ModuleScreenKey.LoseMenu), 10));
+            Assert.Single(_states, state => state == "Lose");
+
+            var lose = Screens.GetActiveScreen<LoseScreen>(ModuleScreenKey.LoseMenu);
+            Host.Click(Host.Get<UnityEngine.UI.Button>(lose, "noThanksButton").gameObject);
+            Assert.Equal(1, noThanks);
+            Assert.True(Host.RunUntil(() => GameManager.Instance.PlayerPresenter != player && GameManager.Instance.PlayerPresenter != null, 120));
+            Assert.False(GameManager.Instance.PlayerPresenter.IsDead);
+            Assert.Equal("Stage_1", SceneManager.GetActiveScene().name);
+            Assert.Empty(Errors);
+        }
+    }
+}
