@@ -31,9 +31,10 @@ namespace Example
             float shownProgress = -1f;
             ScenesLoader.Instance.SceneLoadingAsyncProgressChanged += (operation, progress) =>
             {
-                if (progress - shownProgress < 0.3f && progress < 1f) return;
+                if (progress == shownProgress || (progress > shownProgress && progress - shownProgress < 0.3f && progress < 1f)) return;
                 shownProgress = progress;
-                Step($"Loading page: {progress:P0}");
+                var page = Screens.GetActiveScreen<LoadingPageScreen>(ModuleScreenKey.Loading);
+                Step($"Loading {progress:P0}; loading page shown: {page != null}");
             };
             EconomicSystem.MoneyAmountChanged += amount => Step($"Money: {amount}");
 

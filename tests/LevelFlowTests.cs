@@ -94,6 +94,101 @@ namespace Tests
         private static HitMasters3D.Configs.Global Global() => HitMasters3D.Configs.Global.Instance;
 
         [Fact]
+        public void PlatformsCountTheirTargets_TheNearestUnder100IsActive_AndPayOnce()
+        {
+            PlatformPresenter near = null, far = null;
+            int cleared = 0;
+            PlatformsManager.PlatformCleared += () => cleared++;
+            Host.Build(() =>
+            {
+                new GameObject("Global").AddComponent<HitMasters3D.Configs.Global>();
+                new GameObject("GameManager").AddComponent<GameManager>();
+                var player = Scenes.Player(Vector3.zero);
+                near = Scenes.Platform(50f, 30, -1f, 1f);
+                far = Scenes.Platform(150f, 70, 0f);
+                var manager = new GameObject("PlatformsManager").AddComponent<PlatformsManager>();
+                Host.Set(manager, "platforms", new List<PlatformPresenter> { far, near });
+                Host.Set(manager, "platformsTestInEditor", new List<PlatformPresenter>());
+                Host.Set(manager, "playerPresenter", player);
+                new GameObject("TouchPad").AddComponent<HitMasters3D.Input.TouchPad>();
+                Host.Set(new GameObject("Root").AddComponent<Root>(), "playerPresenter", player);
+            });
+            Host.Frames(2);
+            var platforms = PlatformsManager.Instance;
+            Assert.Same(near, platforms.ActivePlatform);
+            Assert.Equal(2, near.TargetsAmount);
+            Assert.Equal(2, near.AcceptableTargetsAmount);
+            Assert.Equal(1, far.TargetsAmount);
+
+            // A target more than 8 units behind the player is no longer counted.
+            var enemy = near.Targets[0].Transform;
+            enemy.position = new Vector3(-1f, 0f, -9f);
+            Host.Frame();
+            Assert.Equal(1, near.TargetsAmount);
+
+            foreach (var target in near.Targets)
+                ((CharacterPresenter)target).Kill();
+            Host.Frames(3);
+            Assert.Equal(30, EconomicSystem.MoneyAmount);
+            Assert.Equal(1, cleared);
+            Assert.Null(platforms.ActivePlatform);
+            Assert.False(near.gameObject.activeSelf);
+
+            // The far platform is the next one: cleared and paid here, not again by Update.
+            platforms.ClearActiveOrNextPlatformTargets();
+            Host.Frames(3);
+            Assert.Equal(100, EconomicSystem.MoneyAmount);
+            Assert.True(platforms.IsCleared);
+        }
+
+        [Fact]
+        public void TheLoaderReportsProgressAndLoadedOnceTheLoadIsDone()
+        {
+            var progress = new List<float>();
+            int loaded = 0;
+            Host.RegisterScene(Scenes.Boot, 0, () =>
+            {
+                var root = new GameObject("Game", typeof(DontDestroyOnLoadRootSdk));
+                Host.Set(Scenes.Child(root, "ScenesLoader").AddComponent<ScenesLoader>(), "sceneNames", new List<string>(Scenes.SceneNames));
+                Scenes.Child(root, "SceneStateManager", typeof(SceneStateManager));
+            });
+            Host.RegisterScene("Stage_1", (int)SceneState.Stage_1, () => new GameObject("Level"));
+            SceneManager.LoadScene(Scenes.Boot);
+            ScenesLoader.Instance.SceneLoadingAsyncProgressChanged += (operation, value) => progress.Add(value);
+            SceneStateManager.Loaded += () => loaded++;
+
+            Assert.True(Host.RunUntil(() => SceneManager.GetActiveScene().name == "Stage_1", 30));
+            Host.Frames(10);
+            Assert.Equal(progress.OrderBy(value => value), progress);
+            Assert.Equal(1f, progress.Last());
+            // The engine's sceneLoaded and the loader's SceneLoaded map to Loaded, and Update once more.
+            Assert.Equal(3, loaded);
+            Assert.Equal((int)SceneState.Stage_1, DataManager.Data.Player.CurrentScene);
+        }
+
+        [Fact]
+        public void AKillSlowsTimeFor2RealSeconds_ANewKillRestartsThem()
+        {
+            Host.Build(() =>
+            {
+                new GameObject("Global").AddComponent<HitMasters3D.Configs.Global>();
+                new GameObject("GameEventsManager").AddComponent<GameEventsManager>();
+            });
+            Host.Frame();
+            var events = HitMasters3D.Services.Get<IEventProvider>();
+            events.RaiseEvent(new OnSceneLoadedEvent());
+            events.RaiseEvent(new OnPlayerKilledEvent());
+            Host.Frames(90, 1f / 60f);
+            Assert.Equal(0.3f, Time.timeScale);
+            events.RaiseEvent(new OnPlayerKilledEvent());
+            Host.Frames(90, 1f / 60f);
+            Assert.Equal(0.3f, Time.timeScale);
+            Host.Frames(40, 1f / 60f);
+            Assert.Equal(1f, Time.timeScale);
+            Assert.Equal(0.02f, Time.fixedDeltaTime, 4);
+        }
+
+        [Fact]
         public void ALose_SlowsTimeUntilTheLoseScreen_NoThanksRestarts()
         {
             Boot();

@@ -104,6 +104,7 @@ public class UIManager : MonoBehaviour
         EconomicSystem.MoneyAmountChanged += ShowMoneyAmount;
         LoseScreen.ContinueButtonClicked += OnLoseScreenContinue;
         LoseScreen.NoThanksButtonClicked += OnLoseScreenNoThanks;
+        ScenesLoader.Instance.SceneLoadingAsync += ShowLoadingPage;
         ShowMoneyAmount(EconomicSystem.MoneyAmount);
     }
 
@@ -114,7 +115,14 @@ public class UIManager : MonoBehaviour
         EconomicSystem.MoneyAmountChanged -= ShowMoneyAmount;
         LoseScreen.ContinueButtonClicked -= OnLoseScreenContinue;
         LoseScreen.NoThanksButtonClicked -= OnLoseScreenNoThanks;
+        if (ScenesLoader.Instance)
+            ScenesLoader.Instance.SceneLoadingAsync -= ShowLoadingPage;
     }
+
+    /// <summary>
+    /// The loading page follows the load and lets the scene in once it is ready.
+    /// </summary>
+    private void ShowLoadingPage(AsyncOperation operation) => Screens.ShowScreen(ModuleScreenKey.Loading, operation);
 
     private void RaiseLevelRestart() => OnLevelRestart?.Invoke();
 

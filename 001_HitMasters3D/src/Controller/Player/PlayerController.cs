@@ -24,6 +24,7 @@ namespace Controller.Player
         {
             GameManager.HardModePlayerHealth = GameManager.MaxPlayerHealth;
             player.ResmobilizeMovement();
+            PlayerControlController.Instance.Mode = PlayerControlMode.Control;
         }
     }
 }

@@ -122,6 +122,9 @@ namespace HitMasters3D.Manager
             if (buildIndex != 0)
                 PlayerController.Instance.OnLevelBegin();
 
+            // Input throws again; a lost level left it view-only.
+            PlayerControlController.Instance.Mode = PlayerControlMode.Control;
+
             // Active and boss levels hand control to the joystick. Other levels set the player
             // running.
             if (_localLevelIndexService.IsActiveLevel())
