@@ -55,6 +55,13 @@ namespace Tests
         }
 
         [Fact]
+        public void TheStartPlaysItsSessionToTheEnd()
+        {
+            Assert.Equal(0, Program.Main());
+            Assert.Empty(Errors);
+        }
+
+        [Fact]
         public void ALevelFromLoadToBeginToWin()
         {
             Boot();
