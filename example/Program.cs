@@ -21,8 +21,10 @@ namespace Example
 
         public static int Main()
         {
-            // A fresh device: the session starts at level 1 with no money.
-            Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "game-start", Guid.NewGuid().ToString("N"));
+            // A fresh device: the session starts at level 1 with no money and no saved items.
+            Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "game-start");
+            if (Directory.Exists(Application.persistentDataPath))
+                Directory.Delete(Application.persistentDataPath, true);
             PlayerPrefs.DeleteAll();
             Scenes.Register();
 

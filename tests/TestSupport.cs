@@ -34,6 +34,7 @@ namespace Tests
         {
             Application.logMessageReceived -= OnLog;
             Host.Reset();
+            Directory.Delete(Application.persistentDataPath, true);
         }
     }
 }
