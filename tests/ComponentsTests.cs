@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Cinemachine;
 using Controller.Player;
+using Example;
 using HitMasters3D;
 using HitMasters3D.Component;
 using HitMasters3D.Configs;
@@ -32,16 +33,6 @@ namespace Tests
             public bool IsDestroying => Down;
             public void Activate() { }
             public void Remove() { }
-        }
-
-        private static CinemachinePath Path(Vector3 at, params float[] zs)
-        {
-            var info = new GameObject("Path").AddComponent<WayPointsCinemachinePathExtraInfo>();
-            var path = info.GetComponent<CinemachinePath>();
-            path.transform.position = at;
-            path.m_Waypoints = zs.Select(z => new CinemachinePath.Waypoint { position = new Vector3(0f, 0f, z) }).ToArray();
-            Host.Set(info, "displayList", path.m_Waypoints.Select(w => new PathWayPointInfo(w)).ToList());
-            return path;
         }
 
         private static PathWayPointInfo Info(CinemachinePath path, int index) =>
@@ -209,7 +200,8 @@ namespace Tests
         [Fact]
         public void ClosestStopPoint_IsTheNearestWaypointsInfo_InWorldSpace()
         {
-            var path = Path(new Vector3(5f, 0f, 0f), 0f, 10f, 20f);
+            var path = Scenes.Path(20f, 10f);
+            path.transform.position = new Vector3(5f, 0f, 0f);
             var extra = path.GetComponent<WayPointsCinemachinePathExtraInfo>();
 
             Assert.Same(Info(path, 1), extra.GetClosestStopPointInWorldSpace(new Vector3(5f, 3f, 14f)));
@@ -226,10 +218,10 @@ namespace Tests
             PlatformsManager manager = null;
             Host.Build(() =>
             {
-                path = Path(Vector3.zero, 0f, 10f, 20f, 30f);
+                path = Scenes.Path(30f, 10f, 20f);  // stops at 10 and 20
+                Info(path, 1).stop = false;          // 10 speeds up instead
                 Info(path, 1).speedUp = true;
                 Info(path, 1).speedMultiplier = 2f;
-                Info(path, 2).stop = true;
                 var platform = new GameObject("Platform").AddComponent<PlatformPresenter>();
                 target = new GameObject("Enemy").AddComponent<StandingTarget>();
                 target.transform.SetParent(platform.transform);

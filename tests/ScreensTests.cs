@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using HitMasters3D;
+using Example;
 using HitMasters3D.Component;
 using HitMasters3D.Input;
 using HitMasters3D.Manager;
@@ -19,35 +19,11 @@ namespace Tests
 {
     public class ScreensTests : GameTest
     {
-        // The builder: a widget on a child set as the owner's field; a screen prefab; the assets at
-        // their paths and the boot scene's UiScreenManager.
-        static T W<T>(Component owner, string field) where T : Component
-        {
-            var child = new GameObject(field);
-            child.transform.SetParent(owner.transform, false);
-            var widget = child.AddComponent<T>();
-            Host.Set(owner, field, widget);
-            return widget;
-        }
+        // The start's screen prefabs (its assets; scenes the tests register replace its own), the
+        // assets at their paths and the boot scene's UiScreenManager.
+        public ScreensTests() => Scenes.Register();
 
-        static T Make<T>(Action<T> widgets = null) where T : AnimatedScreen
-        {
-            var root = Host.Prefab(typeof(T).Name);
-            var canvas = root.AddComponent<Canvas>();
-            root.AddComponent<CanvasGroup>();
-            var animator = root.AddComponent<Animator>();
-            var show = ScriptableObject.CreateInstance<ShowState>();
-            var hide = ScriptableObject.CreateInstance<HideState>();
-            animator.AddState(AnimationKeys.Screen.Show, 0f, show);
-            animator.AddState(AnimationKeys.Screen.Hide, 0f, hide);
-            var screen = root.AddComponent<T>();
-            Host.Set(screen, "mainAnimator", animator);
-            Host.Set(screen, "mainCanvas", canvas);
-            Host.Set(screen, "showStates", new List<ShowState> { show });
-            Host.Set(screen, "hideStates", new List<HideState> { hide });
-            widgets?.Invoke(screen);
-            return screen;
-        }
+        static AnimatedScreen Prefab(string key) => Scenes.ScreenPrefabs[key];
 
         static UiScreenManager Ui(params AnimatedScreen[] prefabs)
         {
@@ -67,21 +43,6 @@ namespace Tests
             });
             return ui;
         }
-
-        static LoseScreen LosePrefab() => Make<LoseScreen>(s =>
-        {
-            W<Text>(s, "levelNumText");
-            W<Image>(s, "timerImage");
-            foreach (var b in new[] { "restartButton", "continueButton", "noThanksButton" })
-                W<Button>(s, b).gameObject.SetActive(false);
-        });
-
-        static SettingsDialog SettingsPrefab() => Make<SettingsDialog>(s =>
-        {
-            W<Button>(s, "closeButton");
-            W<Toggle>(s, "audioToggle");
-            W<Toggle>(s, "hapticToggle");
-        });
 
         static void Ads(bool continueAfterLose = true)
         {
@@ -107,7 +68,7 @@ namespace Tests
         [Fact]
         public void InGameScreen_ShowsLevelAndFill_DestroyedAtHideEnd()
         {
-            var ui = Ui(Make<InGameScreen>(s => { W<Image>(s, "lvlProgressFillBar"); W<Text>(s, "progressBarLvlNum"); }));
+            var ui = Ui(Prefab(ModuleScreenKey.Ingame));
             Assert.Same(ui, UiScreenManager.Instance);
             Assert.NotNull(EventSystem.current);
 
@@ -130,7 +91,7 @@ namespace Tests
         [Fact]
         public void ActiveScreenIsReused_ItsCallbacksFireOnce()
         {
-            var ui = Ui(Make<PlayerControlScreen>(s => W<TouchPad>(s, "touchpad")));
+            var ui = Ui(Prefab(ModuleScreenKey.PlayerControl));
             int showBegin = 0, showEnd = 0, showBeginEvent = 0, hideEndEvent = 0;
             var screen = ui.ShowScreen(ModuleScreenKey.PlayerControl, null);
             screen.SetShowBeginCallback(_ => showBegin++);
@@ -153,12 +114,7 @@ namespace Tests
         [Fact]
         public void Dialog_ShowsItsSettings_CloseHides()
         {
-            var ui = Ui(Make<DialogScreen>(s =>
-            {
-                W<Button>(s, "closeButton");
-                W<TextMeshProUGUI>(s, "headerText");
-                W<TextMeshProUGUI>(s, "bodyText");
-            }));
+            var ui = Ui(Prefab(ModuleScreenKey.Dialog));
             var dialog = ui.ShowDialogScreen(default);
             Assert.Equal("Head", Host.Get<TMP_Text>(dialog, "headerText").text);
             Assert.Equal("Body", Host.Get<TMP_Text>(dialog, "bodyText").text);
@@ -174,7 +130,7 @@ namespace Tests
         {
             var main = new GameObject("Canvas") { tag = "MainCanvas" };
             new GameObject("Hud").transform.SetParent(main.transform);
-            var screen = Ui(Make<LoadingScreen>()).ShowScreen(ModuleScreenKey.Loading, null);
+            var screen = Ui(Scenes.Screen<LoadingScreen>(_ => { })).ShowScreen(ModuleScreenKey.Loading, null);
             Assert.Same(main.transform, screen.transform.parent);
             Assert.Equal(1, screen.transform.GetSiblingIndex());
         }
@@ -209,7 +165,7 @@ namespace Tests
         {
             int loads = 0;
             Host.RegisterScene("Level", 1, () => loads++);
-            var ui = Ui(Make<LoadingPageScreen>(s => W<Slider>(s, "progressSlider")));
+            var ui = Ui(Prefab(ModuleScreenKey.Loading));
             var operation = SceneManager.LoadSceneAsync("Level");
             var screen = ui.ShowScreen(ModuleScreenKey.Loading, operation);
             var slider = Host.Get<Slider>(screen, "progressSlider");
@@ -225,7 +181,7 @@ namespace Tests
         public void LoseScreen_WithAd_ContinueAndNoThanks_UntilCountdownEnds()
         {
             Ads();
-            var ui = Ui(LosePrefab());
+            var ui = Ui(Prefab(ModuleScreenKey.LoseMenu));
             var screen = ui.ShowScreen(ModuleScreenKey.LoseMenu, new LoseScreenData(7));
             bool Shown(string button) => Host.Get<Button>(screen, button).gameObject.activeSelf;
             Assert.Equal("7", Host.Get<Text>(screen, "levelNumText").text);
@@ -253,7 +209,7 @@ namespace Tests
             SceneManager.LoadScene("Level");
             Ads(continueAfterLose: false);
             Loader();
-            var ui = Ui(LosePrefab());
+            var ui = Ui(Prefab(ModuleScreenKey.LoseMenu));
             var screen = ui.ShowScreen(ModuleScreenKey.LoseMenu, new LoseScreenData(2));
             Assert.False(Host.Get<Button>(screen, "continueButton").gameObject.activeSelf);
 
@@ -274,17 +230,7 @@ namespace Tests
             names[(int)SceneState.Shop] = "Shop";
             Host.RegisterScene("Shop", (int)SceneState.Shop, () => { });
             Loader(names);
-            var ui = Ui(SettingsPrefab(), Make<MainMenuScreen>(s =>
-            {
-                W<Text>(s, "moneyAmountText");
-                W<Button>(s, "settingsButton");
-                W<Button>(s, "shopButton");
-                var map = W<MapProgressComponent>(s, "mapProgressComponent");
-                W<Text>(map, "currentLevelNumText");
-                new GameObject("Mark", typeof(LevelMark)).transform.SetParent(W<RectTransform>(map, "levelsRoot"), false);
-                W<Image>(map, "currentLocationImage");
-                W<Image>(map, "nextLocationImage");
-            }));
+            var ui = Ui(Prefab(ModuleScreenKey.Settings), Prefab(ModuleScreenKey.MainMenu));
             var sprites = new[] { new Sprite("A"), new Sprite("B") };
             var screen = ui.ShowScreen(ModuleScreenKey.MainMenu, new MainMenuScreenData(120, new MapProgressData(2, 3, sprites, sprites)));
             Assert.Equal("120", Host.Get<Text>(screen, "moneyAmountText").text);
@@ -302,7 +248,7 @@ namespace Tests
             SoundAndHaptics();
             SFXManager.Instance.SetActiveState(true);
             HapticManager.Instance.SetActiveState(false);
-            var ui = Ui(SettingsPrefab());
+            var ui = Ui(Prefab(ModuleScreenKey.Settings));
             var screen = ui.ShowScreen(ModuleScreenKey.Settings, null);
             var audio = Host.Get<Toggle>(screen, "audioToggle");
             var haptic = Host.Get<Toggle>(screen, "hapticToggle");
@@ -320,7 +266,7 @@ namespace Tests
         [Fact]
         public void PlayerControl_FirstTouchGoesToCurrentData()
         {
-            var ui = Ui(Make<PlayerControlScreen>(s => W<TouchPad>(s, "touchpad")));
+            var ui = Ui(Prefab(ModuleScreenKey.PlayerControl));
             var touches = new List<string>();
             PlayerControlScreenData Data(string name)
             {
@@ -344,7 +290,7 @@ namespace Tests
             var gift = ScriptableObject.CreateInstance<WeaponItemData>();
             gift.giftProgress = 50;
             Host.Build(() => Host.Set(new GameObject("Items").AddComponent<ItemsManager>(), "weaponItems", new[] { gift }));
-            var ui = Ui(Make<RewardScreen>(s => { W<Button>(s, "getRewardButton"); W<Button>(s, "loseRewardButton"); }));
+            var ui = Ui(Prefab(ModuleScreenKey.RewardMenu));
 
             Click(ui.ShowScreen(ModuleScreenKey.RewardMenu, null), "loseRewardButton");
             Assert.Equal(0, gift.GiftProgress);
@@ -359,12 +305,7 @@ namespace Tests
         [Fact]
         public void RewardItemDemonstration_ShowsItem_PlaysEffect()
         {
-            var ui = Ui(Make<RewardItemDemonstrationScreen>(s =>
-            {
-                W<Animator>(s, "animator");
-                W<ParticleSystem>(s, "vfx");
-                W<RectTransform>(s, "itemParent");
-            }));
+            var ui = Ui(Prefab(ModuleScreenKey.RewardItemDemonstrationMenu));
             var screen = ui.ShowScreen(ModuleScreenKey.RewardItemDemonstrationMenu, new RewardItemDemonstrationData(Host.Prefab("Knife")));
             Assert.Equal("Knife(Clone)", Host.Get<RectTransform>(screen, "itemParent").GetChild(0).name);
             Assert.True(Host.Get<ParticleSystem>(screen, "vfx").isPlaying);

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using Example;
 using Game.Services;
 using HitMasters3D.Manager;
 using HitMasters3D.Model;
@@ -8,7 +9,6 @@ using HitMasters3D.Presenter;
 using HitMasters3D.Repository;
 using HitMasters3D.Service;
 using Module.MarketingSDK;
-using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -151,29 +151,6 @@ namespace Tests
         private CommonTabPresenter _tab;
         private Button _rvButton, _moneyButton;
 
-        private static GameObject Child(GameObject parent, string name)
-        {
-            var child = new GameObject(name);
-            child.transform.SetParent(parent.transform, false);
-            return child;
-        }
-
-        private static T Widget<T>(Component owner, string field) where T : Component
-        {
-            var widget = Child(owner.gameObject, field).AddComponent<T>();
-            Host.Set(owner, field, widget);
-            return widget;
-        }
-
-        private static T ItemPrefab<T>() where T : ItemPresenter
-        {
-            var item = Host.Prefab(typeof(T).Name).AddComponent<T>();
-            Widget<Image>(item, "defaultBackgroundImage");
-            Widget<Image>(item, "itemImage");
-            Widget<Image>(item, "selectedBackgroundImage");
-            return item;
-        }
-
         /// <summary>
         /// The boot's items, then the shop scene with its common tab; runs until the tab has opened.
         /// </summary>
@@ -181,26 +158,16 @@ namespace Tests
         {
             BootItems(items);
             Context.Register<IEventProvider>(new EventProvider());
-            var prefab = ItemPrefab<ItemPresenter>();
-            var reward = ItemPrefab<RewardItemPresenter>();
-            Widget<RectTransform>(reward, "rewardingLevelMarkRoot");
-            Widget<TextMeshProUGUI>(reward, "rewardingLevelNumMarkText");
             Host.Build(() =>
             {
                 var shop = new GameObject("ShopManager").AddComponent<ShopManager>();
                 Host.Set(shop, "shopData", new ShopData { shop = new Shop {
                     common = new Common { purchaseStartPrice = 1000, purchaseIncreaseFactor = 100 },
                     rare = new Rare { adRevenue = 500, purchaseStartPrice = 3000, purchaseIncreaseFactor = 100 } } });
-                var tab = new GameObject("CommonTab");
-                tab.AddComponent<OpenReceivingScreenPanel>();
-                _tab = tab.AddComponent<CommonTabPresenter>();
-                var grid = Widget<GridLayoutGroup>(_tab, "grid");
-                Child(grid.gameObject, "Content");
-                Host.Set(_tab, "itemPresenter", prefab);
-                Host.Set(_tab, "rewardItemPresenter", reward);
-                _rvButton = Widget<Button>(_tab, "unlockRandomRVButton");
-                _moneyButton = Widget<Button>(_tab, "unlockRandomWithMoneyButton");
-                Widget<Text>(_tab, "unlockRandomWithMoneyAmountText");
+                _tab = Scenes.Tab<CommonTabPresenter>("CommonTab", WeaponItemData.RarityType.Common);
+                _rvButton = Scenes.Widget<Button>(_tab, "unlockRandomRVButton");
+                _moneyButton = Scenes.Widget<Button>(_tab, "unlockRandomWithMoneyButton");
+                Scenes.Widget<Text>(_tab, "unlockRandomWithMoneyAmountText");
             });
             Host.Frame();
             Assert.False(_moneyButton.interactable);   // blocked until the tab's panel has opened
@@ -245,8 +212,11 @@ namespace Tests
         [Fact]
         public void CommonTabUnlocksRandomItemForRewardedVideo()
         {
-            var network = new GameObject("Ads").AddComponent<FakeAdNetwork>();
+            var network = new GameObject("Ads").AddComponent<AdsStandIn>();
             network.gameObject.AddComponent<AdsManager>();
+            network.Deinitialize();     // no video loaded
+            int shown = 0;
+            network.OnAdShowedEvent += _ => shown++;
             var items = Items(2);
             foreach (var item in items)
             {
@@ -260,9 +230,9 @@ namespace Tests
             Assert.Equal(0, Unlocked());
             Assert.True(_rvButton.interactable);
 
-            network.Available = true;
+            network.LoadMediatorAds(AdType.RewardedVideo);
             Host.Click(_rvButton.gameObject);
-            Assert.Equal(1, network.Shown);
+            Assert.Equal(1, shown);
             Assert.True(Host.RunUntil(() => Unlocked() == 1, 120));
             Host.Frame();
             Assert.True(_rvButton.interactable);
@@ -271,34 +241,6 @@ namespace Tests
             Assert.Equal("Logo", Host.Get<Image>(tile, "itemImage").sprite.name);
             Assert.Equal(99999, EconomicSystem.MoneyAmount);
             Assert.Empty(Errors);
-        }
-
-        /// <summary>
-        /// An ad network whose rewarded video pays and closes as soon as it shows.
-        /// </summary>
-        private class FakeAdNetwork : MonoBehaviour, IAdsImplementation
-        {
-            public bool Available;
-            public int Shown;
-            public event Action<AdType> OnAdShowedEvent;
-            public event Action<AdType> OnAdHidedEvent;
-            public event Action<AdType> OnAdShowFailedEvent { add { } remove { } }
-            public event Action<AdType> OnAdAvailabilityChangedEvent { add { } remove { } }
-            public event Action<string> OnShouldGiveRewardEvent;
-
-            public bool IsAdAvailable(AdType adType) => Available;
-            public void Initialize(Action callback) => callback();
-            public void Deinitialize() { }
-            public void LoadMediatorAds(AdType adType) { }
-            public void HideMediatorAds(AdType adType) { }
-
-            public void ShowMediatorAds(AdType adType, string placement)
-            {
-                Shown++;
-                OnAdShowedEvent?.Invoke(adType);
-                OnShouldGiveRewardEvent?.Invoke(placement);
-                OnAdHidedEvent?.Invoke(adType);
-            }
         }
     }
 }

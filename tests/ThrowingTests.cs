@@ -43,26 +43,10 @@ namespace Tests
             Dispose();
         }
 
-        // The knife prefab: a rigidbody without gravity, a small box, stuckPoint and rotationPoint children.
-        private static ThrowingObjectPresenter KnifePrefab()
-        {
-            var knife = Host.Prefab("Knife");
-            knife.AddComponent<Rigidbody>().useGravity = false;
-            knife.AddComponent<BoxCollider>().size = Vector3.one * 0.2f;
-            var stuck = new GameObject("stuckPoint").transform;
-            stuck.SetParent(knife.transform);
-            var rotation = new GameObject("rotationPoint").transform;
-            rotation.SetParent(stuck);
-            var presenter = knife.AddComponent<ThrowingObjectPresenter>();
-            Host.Set(presenter, "stuckPoint", stuck);
-            Host.Set(presenter, "rotationPoint", rotation);
-            return presenter;
-        }
-
         private ThrowingSystem Thrower(float reloadingRate = 0.5f) =>
             new ThrowingSystem(new ThrowingObjectData
             {
-                throwingObject = KnifePrefab(), movementSpeed = 10f, cameraFarFlipPlane = 15f, reloadingRate = reloadingRate
+                throwingObject = Example.Scenes.Knife(), movementSpeed = 10f, cameraFarFlipPlane = 15f, reloadingRate = reloadingRate
             }, _mount);
 
         private static BodyPart Part(string name, Vector3 position, List<Vector3> hits)
