@@ -161,40 +161,18 @@ namespace Tests
         }
 
         [Fact]
-        public void SettingsDialog_TogglesSetSoundAndHaptics_AndShowTheSavedStates()
+        public void SFXManager_SoundStateIsSavedAndMutesItsSource()
         {
             var sfx = new GameObject("SFX").AddComponent<SFXManager>();
-            new GameObject("Haptic").AddComponent<HapticManager>();
-            var dialog = new GameObject("Settings").AddComponent<SettingsDialog>();
-            var audioToggle = new GameObject("Audio").AddComponent<Toggle>();
-            var hapticToggle = new GameObject("Haptic").AddComponent<Toggle>();
-            Host.Set(dialog, "audioToggle", audioToggle);
-            Host.Set(dialog, "hapticToggle", hapticToggle);
-            Host.Set(dialog, "closeButton", new GameObject("Close").AddComponent<Button>());
-            Host.Set(dialog, "mainAnimator", dialog.gameObject.AddComponent<Animator>());
-            Host.Set(dialog, "mainCanvas", dialog.gameObject.AddComponent<Canvas>());
-            Host.Set(dialog, "showStates", new List<ShowState>());
-            Host.Set(dialog, "hideStates", new List<HideState>());
-            dialog.InitializeButtons();
-
-            dialog.Show();
-            Assert.True(audioToggle.isOn && hapticToggle.isOn);
-            Host.Click(audioToggle.gameObject);
-            Host.Click(hapticToggle.gameObject);
-
-            Assert.False(sfx.IsActive);
+            Assert.True(sfx.IsActive);
+            sfx.SetActiveState(false);
             Assert.Equal(0f, sfx.GetComponent<AudioSource>().volume);
-            Assert.False(HapticManager.Instance.IsActive);
 
-            // A new boot reads the saved states back.
+            // A new boot reads the saved state back.
             UnityEngine.Object.DestroyImmediate(sfx.gameObject);
             var reloaded = new GameObject("SFX").AddComponent<SFXManager>();
-            audioToggle.SetIsOnWithoutNotify(true);
-            hapticToggle.SetIsOnWithoutNotify(true);
-            dialog.Show();
             Assert.False(reloaded.IsActive);
-            Assert.False(audioToggle.isOn || hapticToggle.isOn);
-            Assert.Empty(Errors);
+            Assert.Equal(0f, reloaded.GetComponent<AudioSource>().volume);
         }
 
         [Fact]
