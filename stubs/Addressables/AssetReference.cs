@@ -7,7 +7,5 @@ namespace UnityEngine.AddressableAssets;
 public class AssetReference
 {
     [SerializeField] string m_AssetGUID = "";
-    public AssetReference() { }
-    public AssetReference(string guid) => m_AssetGUID = guid ?? "";
     public virtual string AssetGUID => m_AssetGUID;
 }

@@ -11,14 +11,13 @@ public abstract class CinemachinePathBase : MonoBehaviour
     internal abstract int Count { get; }
     internal abstract Vector3 Local(int i);
 
-    public virtual float MinPos => 0f;
-    public virtual float MaxPos => Math.Max(0, Count - 1);
+    float MaxPos => Math.Max(0, Count - 1);
     Vector3 World(int i) => transform.TransformPoint(Local(i));
 
     public virtual Vector3 EvaluatePosition(float pos)
     {
         if (Count == 0) return transform.position;
-        pos = Mathf.Clamp(pos, MinPos, MaxPos);
+        pos = Mathf.Clamp(pos, 0f, MaxPos);
         int i = Math.Min((int)Math.Floor(pos), Count - 1);
         if (i >= Count - 1) return World(Count - 1);
         return Vector3.Lerp(World(i), World(i + 1), pos - i);
@@ -45,10 +44,10 @@ public abstract class CinemachinePathBase : MonoBehaviour
     // The path position nearest p, searching segments startSegment ± searchRadius (all if searchRadius < 0).
     public virtual float FindClosestPoint(Vector3 p, int startSegment, int searchRadius, int stepsPerSegment)
     {
-        if (Count < 2) return MinPos;
+        if (Count < 2) return 0f;
         int from = 0, to = Count - 2;
         if (searchRadius >= 0) { from = Math.Max(0, startSegment - searchRadius); to = Math.Min(Count - 2, startSegment + searchRadius); }
-        float best = MinPos, bestD = float.MaxValue;
+        float best = 0f, bestD = float.MaxValue;
         for (int i = from; i <= to; i++)
         {
             Vector3 a = World(i), b = World(i + 1), ab = b - a;
@@ -66,8 +65,6 @@ public class CinemachinePath : CinemachinePathBase
     public struct Waypoint
     {
         public Vector3 position;
-        public Vector3 tangent;
-        public float roll;
     }
     public Waypoint[] m_Waypoints = new Waypoint[0];
     internal override int Count => m_Waypoints?.Length ?? 0;
@@ -80,7 +77,6 @@ public class CinemachineSmoothPath : CinemachinePathBase
     public struct Waypoint
     {
         public Vector3 position;
-        public float roll;
     }
     public Waypoint[] m_Waypoints = new Waypoint[0];
     internal override int Count => m_Waypoints?.Length ?? 0;

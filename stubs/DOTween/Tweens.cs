@@ -4,20 +4,7 @@ using UnityEngine;
 
 namespace DG.Tweening;
 
-public abstract class Tween
-{
-    internal bool m_Killed, m_Complete;
-    // Stops the tween; with complete, first jumps to its end value.
-    public void Kill(bool complete = false)
-    {
-        if (m_Killed) return;
-        if (complete && !m_Complete) Apply(1f);
-        m_Killed = true;
-    }
-    internal abstract void Apply(float eased);
-}
-
-public sealed class Tweener : Tween
+public sealed class Tweener
 {
     readonly Transform m_Target;
     readonly Action<Transform, float> m_Apply;
@@ -27,28 +14,22 @@ public sealed class Tweener : Tween
     internal Tweener(Transform target, float duration, Action<Transform, float> apply)
     {
         m_Target = target; m_Duration = duration; m_Apply = apply;
-        if (duration <= 0f) { Apply(1f); m_Complete = true; return; }
+        if (duration <= 0f) { Apply(1f); return; }
         Host.AddTicker(Tick);
     }
-    internal override void Apply(float t) { if (m_Target) m_Apply(m_Target, t); }
+    void Apply(float t) { if (m_Target) m_Apply(m_Target, t); }
     bool Tick()
     {
-        if (m_Killed || !m_Target) return false;
+        if (!m_Target) return false;
         m_Elapsed += Time.deltaTime;
         float t = Mathf.Clamp01(m_Elapsed / m_Duration);
         Apply(t * (2f - t));
-        if (t >= 1f) m_Complete = true;
-        return !m_Complete;
+        return t < 1f;
     }
 }
 
 public static class ShortcutExtensions
 {
-    public static Tweener DOMove(this Transform target, Vector3 endValue, float duration)
-    {
-        var from = target.position;
-        return new Tweener(target, duration, (t, k) => t.position = Vector3.Lerp(from, endValue, k));
-    }
     public static Tweener DOLocalMove(this Transform target, Vector3 endValue, float duration)
     {
         var from = target.localPosition;

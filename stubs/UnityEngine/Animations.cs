@@ -13,8 +13,6 @@ public class ParentConstraint : Behaviour
 {
     readonly List<ConstraintSource> m_Sources = new();
     public bool constraintActive { get; set; }
-    public float weight { get; set; } = 1f;
-    public int sourceCount => m_Sources.Count;
     public int AddSource(ConstraintSource source) { m_Sources.Add(source); return m_Sources.Count - 1; }
 }
 
@@ -22,14 +20,12 @@ public class LookAtConstraint : Behaviour
 {
     readonly List<ConstraintSource> m_Sources = new();
     public bool constraintActive { get; set; }
-    public float weight { get; set; } = 1f;
-    public int sourceCount => m_Sources.Count;
     public int AddSource(ConstraintSource source) { m_Sources.Add(source); return m_Sources.Count - 1; }
     public void RemoveSource(int index) => m_Sources.RemoveAt(index);
 
     void LateUpdate()
     {
-        if (!constraintActive || weight <= 0f) return;
+        if (!constraintActive) return;
         Vector3 sum = Vector3.zero; float total = 0f;
         foreach (var s in m_Sources)
             if (s.sourceTransform != null && s.weight > 0f) { sum += s.sourceTransform.position * s.weight; total += s.weight; }

@@ -5,14 +5,9 @@ using System.Text;
 
 namespace UnityEngine;
 
-public enum AnimatorUpdateMode { Normal = 0, AnimatePhysics = 1, UnscaledTime = 2 }
+public enum AnimatorUpdateMode { Normal = 0, UnscaledTime = 2 }
 
-public struct AnimatorStateInfo
-{
-    public int shortNameHash { get; internal set; }
-    public float normalizedTime { get; internal set; }
-    public float length { get; internal set; }
-}
+public struct AnimatorStateInfo { }
 
 public abstract class StateMachineBehaviour : ScriptableObject
 {
@@ -33,7 +28,6 @@ public class Animator : Behaviour
     float m_Time;
 
     [field: SerializeField] public AnimatorUpdateMode updateMode { get; set; }
-    [field: SerializeField] public float speed { get; set; } = 1f;
 
     // Host-side setup: a state entered by the trigger of its name, left after length seconds.
     public void AddState(string name, float length, params StateMachineBehaviour[] behaviours) =>
@@ -48,41 +42,25 @@ public class Animator : Behaviour
 
     public void SetTrigger(string name) => SetTrigger(StringToHash(name));
     public void SetTrigger(int id) { if (!m_Triggers.Contains(id)) m_Triggers.Add(id); }
-    public void ResetTrigger(string name) => ResetTrigger(StringToHash(name));
-    public void ResetTrigger(int id) => m_Triggers.Remove(id);
-    public void SetBool(string name, bool value) => m_Params[StringToHash(name)] = value;
     public void SetBool(int id, bool value) => m_Params[id] = value;
-    public bool GetBool(string name) => GetBool(StringToHash(name));
-    public bool GetBool(int id) => m_Params.TryGetValue(id, out var v) && v is bool b && b;
     public void SetInteger(string name, int value) => m_Params[StringToHash(name)] = value;
-    public void SetInteger(int id, int value) => m_Params[id] = value;
-    public int GetInteger(string name) => GetInteger(StringToHash(name));
-    public int GetInteger(int id) => m_Params.TryGetValue(id, out var v) && v is int i ? i : 0;
     public void SetFloat(string name, float value) => m_Params[StringToHash(name)] = value;
-    public void SetFloat(int id, float value) => m_Params[id] = value;
-    public float GetFloat(string name) => GetFloat(StringToHash(name));
-    public float GetFloat(int id) => m_Params.TryGetValue(id, out var v) && v is float f ? f : 0f;
 
     internal override IEnumerable<Object> OwnedObjects()
     {
         foreach (var s in m_States) foreach (var b in s.behaviours) yield return b;
     }
 
-    AnimatorStateInfo Info(State s) => new AnimatorStateInfo
-    {
-        shortNameHash = StringToHash(s.name), length = s.length, normalizedTime = s.length > 0 ? m_Time / s.length : 1f,
-    };
     void Call(State s, int which)
     {
-        var info = Info(s);
         foreach (var b in s.behaviours)
         {
             if (!Object.Alive(b)) continue;
             try
             {
-                if (which == 0) b.OnStateEnter(this, info, 0);
-                else if (which == 1) b.OnStateUpdate(this, info, 0);
-                else b.OnStateExit(this, info, 0);
+                if (which == 0) b.OnStateEnter(this, default, 0);
+                else if (which == 1) b.OnStateUpdate(this, default, 0);
+                else b.OnStateExit(this, default, 0);
             }
             catch (Exception e) { Messages.LogException(e); }
         }
@@ -106,7 +84,7 @@ public class Animator : Behaviour
         if (m_Current == null) return;
         var cur = m_Current;
         Call(cur, 1);
-        m_Time += (updateMode == AnimatorUpdateMode.UnscaledTime ? Time.unscaledDeltaTime : Time.deltaTime) * speed;
+        m_Time += updateMode == AnimatorUpdateMode.UnscaledTime ? Time.unscaledDeltaTime : Time.deltaTime;
         if (m_Current == cur && m_Time >= cur.length) { m_Current = null; Call(cur, 2); }
     }
 }

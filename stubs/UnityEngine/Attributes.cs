@@ -5,19 +5,14 @@ using static System.AttributeTargets;
 namespace UnityEngine;
 
 [AttributeUsage(Field)] public sealed class SerializeField : Attribute { }
-[AttributeUsage(Field)] public sealed class HideInInspector : Attribute { }
 [AttributeUsage(Field, AllowMultiple = true)] public class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
 [AttributeUsage(Field)] public class TooltipAttribute : Attribute { public TooltipAttribute(string tooltip) { } }
-[AttributeUsage(Field | Class, AllowMultiple = true)] public class SpaceAttribute : Attribute { public SpaceAttribute() { } public SpaceAttribute(float height) { } }
+[AttributeUsage(Field | Class, AllowMultiple = true)] public class SpaceAttribute : Attribute { }
 [AttributeUsage(Field)] public sealed class MinAttribute : Attribute { public MinAttribute(float min) { } }
-[AttributeUsage(Field)] public sealed class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
 [AttributeUsage(Class)] public sealed class ExecuteInEditMode : Attribute { }
-[AttributeUsage(Class)] public sealed class ExecuteAlways : Attribute { }
-[AttributeUsage(Class)] public sealed class DisallowMultipleComponent : Attribute { }
-[AttributeUsage(Class)] public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } }
 [AttributeUsage(Method, AllowMultiple = true)]
 public sealed class ContextMenu : Attribute { public ContextMenu(string itemName) { } public ContextMenu(string itemName, bool isValidateFunction) { } }
-[AttributeUsage(Class)] public sealed class CreateAssetMenuAttribute : Attribute { public string menuName { get; set; } public string fileName { get; set; } public int order { get; set; } }
+[AttributeUsage(Class)] public sealed class CreateAssetMenuAttribute : Attribute { public string menuName { get; set; } public string fileName { get; set; } }
 
 [AttributeUsage(Class)]
 public class DefaultExecutionOrder : Attribute { public int order { get; } public DefaultExecutionOrder(int order) => this.order = order; }
@@ -25,10 +20,8 @@ public class DefaultExecutionOrder : Attribute { public int order { get; } publi
 [AttributeUsage(Class, AllowMultiple = true)]
 public sealed class RequireComponent : Attribute
 {
-    internal readonly Type[] m_Types;
-    public RequireComponent(Type requiredComponent) => m_Types = new[] { requiredComponent };
-    public RequireComponent(Type requiredComponent, Type requiredComponent2) => m_Types = new[] { requiredComponent, requiredComponent2 };
-    public RequireComponent(Type requiredComponent, Type requiredComponent2, Type requiredComponent3) => m_Types = new[] { requiredComponent, requiredComponent2, requiredComponent3 };
+    internal readonly Type m_Type;
+    public RequireComponent(Type requiredComponent) => m_Type = requiredComponent;
 }
 
 public enum RuntimeInitializeLoadType { AfterSceneLoad = 0, BeforeSceneLoad = 1 }
@@ -36,6 +29,5 @@ public enum RuntimeInitializeLoadType { AfterSceneLoad = 0, BeforeSceneLoad = 1 
 public sealed class RuntimeInitializeOnLoadMethodAttribute : Attribute
 {
     public RuntimeInitializeLoadType loadType { get; }
-    public RuntimeInitializeOnLoadMethodAttribute() { }
     public RuntimeInitializeOnLoadMethodAttribute(RuntimeInitializeLoadType loadType) => this.loadType = loadType;
 }

@@ -21,7 +21,6 @@ public class Component : Object
     internal virtual IEnumerable<Object> OwnedObjects() => Array.Empty<Object>();
 
     public T GetComponent<T>() => m_GameObject.GetComponent<T>();
-    public Component GetComponent(Type type) => m_GameObject.GetComponent(type);
     public T[] GetComponents<T>() => m_GameObject.GetComponents<T>();
     public T GetComponentInChildren<T>(bool includeInactive = false) => m_GameObject.GetComponentInChildren<T>(includeInactive);
     public T[] GetComponentsInChildren<T>(bool includeInactive = false) => m_GameObject.GetComponentsInChildren<T>(includeInactive);
@@ -36,14 +35,11 @@ public class Behaviour : Component
         get => m_Enabled;
         set { Host.Enter(); if (m_Enabled == value) return; m_Enabled = value; Engine.Sync(this); }
     }
-    public bool isActiveAndEnabled => m_EnabledSent;
     internal override bool EnabledSelf => m_Enabled;
 }
 
 public class MonoBehaviour : Behaviour
 {
     public Coroutine StartCoroutine(IEnumerator routine) => Coroutines.Start(this, routine);
-    public void StopCoroutine(Coroutine routine) => Coroutines.Stop(this, routine, null);
-    public void StopCoroutine(IEnumerator routine) => Coroutines.Stop(this, null, routine);
-    public void StopAllCoroutines() => Coroutines.StopAll(this);
+    public void StopCoroutine(Coroutine routine) => Coroutines.Stop(this, routine);
 }

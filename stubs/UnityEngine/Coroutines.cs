@@ -5,24 +5,22 @@ using System.Collections.Generic;
 
 namespace UnityEngine;
 
-public class YieldInstruction { }
-public sealed class WaitForFixedUpdate : YieldInstruction { }
-public sealed class WaitForEndOfFrame : YieldInstruction { }
-public sealed class WaitForSeconds : YieldInstruction
+public sealed class WaitForFixedUpdate { }
+public sealed class WaitForEndOfFrame { }
+public sealed class WaitForSeconds
 {
     internal readonly float m_Seconds;
     public WaitForSeconds(float seconds) => m_Seconds = seconds;
 }
-public sealed class WaitForSecondsRealtime : YieldInstruction
+public sealed class WaitForSecondsRealtime
 {
     internal readonly float m_Seconds;
     public WaitForSecondsRealtime(float time) => m_Seconds = time;
 }
 
-public sealed class Coroutine : YieldInstruction
+public sealed class Coroutine
 {
     internal MonoBehaviour m_Owner;
-    internal IEnumerator m_Root;
     internal readonly Stack<IEnumerator> m_Stack = new();
     internal bool m_Done;
     internal Coroutines.Phase m_Phase;
@@ -47,17 +45,17 @@ static class Coroutines
             Debug.LogError($"Coroutine couldn't be started because the the game object '{owner.name}' is inactive!");
             return null;
         }
-        var co = new Coroutine { m_Owner = owner, m_Root = routine };
+        var co = new Coroutine { m_Owner = owner };
         co.m_Stack.Push(routine);
         s_All.Add(co);
         Step(co);
         return co;
     }
 
-    internal static void Stop(MonoBehaviour owner, Coroutine co, IEnumerator routine)
+    internal static void Stop(MonoBehaviour owner, Coroutine co)
     {
         foreach (var c in s_All)
-            if (c.m_Owner == (object)owner && (c == (object)co || (routine != null && c.m_Root == routine))) c.m_Done = true;
+            if (c.m_Owner == (object)owner && c == (object)co) c.m_Done = true;
     }
     internal static void StopAll(MonoBehaviour owner)
     {

@@ -1,7 +1,6 @@
 // Stand-in for the Unity engine: GameObject.
 using System;
 using System.Collections.Generic;
-using UnityEngine.SceneManagement;
 
 namespace UnityEngine;
 
@@ -14,7 +13,6 @@ public sealed class GameObject : Object
     internal int m_Scene;
     string m_Tag = "Untagged";
 
-    public GameObject() : this("New Game Object") { }
     public GameObject(string name) : this(name, Scenes.TargetScene()) { }
     public GameObject(string name, params Type[] components) : this(name)
     {
@@ -31,11 +29,9 @@ public sealed class GameObject : Object
     }
 
     public Transform transform => m_Transform;
-    public GameObject gameObject => this;
     public string tag { get => m_Tag; set => m_Tag = value ?? "Untagged"; }
     public bool CompareTag(string tag) => m_Tag == tag;
     public int layer { get; set; }
-    public Scene scene => new(m_Scene);
     internal bool IsAsset => m_Scene == Scenes.AssetHandle;
 
     public bool activeSelf => m_ActiveSelf;
@@ -67,14 +63,8 @@ public sealed class GameObject : Object
         }
         if (componentType == typeof(Transform)) return m_Transform;
         if (componentType == typeof(RectTransform)) return ReplaceTransform();
-        if (componentType.IsDefined(typeof(DisallowMultipleComponent), true) && GetComponent(componentType) != null)
-        {
-            Debug.LogError($"Can't add component '{componentType.Name}' to {name} because such a component is already added to the game object!");
-            return null;
-        }
         foreach (RequireComponent req in componentType.GetCustomAttributes(typeof(RequireComponent), true))
-            foreach (var rt in req.m_Types)
-                if (rt != null && !rt.IsAbstract && GetComponent(rt) == null) AddComponent(rt);
+            if (req.m_Type != null && !req.m_Type.IsAbstract && GetComponent(req.m_Type) == null) AddComponent(req.m_Type);
         return AddRaw(componentType);
     }
 

@@ -6,10 +6,7 @@ namespace UnityEngine;
 
 public class Camera : Behaviour
 {
-    [field: SerializeField] public float fieldOfView { get; set; } = 60f;
-    [field: SerializeField] public float nearClipPlane { get; set; } = 0.3f;
     [field: SerializeField] public float farClipPlane { get; set; } = 1000f;
-    public float aspect => Screen.width / (float)Screen.height;
 
     // The first enabled camera on a live active object tagged "MainCamera".
     public static Camera main
@@ -21,20 +18,22 @@ public class Camera : Behaviour
         }
     }
 
-    float TanHalf => (float)Math.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
+    // A plain perspective: a 60° vertical field of view on the screen's aspect.
+    static readonly float TanHalf = (float)Math.Tan(30f * Mathf.Deg2Rad);
+    static float Aspect => Screen.width / (float)Screen.height;
     public Vector3 WorldToScreenPoint(Vector3 position)
     {
         var t = transform;
         Vector3 l = Quaternion.Inverse(t.rotation) * (position - t.position);
         float z = Math.Abs(l.z) < 1e-6f ? 1e-6f : l.z;
-        float nx = l.x / (z * TanHalf * aspect), ny = l.y / (z * TanHalf);
+        float nx = l.x / (z * TanHalf * Aspect), ny = l.y / (z * TanHalf);
         return new Vector3((nx + 1f) * 0.5f * Screen.width, (ny + 1f) * 0.5f * Screen.height, l.z);
     }
     public Vector3 ScreenToWorldPoint(Vector3 position)
     {
         float z = position.z;
         float nx = position.x / Screen.width * 2f - 1f, ny = position.y / Screen.height * 2f - 1f;
-        var l = new Vector3(nx * z * TanHalf * aspect, ny * z * TanHalf, z);
+        var l = new Vector3(nx * z * TanHalf * Aspect, ny * z * TanHalf, z);
         return transform.position + transform.rotation * l;
     }
 }
@@ -43,7 +42,6 @@ public class AudioClip : Object
 {
     AudioClip() { }
     public AudioClip(string name) => m_Name = name;
-    public static AudioClip Create(string name) => new(name);
 }
 
 public class AudioSource : Behaviour
@@ -54,12 +52,10 @@ public class AudioSource : Behaviour
     [field: SerializeField] public AudioClip clip { get; set; }
     public float volume { get => m_Volume; set => m_Volume = Mathf.Clamp01(value); }
     [field: SerializeField] public float pitch { get; set; } = 1f;
-    [field: SerializeField] public bool loop { get; set; }
     public bool isPlaying { get; private set; }
     public void Play() { isPlaying = true; played.Add(clip); }
     public void Stop() => isPlaying = false;
     public void PlayOneShot(AudioClip clip) => played.Add(clip);
-    public void PlayOneShot(AudioClip clip, float volumeScale) => played.Add(clip);
 }
 
 public sealed class ParticleSystem : Component
@@ -81,38 +77,23 @@ public class Material : Object
 {
     Material() { }
     public Material(string name) => m_Name = name;
-    public Material(Material source) { m_Name = source.m_Name; color = source.color; }
-    [field: SerializeField] public Color color { get; set; } = Color.white;
 }
 
 public class Renderer : Component
 {
     [SerializeField] Material[] m_Materials = Array.Empty<Material>();
     [field: SerializeField] public bool enabled { get; set; } = true;
-    public Material[] sharedMaterials { get => (Material[])m_Materials.Clone(); set => m_Materials = (Material[])(value ?? Array.Empty<Material>()).Clone(); }
-    public Material[] materials { get => sharedMaterials; set => sharedMaterials = value; }
-    public Material sharedMaterial
-    {
-        get => m_Materials.Length > 0 ? m_Materials[0] : null;
-        set { if (m_Materials.Length == 0) m_Materials = new Material[1]; m_Materials[0] = value; }
-    }
-    public Material material { get => sharedMaterial; set => sharedMaterial = value; }
+    public Material[] materials { get => (Material[])m_Materials.Clone(); set => m_Materials = (Material[])(value ?? Array.Empty<Material>()).Clone(); }
 }
-public class MeshRenderer : Renderer { }
 public class SkinnedMeshRenderer : Renderer { }
-public class TrailRenderer : Renderer
-{
-    [field: SerializeField] public bool emitting { get; set; } = true;
-    public void Clear() { }
-}
+public class TrailRenderer : Renderer { }
 
 public static class Resources
 {
     internal static readonly Dictionary<string, Object> s_Assets = new();
-    public static Object Load(string path) => s_Assets.TryGetValue(path, out var a) && Object.Alive(a) ? a : null;
     public static T Load<T>(string path) where T : Object
     {
-        var a = Load(path);
+        var a = s_Assets.TryGetValue(path, out var o) && Object.Alive(o) ? o : null;
         if (a is T t) return t;
         return a is GameObject go && typeof(Component).IsAssignableFrom(typeof(T)) ? go.GetComponent(typeof(T)) as T : null;
     }

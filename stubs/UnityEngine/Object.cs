@@ -14,7 +14,6 @@ public class Object
     public string name { get => GetName(); set => SetName(value); }
     internal virtual string GetName() => m_Name ?? "";
     internal virtual void SetName(string value) => m_Name = value;
-    internal void NewId() => m_Id = ++s_NextId;
 
     public int GetInstanceID() => m_Id;
     public override int GetHashCode() => m_Id;
@@ -33,12 +32,10 @@ public class Object
     }
     public static bool operator !=(Object x, Object y) => !(x == y);
 
-    public static T Instantiate<T>(T original) where T : Object => (T)Cloner.Clone(original, null, false, null);
-    public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Cloner.Clone(original, parent, false, null);
+    public static T Instantiate<T>(T original) where T : Object => (T)Cloner.Clone(original, null, false);
+    public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Cloner.Clone(original, parent, false);
     public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object =>
-        (T)Cloner.Clone(original, parent, worldPositionStays, null);
-    public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object =>
-        (T)Cloner.Clone(original, null, false, (position, rotation));
+        (T)Cloner.Clone(original, parent, worldPositionStays);
 
     public static void Destroy(Object obj) => Engine.Destroy(obj, false);
     public static void DestroyImmediate(Object obj) => Engine.Destroy(obj, true);
@@ -61,11 +58,10 @@ public class ScriptableObject : Object
 {
     internal bool m_Enabled;
 
-    public static T CreateInstance<T>() where T : ScriptableObject => (T)CreateInstance(typeof(T));
-    public static ScriptableObject CreateInstance(Type type)
+    public static T CreateInstance<T>() where T : ScriptableObject
     {
         Host.Enter();
-        var so = (ScriptableObject)Activator.CreateInstance(type, true);
+        var so = (T)Activator.CreateInstance(typeof(T), true);
         so.Wake();
         return so;
     }

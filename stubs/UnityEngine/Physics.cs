@@ -19,19 +19,17 @@ public abstract class Collider : Component
 
 public class BoxCollider : Collider
 {
-    [field: SerializeField] public Vector3 center { get; set; }
     [field: SerializeField] public Vector3 size { get; set; } = Vector3.one;
-    public override Bounds bounds => Box(center, size);
+    public override Bounds bounds => Box(Vector3.zero, size);
 }
 
 public class SphereCollider : Collider
 {
-    [field: SerializeField] public Vector3 center { get; set; }
     [field: SerializeField] public float radius { get; set; } = 0.5f;
     internal override bool IsSphere(out Vector3 c, out float r)
     {
         var s = Abs(transform.lossyScale);
-        c = transform.TransformPoint(center); r = radius * Math.Max(s.x, Math.Max(s.y, s.z)); return true;
+        c = transform.TransformPoint(Vector3.zero); r = radius * Math.Max(s.x, Math.Max(s.y, s.z)); return true;
     }
     public override Bounds bounds { get { IsSphere(out var c, out var r); return new Bounds(c, Vector3.one * (2 * r)); } }
     public override Vector3 ClosestPoint(Vector3 p)
@@ -44,61 +42,40 @@ public class SphereCollider : Collider
 public class CapsuleCollider : Collider
 {
     [field: SerializeField] public Vector3 center { get; set; }
-    [field: SerializeField] public float radius { get; set; } = 0.5f;
     [field: SerializeField] public float height { get; set; } = 2f;
-    [field: SerializeField] public int direction { get; set; } = 1;
-    public override Bounds bounds
-    {
-        get
-        {
-            float d = 2 * radius, h = Math.Max(height, d);
-            return Box(center, direction == 0 ? new Vector3(h, d, d) : direction == 2 ? new Vector3(d, d, h) : new Vector3(d, h, d));
-        }
-    }
+    // Upright, radius 0.5.
+    public override Bounds bounds => Box(center, new Vector3(1f, Math.Max(height, 1f), 1f));
 }
 
 public struct RaycastHit
 {
     public Collider collider { get; internal set; }
     public Vector3 point { get; internal set; }
-    public Vector3 normal { get; internal set; }
     public float distance { get; internal set; }
-    public Transform transform => collider != null ? collider.transform : null;
-    public Rigidbody rigidbody => collider != null ? collider.attachedRigidbody : null;
 }
 
 public struct ContactPoint
 {
     public Vector3 point { get; internal set; }
-    public Vector3 normal { get; internal set; }
 }
 
 public class Collision
 {
     public Collider collider { get; internal set; }
-    public GameObject gameObject => collider.gameObject;
-    public Transform transform => collider.transform;
-    public Rigidbody rigidbody => collider.attachedRigidbody;
     public ContactPoint[] contacts { get; internal set; }
 }
 
 public static class Physics
 {
     public const int DefaultRaycastLayers = ~(1 << 2);
-    public static Vector3 gravity { get; set; } = new Vector3(0f, -9.81f, 0f);
+    public static Vector3 gravity => new(0f, -9.81f, 0f);
     internal static readonly HashSet<(Collider, Collider)> s_Contacts = new();
 
     internal static IEnumerable<Collider> Colliders(int layerMask) =>
         Engine.InScene<Collider>().Where(c => c.enabled && (layerMask & (1 << c.gameObject.layer)) != 0);
 
     public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) =>
-        Raycast(origin, direction, out _, maxDistance, layerMask);
-    public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
-    {
-        var hits = RaycastAll(origin, direction, maxDistance, layerMask);
-        hitInfo = hits.Length > 0 ? hits[0] : default;
-        return hits.Length > 0;
-    }
+        RaycastAll(origin, direction, maxDistance, layerMask).Length > 0;
     // All hits, nearest first (colliders the ray starts inside are not hit, as in Unity).
     public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
     {
@@ -107,10 +84,10 @@ public static class Physics
         if (dir == Vector3.zero) return hits.ToArray();
         foreach (var c in Colliders(layerMask))
         {
-            bool hit; float t; Vector3 n;
-            if (c.IsSphere(out var sc, out var r)) hit = RaySphere(origin, dir, sc, r, out t, out n);
-            else hit = RayBox(origin, dir, c.bounds, out t, out n);
-            if (hit && t <= maxDistance) hits.Add(new RaycastHit { collider = c, distance = t, point = origin + dir * t, normal = n });
+            bool hit; float t;
+            if (c.IsSphere(out var sc, out var r)) hit = RaySphere(origin, dir, sc, r, out t);
+            else hit = RayBox(origin, dir, c.bounds, out t);
+            if (hit && t <= maxDistance) hits.Add(new RaycastHit { collider = c, distance = t, point = origin + dir * t });
         }
         return hits.OrderBy(h => h.distance).ToArray();
     }
@@ -125,10 +102,10 @@ public static class Physics
         foreach (var c in Colliders(layerMask))
         {
             var b = c.bounds; b.extents += Collider.Abs(halfExtents);
-            if (RayBox(center, dir, b, out float t, out var n) && t <= maxDistance && (!any || t < hitInfo.distance))
+            if (RayBox(center, dir, b, out float t) && t <= maxDistance && (!any || t < hitInfo.distance))
             {
                 any = true;
-                hitInfo = new RaycastHit { collider = c, distance = t, normal = n, point = c.ClosestPoint(center + dir * t) };
+                hitInfo = new RaycastHit { collider = c, distance = t, point = c.ClosestPoint(center + dir * t) };
             }
         }
         return any;
@@ -137,38 +114,35 @@ public static class Physics
     public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask = ~0) =>
         Colliders(layerMask).Where(c => (c.ClosestPoint(position) - position).sqrMagnitude <= radius * radius).ToArray();
 
-    static bool RaySphere(Vector3 o, Vector3 d, Vector3 c, float r, out float t, out Vector3 n)
+    static bool RaySphere(Vector3 o, Vector3 d, Vector3 c, float r, out float t)
     {
-        t = 0; n = default;
+        t = 0;
         Vector3 m = o - c;
         float b = Vector3.Dot(m, d), cc = Vector3.Dot(m, m) - r * r;
         if (cc <= 0f) return false;
         float disc = b * b - cc;
         if (b > 0f || disc < 0f) return false;
         t = -b - (float)Math.Sqrt(disc);
-        n = (o + d * t - c).normalized;
         return true;
     }
 
     static float At(Vector3 v, int i) => i == 0 ? v.x : i == 1 ? v.y : v.z;
-    static bool RayBox(Vector3 o, Vector3 d, Bounds b, out float t, out Vector3 n)
+    static bool RayBox(Vector3 o, Vector3 d, Bounds b, out float t)
     {
-        t = 0; n = default;
+        t = 0;
         if (b.Contains(o)) return false;
-        float tmax = float.MaxValue; int axis = -1; float sign = 0;
+        float tmax = float.MaxValue; bool entered = false;
         for (int i = 0; i < 3; i++)
         {
             float oi = At(o, i), di = At(d, i), lo = At(b.min, i), hi = At(b.max, i);
             if (Math.Abs(di) < 1e-9f) { if (oi < lo || oi > hi) return false; continue; }
-            float t1 = (lo - oi) / di, t2 = (hi - oi) / di, s = -1f;
-            if (t1 > t2) { (t1, t2) = (t2, t1); s = 1f; }
-            if (t1 > t) { t = t1; axis = i; sign = s; }
+            float t1 = (lo - oi) / di, t2 = (hi - oi) / di;
+            if (t1 > t2) (t1, t2) = (t2, t1);
+            if (t1 > t) { t = t1; entered = true; }
             tmax = Math.Min(tmax, t2);
             if (t > tmax) return false;
         }
-        if (axis < 0) return false;
-        n = axis == 0 ? new Vector3(sign, 0, 0) : axis == 1 ? new Vector3(0, sign, 0) : new Vector3(0, 0, sign);
-        return true;
+        return entered;
     }
 
     internal static bool Overlap(Collider a, Collider b)
@@ -209,12 +183,8 @@ public static class Physics
         s_Contacts.UnionWith(now);
     }
 
-    static Collision Hit(Collider other, Collider self)
-    {
-        var p = other.ClosestPoint(self.bounds.center);
-        var n = (self.bounds.center - p).normalized;
-        return new Collision { collider = other, contacts = new[] { new ContactPoint { point = p, normal = n } } };
-    }
+    static Collision Hit(Collider other, Collider self) =>
+        new Collision { collider = other, contacts = new[] { new ContactPoint { point = other.ClosestPoint(self.bounds.center) } } };
 
     // Sends a physics message to the collider's object and, if elsewhere, to its rigidbody's object.
     static void Notify(Collider c, string message, object arg)

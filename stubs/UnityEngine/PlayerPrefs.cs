@@ -8,7 +8,7 @@ namespace UnityEngine;
 
 public static class PlayerPrefs
 {
-    // Values are kept as "i:5", "f:1.5" or "s:text" so that a key keeps its type across runs.
+    // Values are kept as "i:5" (type tag, then value) so that a key keeps its type across runs.
     static Dictionary<string, string> s_Values = new();
     static string s_LoadedFrom;
     static readonly object s_Lock = new();
@@ -22,11 +22,10 @@ public static class PlayerPrefs
         s_Values = File.Exists(FilePath) ? JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(FilePath)) ?? new() : new();
         return s_Values;
     }
-    static string Get(string key, char type)
+    static string Get(string key)
     {
-        lock (s_Lock) return Values().TryGetValue(key, out var v) && v[0] == type ? v.Substring(2) : null;
+        lock (s_Lock) return Values().TryGetValue(key, out var v) && v[0] == 'i' ? v.Substring(2) : null;
     }
-    static void Set(string key, char type, string value) { lock (s_Lock) { Values()[key] = type + ":" + value; Write(); } }
     static void Write()
     {
         Directory.CreateDirectory(Application.persistentDataPath);
@@ -34,16 +33,7 @@ public static class PlayerPrefs
     }
 
     public static int GetInt(string key) => GetInt(key, 0);
-    public static int GetInt(string key, int defaultValue) => Get(key, 'i') is string v ? int.Parse(v, Inv) : defaultValue;
-    public static void SetInt(string key, int value) => Set(key, 'i', value.ToString(Inv));
-    public static float GetFloat(string key) => GetFloat(key, 0f);
-    public static float GetFloat(string key, float defaultValue) => Get(key, 'f') is string v ? float.Parse(v, Inv) : defaultValue;
-    public static void SetFloat(string key, float value) => Set(key, 'f', value.ToString("R", Inv));
-    public static string GetString(string key) => GetString(key, "");
-    public static string GetString(string key, string defaultValue) => Get(key, 's') ?? defaultValue;
-    public static void SetString(string key, string value) => Set(key, 's', value ?? "");
-    public static bool HasKey(string key) { lock (s_Lock) return Values().ContainsKey(key); }
-    public static void DeleteKey(string key) { lock (s_Lock) { if (Values().Remove(key)) Write(); } }
+    public static int GetInt(string key, int defaultValue) => Get(key) is string v ? int.Parse(v, Inv) : defaultValue;
+    public static void SetInt(string key, int value) { lock (s_Lock) { Values()[key] = "i:" + value.ToString(Inv); Write(); } }
     public static void DeleteAll() { lock (s_Lock) { Values().Clear(); Write(); } }
-    public static void Save() { lock (s_Lock) Write(); }
 }

@@ -12,15 +12,8 @@ public struct Scene
 {
     readonly int m_Handle;
     internal Scene(int handle) => m_Handle = handle;
-    public int handle => m_Handle;
     public string name => Scenes.Get(m_Handle)?.name;
     public int buildIndex => Scenes.Get(m_Handle)?.buildIndex ?? -1;
-    public bool isLoaded => Scenes.Get(m_Handle)?.loaded ?? false;
-    public bool IsValid() => Scenes.Get(m_Handle) != null;
-    public static bool operator ==(Scene a, Scene b) => a.m_Handle == b.m_Handle;
-    public static bool operator !=(Scene a, Scene b) => a.m_Handle != b.m_Handle;
-    public override bool Equals(object o) => o is Scene s && s.m_Handle == m_Handle;
-    public override int GetHashCode() => m_Handle;
 }
 
 public static class SceneManager
@@ -30,25 +23,14 @@ public static class SceneManager
     static bool s_RuntimeInitDone;
 
     public static event Action<Scene, LoadSceneMode> sceneLoaded;
-    public static event Action<Scene> sceneUnloaded;
 
-    public static int sceneCount => Scenes.s_Loaded.Count;
     public static Scene GetActiveScene() { Scenes.TargetScene(); return new Scene(Scenes.s_Active.handle); }
-    public static bool SetActiveScene(Scene scene)
-    {
-        var d = Scenes.s_Loaded.FirstOrDefault(s => s.handle == scene.handle);
-        if (d == null) return false;
-        Scenes.s_Active = d; return true;
-    }
-    public static Scene GetSceneByName(string name) => new(Scenes.s_Loaded.FirstOrDefault(s => s.name == name)?.handle ?? 0);
 
-    public static void LoadScene(string sceneName) => LoadScene(sceneName, LoadSceneMode.Single);
-    public static void LoadScene(int sceneBuildIndex) => LoadScene(NameOf(sceneBuildIndex), LoadSceneMode.Single);
-    public static void LoadScene(string sceneName, LoadSceneMode mode)
+    public static void LoadScene(string sceneName)
     {
         Host.Enter();
         if (!Known(sceneName)) return;
-        var l = new Load { name = sceneName, mode = mode };
+        var l = new Load { name = sceneName, mode = LoadSceneMode.Single };
         if (Engine.s_InFrame) s_Pending.Add(l); else Run(l);
     }
     public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode = LoadSceneMode.Single)
@@ -64,9 +46,7 @@ public static class SceneManager
         });
         return l.op;
     }
-    public static AsyncOperation LoadSceneAsync(int sceneBuildIndex, LoadSceneMode mode = LoadSceneMode.Single) => LoadSceneAsync(NameOf(sceneBuildIndex), mode);
 
-    static string NameOf(int index) => Scenes.s_Registered.FirstOrDefault(p => p.Value.index == index).Key ?? $"#{index}";
     static bool Known(string name)
     {
         if (name != null && Scenes.s_Registered.ContainsKey(name)) return true;
@@ -86,9 +66,7 @@ public static class SceneManager
         {
             foreach (var go in Engine.Roots())
                 if (go.m_Scene != Scenes.AssetHandle && (Scenes.s_DontDestroy == null || go.m_Scene != Scenes.s_DontDestroy.handle)) Engine.DestroyNow(go);
-            var old = Scenes.s_Loaded.ToArray();
             Scenes.s_Loaded.Clear(); Scenes.s_Active = null;
-            foreach (var d in old) { d.loaded = false; sceneUnloaded?.Invoke(new Scene(d.handle)); }
         }
         var data = Scenes.New(l.name, index);
         Scenes.s_Loaded.Add(data);
@@ -124,7 +102,7 @@ public static class SceneManager
     internal static void Reset()
     {
         s_Pending.Clear(); s_RuntimeInitDone = false;
-        sceneLoaded = null; sceneUnloaded = null;
+        sceneLoaded = null;
         Scenes.s_Registered.Clear(); Scenes.s_Loaded.Clear();
         Scenes.s_Active = Scenes.s_Building = Scenes.s_DontDestroy = null;
     }

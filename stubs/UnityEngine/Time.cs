@@ -10,8 +10,6 @@ public static class Time
     public static float deltaTime { get; internal set; }
     public static float unscaledDeltaTime { get; internal set; }
     public static float time => (float)s_Time;
-    public static float unscaledTime => (float)s_Unscaled;
-    public static float realtimeSinceStartup => (float)s_Unscaled;
     public static float timeScale { get; set; } = 1f;
     public static float fixedDeltaTime { get; set; } = 0.02f;
     public static int frameCount { get; internal set; }
@@ -33,7 +31,7 @@ public static class Application
     internal static void Log(string message, LogType type) => logMessageReceived?.Invoke(message, "", type);
 }
 
-public enum LogType { Error, Assert, Warning, Log, Exception }
+public enum LogType { Error, Warning, Log, Exception }
 
 public static class Screen
 {

@@ -17,7 +17,6 @@ public class Transform : Component
     public Vector3 localPosition { get => m_LocalPosition; set => m_LocalPosition = value; }
     public Quaternion localRotation { get => m_LocalRotation; set => m_LocalRotation = value.Unit(); }
     public Vector3 localScale { get => m_LocalScale; set => m_LocalScale = value; }
-    public Vector3 localEulerAngles { get => m_LocalRotation.eulerAngles; set => m_LocalRotation = Quaternion.Euler(value); }
 
     public Vector3 position
     {
@@ -29,12 +28,10 @@ public class Transform : Component
         get => m_Parent != null ? m_Parent.rotation * m_LocalRotation : m_LocalRotation;
         set => m_LocalRotation = (m_Parent != null ? Quaternion.Inverse(m_Parent.rotation) * value : value).Unit();
     }
-    public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
+    public Vector3 eulerAngles => rotation.eulerAngles;
     public Vector3 lossyScale => m_Parent != null ? Vector3.Scale(m_Parent.lossyScale, m_LocalScale) : m_LocalScale;
 
     public Vector3 forward { get => rotation * Vector3.forward; set => rotation = Quaternion.LookRotation(value); }
-    public Vector3 right => rotation * Vector3.right;
-    public Vector3 up => rotation * Vector3.up;
 
     public Vector3 TransformPoint(Vector3 p)
     {
@@ -48,8 +45,6 @@ public class Transform : Component
         return new Vector3(Div(v.x, m_LocalScale.x), Div(v.y, m_LocalScale.y), Div(v.z, m_LocalScale.z));
     }
     static float Div(float a, float b) => b == 0f ? 0f : a / b;
-    public Vector3 TransformDirection(Vector3 d) => rotation * d;
-    public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
 
     public void LookAt(Transform target) => LookAt(target.position);
     public void LookAt(Vector3 worldPosition)
@@ -58,11 +53,8 @@ public class Transform : Component
         if (d != Vector3.zero) rotation = Quaternion.LookRotation(d, Vector3.up);
     }
     public void Rotate(float xAngle, float yAngle, float zAngle) => localRotation = m_LocalRotation * Quaternion.Euler(xAngle, yAngle, zAngle);
-    public void Rotate(Vector3 eulers) => Rotate(eulers.x, eulers.y, eulers.z);
-    public void Translate(Vector3 translation) => position += TransformDirection(translation);
 
     public Transform parent { get => m_Parent; set => SetParent(value, true); }
-    public Transform root { get { var t = this; while (t.m_Parent != null) t = t.m_Parent; return t; } }
     public int childCount => m_Children.Count;
     public Transform GetChild(int index)
     {
@@ -84,7 +76,7 @@ public class Transform : Component
     public bool IsChildOf(Transform p) { for (var t = this; t != null; t = t.m_Parent) if (t == (object)p) return true; return false; }
 
     public int GetSiblingIndex() => m_Parent != null ? m_Parent.m_Children.IndexOf(this) : 0;
-    public void SetSiblingIndex(int index)
+    void SetSiblingIndex(int index)
     {
         if (m_Parent == null) return;
         var l = m_Parent.m_Children; l.Remove(this); l.Insert(Math.Clamp(index, 0, l.Count), this);
@@ -119,8 +111,7 @@ public class Transform : Component
 
 public sealed class RectTransform : Transform
 {
-    [SerializeField] Vector2 m_AnchoredPosition, m_SizeDelta;
+    [SerializeField] Vector2 m_AnchoredPosition;
     internal RectTransform() { }
     public Vector2 anchoredPosition { get => m_AnchoredPosition; set => m_AnchoredPosition = value; }
-    public Vector2 sizeDelta { get => m_SizeDelta; set => m_SizeDelta = value; }
 }

@@ -9,15 +9,12 @@ namespace UnityEngine.UI;
 public abstract class Graphic : MonoBehaviour
 {
     [field: SerializeField] public virtual Color color { get; set; } = Color.white;
-    [field: SerializeField] public bool raycastTarget { get; set; } = true;
 }
 
 public class Image : Graphic
 {
-    public enum Type { Simple, Sliced, Tiled, Filled }
     [SerializeField] float m_FillAmount = 1f;
     [field: SerializeField] public Sprite sprite { get; set; }
-    [field: SerializeField] public Type type { get; set; }
     public float fillAmount { get => m_FillAmount; set => m_FillAmount = Mathf.Clamp01(value); }
 }
 
@@ -31,14 +28,8 @@ public class Text : Graphic
 public class Selectable : MonoBehaviour
 {
     [field: SerializeField] public bool interactable { get; set; } = true;
-    // Interactable, enabled and not blocked by a non-interactable CanvasGroup above it.
-    internal bool Usable()
-    {
-        if (!interactable || !isActiveAndEnabled) return false;
-        for (var t = transform; t != null; t = t.m_Parent)
-            foreach (var g in t.m_GameObject.GetComponents<CanvasGroup>()) if (g.enabled && !g.interactable) return false;
-        return true;
-    }
+    // Interactable and enabled.
+    internal bool Usable() => interactable && m_EnabledSent;
 }
 
 public class Button : Selectable, IPointerClickHandler
@@ -60,16 +51,8 @@ public class Toggle : Selectable, IPointerClickHandler
 
 public class Slider : Selectable
 {
-    [Serializable] public class SliderEvent : UnityEvent<float> { }
-    [SerializeField] float m_MinValue, m_MaxValue = 1f, m_Value;
-    [field: SerializeField] public SliderEvent onValueChanged { get; set; } = new();
-    public float minValue { get => m_MinValue; set { m_MinValue = value; this.value = m_Value; } }
-    public float maxValue { get => m_MaxValue; set { m_MaxValue = value; this.value = m_Value; } }
-    public float value
-    {
-        get => m_Value;
-        set { float v = Mathf.Clamp(value, m_MinValue, m_MaxValue); if (v == m_Value) return; m_Value = v; onValueChanged.Invoke(v); }
-    }
+    [SerializeField] float m_Value;
+    public float value { get => m_Value; set => m_Value = Mathf.Clamp01(value); }
 }
 
 public class GridLayoutGroup : MonoBehaviour { }

@@ -10,7 +10,7 @@ static class Cloner
 {
     sealed class Map : Dictionary<object, object> { public Map() : base(ReferenceEqualityComparer.Instance) { } }
 
-    internal static Object Clone(Object original, Transform parent, bool worldStays, (Vector3 pos, Quaternion rot)? pose)
+    internal static Object Clone(Object original, Transform parent, bool worldStays)
     {
         Host.Enter();
         if (!Object.Alive(original)) throw new ArgumentException("The Object you want to instantiate is null.");
@@ -38,8 +38,7 @@ static class Cloner
             foreach (var (src, dst) in pairs) { CopyFields(src, dst, map, 0); if (src is ScriptableObject) dst.m_Name = src.m_Name; }
             dstRoot.m_Name = srcRoot.name + "(Clone)";
             var t = dstRoot.m_Transform; var st = srcRoot.m_Transform;
-            if (pose is var (pos, rot)) { t.m_LocalPosition = pos; t.m_LocalRotation = rot; }
-            else if (parent == null || worldStays) { t.m_LocalPosition = st.position; t.m_LocalRotation = st.rotation; t.m_LocalScale = st.lossyScale; }
+            if (parent == null || worldStays) { t.m_LocalPosition = st.position; t.m_LocalRotation = st.rotation; t.m_LocalScale = st.lossyScale; }
             if (parent != null) t.SetParent(parent, worldStays);
         }
         finally { Engine.EndBatch(); }

@@ -14,8 +14,7 @@ public static class Host
     static readonly FrameSyncContext s_Context = new();
     static readonly List<Func<bool>> s_Tickers = new();
     static double s_FixedAcc;
-    static Vector2 s_Pointer, s_Press;
-    static readonly List<GameObject> s_Dragging = new();
+    static Vector2 s_Pointer;
 
     internal static void Enter()
     {
@@ -121,7 +120,7 @@ public static class Host
         Enter();
         Engine.Reset(); Coroutines.Reset(); s_Tickers.Clear(); s_Context.Clear(); Time.Reset(); s_FixedAcc = 0;
         SceneManagement.SceneManager.Reset(); Resources.s_Assets.Clear(); Physics.s_Contacts.Clear(); EventSystem.current = null;
-        s_Pointer = s_Press = Vector2.zero; s_Dragging.Clear();
+        s_Pointer = Vector2.zero;
         MoreMountains.NiceVibrations.MMVibrationManager.Requests.Clear();
         Plugins.MiroTec.SoundManager.s_Instance = null;
     }
@@ -160,20 +159,19 @@ public static class Host
     }
 
     // Pointer input: each call reaches every enabled component of the (active) target implementing the handler.
-    public static void PointerDown(GameObject target, Vector2 position) { s_Pointer = s_Press = position; Send<IPointerDownHandler>(target, (h, e) => h.OnPointerDown(e)); }
+    public static void PointerDown(GameObject target, Vector2 position) { s_Pointer = position; Send<IPointerDownHandler>(target, (h, e) => h.OnPointerDown(e)); }
     public static void PointerUp(GameObject target, Vector2 position) { s_Pointer = position; Send<IPointerUpHandler>(target, (h, e) => h.OnPointerUp(e)); }
     public static void Drag(GameObject target, Vector2 delta)
     {
-        if (!s_Dragging.Contains(target)) { s_Dragging.Add(target); Send<IBeginDragHandler>(target, (h, e) => h.OnBeginDrag(e)); }
         s_Pointer += delta;
         Send<IDragHandler>(target, (h, e) => h.OnDrag(e), delta);
     }
-    public static void EndDrag(GameObject target) { s_Dragging.Remove(target); Send<IEndDragHandler>(target, (h, e) => h.OnEndDrag(e)); }
+    public static void EndDrag(GameObject target) { Send<IEndDragHandler>(target, (h, e) => h.OnEndDrag(e)); }
     public static void Click(GameObject target) => Send<IPointerClickHandler>(target, (h, e) => h.OnPointerClick(e));
     static void Send<T>(GameObject target, Action<T, PointerEventData> call, Vector2 delta = default)
     {
         Enter();
-        var e = new PointerEventData(EventSystem.current) { position = s_Pointer, delta = delta, pressPosition = s_Press };
+        var e = new PointerEventData { position = s_Pointer, delta = delta };
         if (Object.Alive(target) && target.activeInHierarchy)
             foreach (var c in target.m_Components.ToArray())
                 if (c is T h && (c is not Behaviour b || b.enabled)) call(h, e);

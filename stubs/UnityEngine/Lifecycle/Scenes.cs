@@ -5,7 +5,7 @@ using System.Linq;
 
 namespace UnityEngine;
 
-public class AsyncOperation : YieldInstruction
+public class AsyncOperation
 {
     Action<AsyncOperation> m_Completed;
     public bool isDone { get; private set; }
@@ -23,13 +23,13 @@ public class AsyncOperation : YieldInstruction
 static class Scenes
 {
     internal const int AssetHandle = -1;
-    internal sealed class Data { public int handle, buildIndex; public string name; public bool loaded; }
+    internal sealed class Data { public int handle, buildIndex; public string name; }
     internal static readonly Dictionary<string, (int index, Action build)> s_Registered = new Dictionary<string, (int, Action)>();
     internal static readonly List<Data> s_Loaded = new();
     internal static Data s_Active, s_Building, s_DontDestroy;
     static int s_NextHandle;
 
-    internal static Data New(string name, int buildIndex) => new Data { handle = ++s_NextHandle, name = name, buildIndex = buildIndex, loaded = true };
+    internal static Data New(string name, int buildIndex) => new Data { handle = ++s_NextHandle, name = name, buildIndex = buildIndex };
     internal static Data Get(int handle) =>
         s_DontDestroy != null && s_DontDestroy.handle == handle ? s_DontDestroy : s_Loaded.FirstOrDefault(d => d.handle == handle);
 

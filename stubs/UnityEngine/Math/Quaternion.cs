@@ -30,7 +30,6 @@ public struct Quaternion : IEquatable<Quaternion>
             return EulerOf(1 - k * (Y * Y + Z * Z), k * (X * Z + W * Y), k * (X * Y + W * Z), 1 - k * (X * X + Z * Z),
                 k * (Y * Z - W * X), k * (X * Z - W * Y), 1 - k * (X * X + Y * Y));
         }
-        set => this = Euler(value);
     }
     // Euler angles (degrees, 0..360) of the rotation matrix R = Ry * Rx * Rz given by its entries.
     static Vector3 EulerOf(float m00, float m02, float m10, float m11, float m12, float m20, float m22)
@@ -56,18 +55,12 @@ public struct Quaternion : IEquatable<Quaternion>
 
     public static float Dot(Quaternion a, Quaternion b) => a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
     public static Quaternion Inverse(Quaternion q) { float n = Dot(q, q); if (n < 1E-12f) return identity; return new Quaternion(-q.x / n, -q.y / n, -q.z / n, q.w / n); }
-    public static float Angle(Quaternion a, Quaternion b)
+    public static Quaternion Slerp(Quaternion a, Quaternion b, float t)
     {
-        float d = Math.Min(Math.Abs(Dot(a, b)), 1f);
-        return d > 0.999999f ? 0f : (float)(Math.Acos(d) * 2.0 * Mathf.Rad2Deg);
-    }
-    public static Quaternion Slerp(Quaternion a, Quaternion b, float t) => Mix(a, b, Mathf.Clamp01(t), true);
-    public static Quaternion Lerp(Quaternion a, Quaternion b, float t) => Mix(a, b, Mathf.Clamp01(t), false);
-    static Quaternion Mix(Quaternion a, Quaternion b, float t, bool spherical)
-    {
+        t = Mathf.Clamp01(t);
         double d = Dot(a, b), sign = d < 0 ? -1 : 1, wa = 1 - t, wb = t;
         d = Math.Abs(d);
-        if (spherical && d < 0.9995) { double th = Math.Acos(d), sn = Math.Sin(th); wa = Math.Sin((1 - t) * th) / sn; wb = Math.Sin(t * th) / sn; }
+        if (d < 0.9995) { double th = Math.Acos(d), sn = Math.Sin(th); wa = Math.Sin((1 - t) * th) / sn; wb = Math.Sin(t * th) / sn; }
         wb *= sign;
         return new Quaternion((float)(a.x * wa + b.x * wb), (float)(a.y * wa + b.y * wb), (float)(a.z * wa + b.z * wb), (float)(a.w * wa + b.w * wb)).Unit();
     }
@@ -94,8 +87,6 @@ public struct Quaternion : IEquatable<Quaternion>
             (xz - wy) * v.x + (yz + wx) * v.y + (1f - (xx + yy)) * v.z);
     }
 
-    public static bool operator ==(Quaternion a, Quaternion b) => Dot(a, b) > 0.999999f;
-    public static bool operator !=(Quaternion a, Quaternion b) => !(a == b);
     public bool Equals(Quaternion o) => x == o.x && y == o.y && z == o.z && w == o.w;
     public override bool Equals(object o) => o is Quaternion q && Equals(q);
     public override int GetHashCode() => HashCode.Combine(x, y, z, w);

@@ -17,12 +17,10 @@ public struct Vector3 : IEquatable<Vector3>
     public static Vector3 left => new(-1, 0, 0);
     public static Vector3 right => new(1, 0, 0);
     public static Vector3 forward => new(0, 0, 1);
-    public static Vector3 back => new(0, 0, -1);
 
     public float sqrMagnitude => x * x + y * y + z * z;
     public float magnitude => (float)Math.Sqrt(sqrMagnitude);
     public Vector3 normalized => Normalize(this);
-    public void Normalize() => this = Normalize(this);
 
     public static Vector3 Normalize(Vector3 v) { float m = v.magnitude; return m > kEpsilon ? v / m : zero; }
     public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
@@ -30,29 +28,12 @@ public struct Vector3 : IEquatable<Vector3>
     public static Vector3 Cross(Vector3 a, Vector3 b) =>
         new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
     public static Vector3 Lerp(Vector3 a, Vector3 b, float t) { t = Mathf.Clamp01(t); return a + (b - a) * t; }
-    public static Vector3 MoveTowards(Vector3 current, Vector3 target, float maxDistanceDelta)
-    {
-        Vector3 d = target - current; float m = d.magnitude;
-        return m <= maxDistanceDelta || m == 0f ? target : current + d / m * maxDistanceDelta;
-    }
     public static Vector3 Scale(Vector3 a, Vector3 b) => new(a.x * b.x, a.y * b.y, a.z * b.z);
-    public static float Angle(Vector3 from, Vector3 to)
-    {
-        float den = (float)Math.Sqrt(from.sqrMagnitude * to.sqrMagnitude);
-        return den < 1E-15f ? 0f : (float)Math.Acos(Mathf.Clamp(Dot(from, to) / den, -1f, 1f)) * Mathf.Rad2Deg;
-    }
-    static Vector3 Project(Vector3 v, Vector3 onNormal)
-    {
-        float s = Dot(onNormal, onNormal);
-        return s < Mathf.Epsilon ? zero : onNormal * (Dot(v, onNormal) / s);
-    }
-    public static Vector3 ProjectOnPlane(Vector3 v, Vector3 planeNormal) => v - Project(v, planeNormal);
 
     public static Vector3 operator +(Vector3 a, Vector3 b) => new(a.x + b.x, a.y + b.y, a.z + b.z);
     public static Vector3 operator -(Vector3 a, Vector3 b) => new(a.x - b.x, a.y - b.y, a.z - b.z);
     public static Vector3 operator -(Vector3 a) => new(-a.x, -a.y, -a.z);
     public static Vector3 operator *(Vector3 a, float d) => new(a.x * d, a.y * d, a.z * d);
-    public static Vector3 operator *(float d, Vector3 a) => new(a.x * d, a.y * d, a.z * d);
     public static Vector3 operator /(Vector3 a, float d) => new(a.x / d, a.y / d, a.z / d);
     public static bool operator ==(Vector3 a, Vector3 b) => (a - b).sqrMagnitude < kEpsilon * kEpsilon;
     public static bool operator !=(Vector3 a, Vector3 b) => !(a == b);

@@ -66,6 +66,10 @@ namespace HitMasters3D.Manager
         /// </summary>
         private void OnSceneLoaded()
         {
+            // The loaded level's enemies have appeared.
+            AppearingEnemyGenerator.Enemies.Clear();
+            AppearingEnemyGenerator.Enemies.AddRange(FindObjectsOfType<HitMasters3D.Presenter.EnemyPresenter>());
+
             if (_localLevelIndexService.IsActiveLevel())
             {
                 UIManager.Instance.gameObject.SetActive(true);
