@@ -207,7 +207,8 @@ namespace Example
 
         /// <summary>
         /// A level: the player runs along its path to two platforms of enemies (a barrel beside
-        /// the first); from the second stage on, one strong enemy waits close to the player.
+        /// the first, a hostage beside the second); from the second stage on, one strong enemy
+        /// waits close to the player.
         /// </summary>
         private static void BuildLevel(int stage)
         {
@@ -220,6 +221,10 @@ namespace Example
                 var barrel = Child(platforms[0], "Barrel", typeof(BoxCollider), typeof(BarrelPresenter));
                 barrel.transform.localPosition = new Vector3(4f, 0.5f, 0f);
                 platforms.Add(Platform(28f, 100, 0f));
+                // A hostage waits beside the second platform.
+                Character<HostagePresenter>("Hostage", new Vector3(4f, 0f, 30f), 4, BodyPart.Person.Hostage,
+                    ("Body", BodyPart.Type.Body, new Vector3(0f, 1f, 0f)), ("Head", BodyPart.Type.Head, new Vector3(0f, 1.7f, 0f)))
+                    .gameObject.AddComponent<NavMeshAgent>();
             }
             else
                 platforms.Add(Platform(6f, 50, 0f));
