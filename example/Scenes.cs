@@ -182,7 +182,6 @@ namespace Example
 
             var global = Child(root, "Global").AddComponent<Global>();
             Widget<ParticleSystem>(global, "hitVFX");
-            Widget<ParticleSystem>(global, "hitKillVFX");
 
             var camera = Child(root, "Main Camera", typeof(Camera), typeof(CameraPresenter));
             camera.tag = "MainCamera";

@@ -122,7 +122,7 @@ namespace Tests
         public void AHostageHitCosts4HealthAndPlaysTheHitEffect()
         {
             var vfx = new GameObject("Hit").AddComponent<ParticleSystem>();
-            Context.Register(new VFXSystem(vfx, null));
+            Context.Register(new VFXSystem(vfx));
             HostagePresenter hostage = null;
             Host.Build(() => hostage = Scenes.Character<HostagePresenter>("Hostage", Vector3.zero, 8, BodyPart.Person.Hostage, ("Hips", BodyPart.Type.Limb, Vector3.up)));
             hostage.Init(new GameObject("Player").AddComponent<PlayerPresenter>());

@@ -11,9 +11,7 @@ public struct ConstraintSource
 
 public class ParentConstraint : Behaviour
 {
-    readonly List<ConstraintSource> m_Sources = new();
     public bool constraintActive { get; set; }
-    public int AddSource(ConstraintSource source) { m_Sources.Add(source); return m_Sources.Count - 1; }
 }
 
 public class LookAtConstraint : Behaviour

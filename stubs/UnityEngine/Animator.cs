@@ -44,7 +44,6 @@ public class Animator : Behaviour
     public void SetTrigger(int id) { if (!m_Triggers.Contains(id)) m_Triggers.Add(id); }
     public void SetBool(int id, bool value) => m_Params[id] = value;
     public void SetInteger(string name, int value) => m_Params[StringToHash(name)] = value;
-    public void SetFloat(string name, float value) => m_Params[StringToHash(name)] = value;
 
     internal override IEnumerable<Object> OwnedObjects()
     {

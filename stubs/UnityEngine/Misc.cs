@@ -47,14 +47,11 @@ public class AudioClip : Object
 public class AudioSource : Behaviour
 {
     [SerializeField] float m_Volume = 1f;
-    // Every clip this source played (Play and PlayOneShot), in order.
+    // Every clip this source played, in order.
     public readonly List<AudioClip> played = new();
-    [field: SerializeField] public AudioClip clip { get; set; }
     public float volume { get => m_Volume; set => m_Volume = Mathf.Clamp01(value); }
     [field: SerializeField] public float pitch { get; set; } = 1f;
-    public bool isPlaying { get; private set; }
-    public void Play() { isPlaying = true; played.Add(clip); }
-    public void Stop() => isPlaying = false;
+    public void Stop() { }
     public void PlayOneShot(AudioClip clip) => played.Add(clip);
 }
 
@@ -64,7 +61,6 @@ public sealed class ParticleSystem : Component
     // How many times Play was called.
     public int playCount { get; private set; }
     public void Play(bool withChildren = true) { isPlaying = true; playCount++; }
-    public void Stop(bool withChildren = true) => isPlaying = false;
 }
 
 public sealed class Sprite : Object
@@ -81,9 +77,7 @@ public class Material : Object
 
 public class Renderer : Component
 {
-    [SerializeField] Material[] m_Materials = Array.Empty<Material>();
     [field: SerializeField] public bool enabled { get; set; } = true;
-    public Material[] materials { get => (Material[])m_Materials.Clone(); set => m_Materials = (Material[])(value ?? Array.Empty<Material>()).Clone(); }
 }
 public class SkinnedMeshRenderer : Renderer { }
 public class TrailRenderer : Renderer { }

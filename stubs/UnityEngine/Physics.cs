@@ -74,8 +74,6 @@ public static class Physics
     internal static IEnumerable<Collider> Colliders(int layerMask) =>
         Engine.InScene<Collider>().Where(c => c.enabled && (layerMask & (1 << c.gameObject.layer)) != 0);
 
-    public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) =>
-        RaycastAll(origin, direction, maxDistance, layerMask).Length > 0;
     // All hits, nearest first (colliders the ray starts inside are not hit, as in Unity).
     public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
     {

@@ -9,7 +9,6 @@ public static class Time
     internal static double s_Time, s_Unscaled;
     public static float deltaTime { get; internal set; }
     public static float unscaledDeltaTime { get; internal set; }
-    public static float time => (float)s_Time;
     public static float timeScale { get; set; } = 1f;
     public static float fixedDeltaTime { get; set; } = 0.02f;
     public static int frameCount { get; internal set; }

@@ -114,14 +114,13 @@ public static class Host
                 Messages.Send(c, "OnApplicationFocus", focus);
     }
 
-    // Destroys every object and clears scenes, assets, coroutines, tickers, posts and time (the Random seed stays).
+    // Destroys every object and clears scenes, assets, coroutines, tickers, posts and time.
     public static void Reset()
     {
         Enter();
         Engine.Reset(); Coroutines.Reset(); s_Tickers.Clear(); s_Context.Clear(); Time.Reset(); s_FixedAcc = 0;
         SceneManagement.SceneManager.Reset(); Resources.s_Assets.Clear(); Physics.s_Contacts.Clear(); EventSystem.current = null;
         s_Pointer = Vector2.zero;
-        MoreMountains.NiceVibrations.MMVibrationManager.Requests.Clear();
         Plugins.MiroTec.SoundManager.s_Instance = null;
     }
 

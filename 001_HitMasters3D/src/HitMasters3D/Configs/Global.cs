@@ -18,7 +18,6 @@ namespace HitMasters3D.Configs
 
         [SerializeField] private GlobalConfig config = new GlobalConfig();
         [SerializeField] private ParticleSystem hitVFX;
-        [SerializeField] private ParticleSystem hitKillVFX;
 
         private TimersService _timersService;
 
@@ -30,7 +29,7 @@ namespace HitMasters3D.Configs
         {
             Instance = this;
 
-            Context.Register(new VFXSystem(hitVFX, hitKillVFX));
+            Context.Register(new VFXSystem(hitVFX));
             Context.Register(new LevelConfigProvider());
             Context.Register(_timersService = new TimersService());
             Context.Register<IEventProvider>(new EventProvider());

@@ -88,7 +88,7 @@ namespace HitMasters3D.Presenter
             CharacterAnimationSystem.SetParameterValue("Stance", (int)CharacterData.StanceState.Idle);
 
 
-            FaceSystem = new FaceSystem(SkinnedMeshRenderer, faceMaterialIndex, characterName);
+            FaceSystem = new FaceSystem(SkinnedMeshRenderer, faceMaterialIndex);
 
             ActiveRagdollController = GetComponent<ActiveRagdollController>();
 

@@ -10,32 +10,25 @@ namespace HitMasters3D.Systems
         private ParticleSystem _hitVFX;
         private ParticleSystem _hitKillVFX;
 
-        public VFXSystem(ParticleSystem hitVFX, ParticleSystem hitKillVFX)
+        public VFXSystem(ParticleSystem hitVFX)
         {
             _hitVFX = hitVFX;
-            _hitKillVFX = hitKillVFX;
-        }
-
-        public void SpawnHitParticle(Vector3 position)
-        {
-            Play(_hitVFX, position);
-        }
-
-        public void PlayHitKillVFX(Vector3 position)
-        {
-            Play(_hitKillVFX, position);
         }
 
         /// <summary>
         /// An effect the game did not assign is skipped.
         /// </summary>
-        private static void Play(ParticleSystem effect, Vector3 position)
+        public void SpawnHitParticle(Vector3 position)
         {
-            if (!effect)
+            if (!_hitVFX)
                 return;
 
-            effect.transform.position = position;
-            effect.Play();
+            _hitVFX.transform.position = position;
+            _hitVFX.Play();
+        }
+
+        public void PlayHitKillVFX(Vector3 position)
+        {
         }
     }
 }
