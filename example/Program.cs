@@ -66,9 +66,14 @@ namespace Example
             var restart = Host.Get<Button>(lose, "restartButton");
             Expect(Host.RunUntil(() => restart.gameObject.activeSelf, 600), "the countdown ends");
             Step("Countdown over: restart shows; restart");
+            var deadPlayer = GameManager.Instance.PlayerPresenter;
             Host.Click(restart.gameObject);
+            Expect(Host.RunUntil(() => GameManager.Instance.PlayerPresenter != deadPlayer, LoadFrames, realTime: true), "the level reloads");
             WaitForLevel("Stage_2");
-            Step("Level restarted");
+            Step($"Level restarted: control screen shown: {Screens.IsScreenActive(ModuleScreenKey.PlayerControl)}, lose screen shown: {Screens.IsScreenActive(ModuleScreenKey.LoseMenu)}, player health {GameManager.HardModePlayerHealth}");
+            Touch(new Vector2(Screen.width / 2f, Screen.height / 2f));
+            Host.Frames(2);
+            Step($"Touch: level {Text<InGameScreen>(ModuleScreenKey.Ingame, "progressBarLvlNum")} begins; knives flying: {UnityEngine.Object.FindObjectsOfType<ThrowingObjectPresenter>().Length}");
 
             Step("Session over");
             return 0;

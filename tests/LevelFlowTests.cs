@@ -195,6 +195,29 @@ namespace Tests
             Assert.Equal(0.02f, Time.fixedDeltaTime, 4);
         }
 
+        /// <summary>
+        /// The player of the first level is struck down once the level has begun; the lose screen shows.
+        /// </summary>
+        private static (PlayerPresenter, LoseScreen) Lose()
+        {
+            var player = GameManager.Instance.PlayerPresenter;
+            player.ProcessBecomingUnmovable(BodyPart.Type.Head, BodyPart.Person.Character);
+            Assert.True(Host.RunUntil(() => Screens.IsScreenActive(ModuleScreenKey.LoseMenu), 10));
+            return (player, Screens.GetActiveScreen<LoseScreen>(ModuleScreenKey.LoseMenu));
+        }
+
+        /// <summary>
+        /// Runs until the level has reloaded: a new player stands in it and the loading page is gone.
+        /// </summary>
+        private static void WaitForRestart(PlayerPresenter dead)
+        {
+            Assert.True(Host.RunUntil(() => GameManager.Instance.PlayerPresenter != dead && GameManager.Instance.PlayerPresenter != null, 1200, realTime: true));
+            WaitForLevel("Stage_1");
+        }
+
+        private static void Click(AnimatedScreen screen, string button) =>
+            Host.Click(Host.Get<UnityEngine.UI.Button>(screen, button).gameObject);
+
         [Fact]
         public void ALose_SlowsTimeUntilTheLoseScreen_NoThanksRestarts()
         {
@@ -217,12 +240,67 @@ namespace Tests
             Assert.True(Host.RunUntil(() => Screens.IsScreenActive(ModuleScreenKey.LoseMenu), 10));
             Assert.Single(_states, state => state == "Lose");
 
-            var lose = Screens.GetActiveScreen<LoseScreen>(ModuleScreenKey.LoseMenu);
-            Host.Click(Host.Get<UnityEngine.UI.Button>(lose, "noThanksButton").gameObject);
+            Click(Screens.GetActiveScreen<LoseScreen>(ModuleScreenKey.LoseMenu), "noThanksButton");
             Assert.Equal(1, noThanks);
-            Assert.True(Host.RunUntil(() => GameManager.Instance.PlayerPresenter != player && GameManager.Instance.PlayerPresenter != null, 120));
+            WaitForRestart(player);
             Assert.False(GameManager.Instance.PlayerPresenter.IsDead);
             Assert.Equal("Stage_1", SceneManager.GetActiveScene().name);
+            Assert.Empty(Errors);
+        }
+
+        [Fact]
+        public void TheRestartButton_ReloadsTheLevelAsNew_ItsFirstTapThrows_ALaterDeathShowsAFreshLoseScreen()
+        {
+            Boot();
+            FirstTouch();
+            var (player, lose) = Lose();
+            var restart = Host.Get<UnityEngine.UI.Button>(lose, "restartButton");
+            Assert.True(Host.RunUntil(() => restart.gameObject.activeSelf, 600));
+            Host.Click(restart.gameObject);
+            WaitForRestart(player);
+
+            Assert.False(Screens.IsScreenActive(ModuleScreenKey.LoseMenu));
+            Assert.True(Screens.IsScreenActive(ModuleScreenKey.PlayerControl));
+            Assert.True(Screens.IsScreenActive(ModuleScreenKey.MainMenu));
+            Assert.Equal(GameManager.MaxPlayerHealth, GameManager.HardModePlayerHealth);
+            FirstTouch();
+            Assert.Equal(LevelState.Begin, LevelStatesManager.State);
+            Assert.Single(Object.FindObjectsOfType<ThrowingObjectPresenter>());
+
+            var (_, again) = Lose();
+            Assert.NotSame(lose, again);
+            Host.Frame();
+            Assert.InRange(Host.Get<UnityEngine.UI.Image>(again, "timerImage").fillAmount, 0.01f, 0.99f);
+            Assert.True(Host.Get<UnityEngine.UI.Button>(again, "continueButton").gameObject.activeSelf);
+            Assert.Empty(Errors);
+        }
+
+        [Fact]
+        public void Continue_TheLevelGoesOn_TheEnemiesStrikeAgain_ASecondDeathShowsTheLoseScreen_ClearingWins()
+        {
+            Boot();
+            FirstTouch();
+            var (player, lose) = Lose();
+            Click(lose, "continueButton");
+            Assert.True(Host.RunUntil(() => !Screens.IsScreenActive(ModuleScreenKey.LoseMenu), 10));
+            Assert.Equal(LevelState.Begin, LevelStatesManager.State);
+            Assert.False(player.IsDead);
+
+            // The platform's enemies come back and strike the player down.
+            Assert.True(Host.RunUntil(() => Screens.IsScreenActive(ModuleScreenKey.LoseMenu), 3000));
+            Assert.True(player.IsDead);
+            Assert.True(GameManager.HardModePlayerHealth <= 0f);
+            Assert.Equal(2, _states.Count(state => state == "Lose"));
+            var again = Screens.GetActiveScreen<LoseScreen>(ModuleScreenKey.LoseMenu);
+            Assert.NotSame(lose, again);
+            Assert.True(Host.Get<UnityEngine.UI.Image>(again, "timerImage").fillAmount > 0f);
+
+            Click(again, "continueButton");
+            Assert.True(Host.RunUntil(() => !Screens.IsScreenActive(ModuleScreenKey.LoseMenu), 10));
+            PlatformsManager.Instance.ClearActiveOrNextPlatformTargets();
+            Host.Frames(5);
+            PlatformsManager.Instance.ClearActiveOrNextPlatformTargets();
+            Assert.True(Host.RunUntil(() => LevelStatesManager.State == LevelState.LoadNextLevel, 30));
             Assert.Empty(Errors);
         }
     }

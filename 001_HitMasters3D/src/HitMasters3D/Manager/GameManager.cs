@@ -245,6 +245,7 @@ namespace HitMasters3D.Manager
             PlayerController.Instance.ContinueGameLeftPrereviousState();
 
             UIManager.Instance.ShowInGameScreen();
+            LevelStatesManager.SetState(LevelState.Begin);
         }
     }
 }

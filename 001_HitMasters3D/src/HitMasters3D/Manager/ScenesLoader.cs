@@ -156,6 +156,7 @@ namespace HitMasters3D.Manager
             // completes.
             var asyncOperation = SceneManager.LoadSceneAsync(SceneManager.GetActiveScene().name, LoadSceneMode.Single);
             asyncOperation.completed += (_) => SceneStateManager.SetState(SceneState.Unloaded);
+            SceneLoadingAsync?.Invoke(asyncOperation);
 
             Debug.Log($"{nameof(ScenesLoader)}: restart active");
         }

@@ -110,8 +110,12 @@ namespace HitMasters3D.Presenter
             Weapon = new EnemyWeapon(this);
         }
 
+        /// <summary>
+        /// A stopped enemy waits to be activated again.
+        /// </summary>
         public override void StopMoving(bool hide)
         {
+            Activated = false;
             EnemyStateMachine?.StopActiveState();
             base.StopMoving(hide);
         }
