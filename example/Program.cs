@@ -45,7 +45,7 @@ namespace Example
 
             WaitForLevel("Stage_1");
             Step($"Control screen waits for the first touch: {Screens.IsScreenActive(ModuleScreenKey.PlayerControl)}");
-            Step($"Main menu: money {Text<MainMenuScreen>(ModuleScreenKey.MainMenu, "moneyAmountText")}, map at level {Host.Get<Text>(Host.Get<HitMasters3D.Component.MapProgressComponent>(Screens.GetActiveScreen<MainMenuScreen>(ModuleScreenKey.MainMenu), "mapProgressComponent"), "currentLevelNumText").text}");
+            Step($"Main menu: money {Text<MainMenuScreen>(ModuleScreenKey.MainMenu, "moneyAmountText")}, map at level {MapLevel()}");
 
             VisitShop();
             WaitForLevel("Stage_1");
@@ -57,6 +57,7 @@ namespace Example
             Step("Level won: the next level loads");
 
             WaitForLevel("Stage_2");
+            Step($"Main menu: map at level {MapLevel()}");
             Touch(new Vector2(Screen.width / 2f, Screen.height / 2f));
             Step($"Level {Text<InGameScreen>(ModuleScreenKey.Ingame, "progressBarLvlNum")} begins; the enemies come");
             Expect(Host.RunUntil(() => Screens.IsScreenActive(ModuleScreenKey.LoseMenu), 3000), "the player is killed");
@@ -81,7 +82,7 @@ namespace Example
 
         /// <summary>
         /// The main menu's shop button opens the shop scene: a random common weapon is bought with
-        /// money, then the exit button leads back to the level.
+        /// money and selected, then the exit button leads back to the level.
         /// </summary>
         private static void VisitShop()
         {
@@ -94,8 +95,9 @@ namespace Example
             Host.Click(buy.gameObject);
             Expect(Host.RunUntil(() => SaveManager.Settings.WeaponItemsData.Count(item => item.IsUnlocked) > unlocked, 300), "a weapon unlocks");
             var bought = SaveManager.Settings.WeaponItemsData.Last(item => item.IsUnlocked);
-            var prices = HitMasters3D.Service.Context.GetService<HitMasters3D.Service.ModelController>();
-            Step($"Bought: {bought.name}; money {EconomicSystem.MoneyAmount}, the next one costs {prices.GetData(HitMasters3D.Repository.LevelEventHandlerProvider.LevelManager.WeaponBoostData.AssetGuid).PurchasePrice}");
+            Step($"Bought: {bought.name}; money {EconomicSystem.MoneyAmount}, the next one costs {Host.Get<Text>(tab, "unlockRandomWithMoneyAmountText").text}");
+            Host.PointerDown(tab.GetComponentsInChildren<ItemPresenter>().Single(item => item.Data == bought).gameObject, Vector2.zero);
+            Step($"Tapped {bought.name}: the selected weapon is {ItemsManager.SelectedItem.name}");
             Host.Click(UnityEngine.Object.FindObjectOfType<ExitButton>().gameObject);
             Step("Shop exit: back to the level");
         }
@@ -112,6 +114,9 @@ namespace Example
 
         private static string Text<T>(string key, string field) where T : AnimatedScreen =>
             Host.Get<Text>(Screens.GetActiveScreen<T>(key), field).text;
+
+        private static string MapLevel() =>
+            Host.Get<Text>(Host.Get<HitMasters3D.Component.MapProgressComponent>(Screens.GetActiveScreen<MainMenuScreen>(ModuleScreenKey.MainMenu), "mapProgressComponent"), "currentLevelNumText").text;
 
         private static void WaitForLevel(string scene)
         {

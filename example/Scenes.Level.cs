@@ -43,6 +43,8 @@ namespace Example
                 Item<WeaponItemData>("Shuriken", WeaponItemData.RarityType.Common),
                 Item<WeaponItemData>("Spear", WeaponItemData.RarityType.Rare),
                 Item<AK47>("AK47", WeaponItemData.RarityType.Epic),
+                Item<WeaponItemData>("Katana", WeaponItemData.RarityType.Epic),
+                Item<WeaponItemData>("Crossbow", WeaponItemData.RarityType.Epic),
             };
         }
 

@@ -48,7 +48,7 @@ namespace Example
         }
 
         /// <summary>
-        /// The shop: its manager with the prices, the common and rare tabs and the exit button.
+        /// The shop: its manager with the prices, the common, rare and epic tabs and the exit button.
         /// </summary>
         private static void BuildShop()
         {
@@ -71,6 +71,11 @@ namespace Example
             Widget<Text>(rare, "unlockRandomWithMoneyAmountText");
             Widget<Button>(rare, "earnMoneyRVButton");
             Widget<TextMeshProUGUI>(rare, "earnMoneyRVButtonMoneyAmountText");
+
+            // The epic tab: a tapped locked weapon offers a video (its button and hint) that unlocks it.
+            var epic = Tab<EpicTabPresenter>("EpicTab", WeaponItemData.RarityType.Epic);
+            Widget<Button>(epic, "unlockRVButton").gameObject.SetActive(false);
+            Widget<TextMeshProUGUI>(epic, "watchAdsToUnlockText").gameObject.SetActive(false);
 
             new GameObject("ExitButton", typeof(Button), typeof(ExitButton));
             // The player the shop previews the weapons on.

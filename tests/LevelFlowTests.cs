@@ -24,9 +24,9 @@ namespace Tests
         private static UiScreenManager Screens => UiScreenManager.Instance;
 
         /// <summary>
-        /// Boots the game and runs until the first level has loaded (the loading page takes real time).
+        /// Boots the game as Boot does, recording the scene and level states from the boot scene on.
         /// </summary>
-        private void Boot()
+        private void BootRecordingStates()
         {
             Scenes.Register();
             SceneManager.LoadScene(Scenes.Boot);
@@ -40,20 +40,6 @@ namespace Tests
             WaitForLevel("Stage_1");
         }
 
-        private static void WaitForLevel(string scene)
-        {
-            Assert.True(Host.RunUntil(() => SceneManager.GetActiveScene().name == scene && !Screens.IsScreenActive(ModuleScreenKey.Loading), 1200, realTime: true));
-            Host.Frames(2);
-        }
-
-        private static void FirstTouch()
-        {
-            var pad = Host.Get<HitMasters3D.Input.TouchPad>(Screens.GetActiveScreen<PlayerControlScreen>(ModuleScreenKey.PlayerControl), "touchpad");
-            Host.PointerDown(pad.gameObject, new Vector2(540f, 1500f));
-            Host.PointerUp(pad.gameObject, new Vector2(540f, 1500f));
-            Host.Frame();
-        }
-
         [Fact]
         public void TheStartPlaysItsSessionToTheEnd()
         {
@@ -62,20 +48,21 @@ namespace Tests
         }
 
         [Fact]
-        public void ALevelFromLoadToBeginToWin()
+        public void ASavedLevelFromLoadToBeginToWin_TheMapShowsTheLevelAtEachLoad()
         {
-            Boot();
+            SaveManager.Settings.Level = 8;
+            BootRecordingStates();
             Assert.Equal("Loading", _states.First());
             Assert.Equal("Loaded", _states.Last());
             Assert.True(Screens.IsScreenActive(ModuleScreenKey.PlayerControl));
-            Assert.True(Screens.IsScreenActive(ModuleScreenKey.MainMenu));
+            Assert.Equal("3", MapLevel());    // level 8 is the third of its location of 5
             int begun = 0;
             HitMasters3D.Services.Get<IEventProvider>().Subscribe<BeginLevelEvent>(() => begun++);
 
             FirstTouch();
             Assert.Equal(LevelState.Begin, LevelStatesManager.State);
             Assert.Equal(1, begun);
-            Assert.Equal("1", Host.Get<UnityEngine.UI.Text>(Screens.GetActiveScreen<InGameScreen>(ModuleScreenKey.Ingame), "progressBarLvlNum").text);
+            Assert.Equal("8", Host.Get<UnityEngine.UI.Text>(Screens.GetActiveScreen<InGameScreen>(ModuleScreenKey.Ingame), "progressBarLvlNum").text);
             Assert.True(Host.RunUntil(() => !Screens.IsScreenActive(ModuleScreenKey.MainMenu), 10));
 
             // Both platforms cleared: each pays once; the level is won and the next one loads.
@@ -91,14 +78,18 @@ namespace Tests
             // LateWin is raised after Win; its first listener, the game manager, moves on to the next level.
             Assert.Contains("Begin,Win,LoadNextLevel,Loading,Loading,LateWin", string.Join(",", _states));
             Assert.Equal(150, SavingSystem.LoadGameData().adRevenue);
-            Assert.Equal(2, SaveManager.Settings.Level);
+            Assert.Equal(9, SaveManager.Settings.Level);
 
             WaitForLevel("Stage_2");
             Assert.Equal((int)SceneState.Stage_2, DataManager.Data.Player.CurrentScene);
+            Assert.Equal("4", MapLevel());
             Assert.Empty(Errors);
         }
 
         private static HitMasters3D.Configs.Global Global() => HitMasters3D.Configs.Global.Instance;
+
+        private static string MapLevel() => Host.Get<UnityEngine.UI.Text>(Host.Get<HitMasters3D.Component.MapProgressComponent>(
+            Screens.GetActiveScreen<MainMenuScreen>(ModuleScreenKey.MainMenu), "mapProgressComponent"), "currentLevelNumText").text;
 
         [Fact]
         public void PlatformsCountTheirTargets_TheNearestUnder100IsActive_AndPayOnce()
@@ -221,7 +212,7 @@ namespace Tests
         [Fact]
         public void ALose_SlowsTimeUntilTheLoseScreen_NoThanksRestarts()
         {
-            Boot();
+            BootRecordingStates();
             FirstTouch();
             int noThanks = 0;
             HitMasters3D.Services.Get<IEventProvider>().Subscribe<OnLoseScreenNoThanksButtonClickedEvent>(() => noThanks++);
@@ -278,7 +269,7 @@ namespace Tests
         [Fact]
         public void Continue_TheLevelGoesOn_TheEnemiesStrikeAgain_ASecondDeathShowsTheLoseScreen_ClearingWins()
         {
-            Boot();
+            BootRecordingStates();
             FirstTouch();
             var (player, lose) = Lose();
             Click(lose, "continueButton");

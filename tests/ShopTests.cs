@@ -9,9 +9,11 @@ using HitMasters3D.Presenter;
 using HitMasters3D.Repository;
 using HitMasters3D.Service;
 using Module.MarketingSDK;
+using Module.Ui;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using Object = UnityEngine.Object;
 
 namespace Tests
 {
@@ -66,18 +68,26 @@ namespace Tests
         private static void BootItems(WeaponItemData[] items) =>
             Host.Build(() => Host.Set(new GameObject("ItemsManager").AddComponent<ItemsManager>(), "weaponItems", items));
 
-        // GameManager.GoToNextLevel: the won level moves the level number on, then the next one loads.
-        private static void LoadNextLevel()
+        /// <summary>
+        /// The level is begun and its platforms cleared: it is won and the next one loads.
+        /// </summary>
+        private static void WinTheLevel(string nextScene)
         {
-            SaveManager.Settings.Level++;
-            LevelStatesManager.SetState(LevelState.LoadNextLevel);
+            FirstTouch();
+            Assert.True(Host.RunUntil(() =>
+            {
+                PlatformsManager.Instance.ClearActiveOrNextPlatformTargets();
+                Host.Frames(5);
+                return LevelStatesManager.State == LevelState.LoadNextLevel;
+            }, 5));
+            WaitForLevel(nextScene);
         }
 
         [Fact]
         public void GiftLevelUnlocksGiftAndPicksNextGift()
         {
-            var items = Items(3);
-            BootItems(items);
+            SaveManager.Settings.NextGiftUnlockLevel = 2;
+            Boot();
             var gift = ItemsManager.GiftItem;
             Assert.True(gift.IsGift && gift.IsLocked);
             int announced = 0;
@@ -85,22 +95,19 @@ namespace Tests
             GameEvents.GiftProgressChanged += onGift;
             try
             {
-                SaveManager.Settings.Level = 14;
-                LoadNextLevel();
+                WinTheLevel("Stage_2");
                 Assert.True(SaveManager.Settings.UIsData.GiftData.ShowRewardAfterLevel);
                 Assert.Equal(1, gift.GiftProgress);
 
-                LevelStatesManager.SetState(LevelState.Win);
+                WinTheLevel("Stage_3");
                 Assert.True(gift.IsUnlocked);
                 Assert.Same(gift, ItemsManager.SelectedItem);
                 Assert.Equal(1, announced);
                 Assert.False(SaveManager.Settings.NeverTookWeapon);
-                Assert.Equal(30, SaveManager.Settings.NextGiftUnlockLevel);
+                Assert.Equal(17, SaveManager.Settings.NextGiftUnlockLevel);
                 var next = ItemsManager.GiftItem;
                 Assert.True(next != gift && next.IsLocked && next.IsGift && !gift.IsGift);
-
-                // A level that is not the gift's gives no progress.
-                LoadNextLevel();
+                // Level 3 is not the gift's: it gives no progress.
                 Assert.False(SaveManager.Settings.UIsData.GiftData.ShowRewardAfterLevel);
                 Assert.Equal(0, next.GiftProgress);
             }
@@ -111,14 +118,10 @@ namespace Tests
         [Fact]
         public void GiftLevelWithEveryItemUnlockedGivesNothing()
         {
-            var items = Items(1);
-            items[0].unlocked = true;
-            BootItems(items);
+            SaveManager.Settings.NextGiftUnlockLevel = 2;
+            Boot(() => Array.ForEach(Scenes.WeaponItems, item => item.unlocked = true));
+            WinTheLevel("Stage_2");
             Assert.False(ItemsManager.GiftItemExists);
-
-            SaveManager.Settings.Level = 14;
-            LoadNextLevel();
-            LevelStatesManager.SetState(LevelState.Win);
             Assert.False(SaveManager.Settings.UIsData.GiftData.ShowRewardAfterLevel);
             Assert.Empty(Errors);
         }
@@ -148,63 +151,59 @@ namespace Tests
 
         // ---- the shop ----
 
-        private CommonTabPresenter _tab;
-        private Button _rvButton, _moneyButton;
-
         /// <summary>
-        /// The boot's items, then the shop scene with its common tab; runs until the tab has opened.
+        /// Boots the game and opens the start's shop scene with the main menu's shop button; runs
+        /// until the tabs have opened.
         /// </summary>
-        private void OpenShop(WeaponItemData[] items)
+        private static void OpenShop(Action beforeLoad = null)
         {
-            BootItems(items);
-            Context.Register<IEventProvider>(new EventProvider());
-            Host.Build(() =>
-            {
-                var shop = new GameObject("ShopManager").AddComponent<ShopManager>();
-                Host.Set(shop, "shopData", new ShopData { shop = new Shop {
-                    common = new Common { purchaseStartPrice = 1000, purchaseIncreaseFactor = 100 },
-                    rare = new Rare { adRevenue = 500, purchaseStartPrice = 3000, purchaseIncreaseFactor = 100 } } });
-                _tab = Scenes.Tab<CommonTabPresenter>("CommonTab", WeaponItemData.RarityType.Common);
-                _rvButton = Scenes.Widget<Button>(_tab, "unlockRandomRVButton");
-                _moneyButton = Scenes.Widget<Button>(_tab, "unlockRandomWithMoneyButton");
-                Scenes.Widget<Text>(_tab, "unlockRandomWithMoneyAmountText");
-            });
+            Boot(beforeLoad);
+            Host.Click(Host.Get<Button>(UiScreenManager.Instance.GetActiveScreen<MainMenuScreen>(ModuleScreenKey.MainMenu), "shopButton").gameObject);
             Host.Frame();
-            Assert.False(_moneyButton.interactable);   // blocked until the tab's panel has opened
-            Assert.True(Host.RunUntil(() => _moneyButton.interactable, 60));
-            Assert.True(_rvButton.interactable);
+            Assert.False(Widget<Button>(Tab<CommonTabPresenter>(), "unlockRandomWithMoneyButton").interactable);   // blocked until the tab's panel has opened
+            Assert.True(Host.RunUntil(() => Widget<Button>(Tab<CommonTabPresenter>(), "unlockRandomWithMoneyButton").interactable
+                && Widget<Button>(Tab<RareTabPresenter>(), "earnMoneyRVButton").interactable, 60));
         }
 
-        private int Unlocked() => SaveManager.Settings.WeaponItemsData.Count(item => item.IsUnlocked);
+        private static T Tab<T>() where T : TabPresenter => Object.FindObjectOfType<T>();
+
+        private static T Widget<T>(Component owner, string field) => Host.Get<T>(owner, field);
+
+        private static ItemPresenter Tile(TabPresenter tab, string weapon) =>
+            tab.GetComponentsInChildren<ItemPresenter>().Single(item => item.Data.name == weapon);
+
+        private static bool Framed(ItemPresenter tile) => Widget<Image>(tile, "selectedBackgroundImage").gameObject.activeSelf;
+
+        private static int Unlocked() => SaveManager.Settings.WeaponItemsData.Count(item => item.IsUnlocked);
 
         [Fact]
-        public void CommonTabBuysRandomItemWithMoney()
+        public void CommonTabBuysRandomItemWithMoney_ItsLabelShowsTheNextPrice()
         {
-            var items = Items(3);
-            items[0].unlocked = true;
-            OpenShop(items);
-            Assert.Equal(3, _tab.GetComponentsInChildren<ItemPresenter>().Length);
+            OpenShop();
+            var tab = Tab<CommonTabPresenter>();
+            var moneyButton = Widget<Button>(tab, "unlockRandomWithMoneyButton");
+            var rvButton = Widget<Button>(tab, "unlockRandomRVButton");
+            Assert.Equal(3, tab.GetComponentsInChildren<ItemPresenter>().Length);
             Assert.Equal(99999, EconomicSystem.MoneyAmount);
 
-            Host.Click(_moneyButton.gameObject);
+            Host.Click(moneyButton.gameObject);
             Assert.Equal(98999, EconomicSystem.MoneyAmount);
-            Assert.Equal(2000, Context.GetService<ModelController>()
-                .GetData(LevelEventHandlerProvider.LevelManager.WeaponBoostData.AssetGuid).BoostPriceInCoins);
+            Assert.Equal("2,000", Widget<Text>(tab, "unlockRandomWithMoneyAmountText").text);
             // The locked items are highlighted in turn; the buttons wait for the unlock.
             Host.Frame();
-            Assert.False(_moneyButton.interactable);
-            Host.Click(_moneyButton.gameObject);
+            Assert.False(moneyButton.interactable);
+            Host.Click(moneyButton.gameObject);
             Assert.Equal(98999, EconomicSystem.MoneyAmount);
 
             Assert.True(Host.RunUntil(() => Unlocked() == 2, 120));
             Host.Frame();
-            Assert.True(_moneyButton.interactable);
+            Assert.True(moneyButton.interactable);
             Assert.Contains("\"unlocked\":true", File.ReadAllText(Path.Combine(Application.persistentDataPath, "ItemsData.json")));
 
             // The last locked item: once it is bought, nothing is left to buy.
-            Host.Click(_moneyButton.gameObject);
+            Host.Click(moneyButton.gameObject);
             Assert.True(Host.RunUntil(() => Unlocked() == 3, 120));
-            Assert.False(_moneyButton.interactable || _rvButton.interactable);
+            Assert.False(moneyButton.interactable || rvButton.interactable);
             Assert.Equal(96999, EconomicSystem.MoneyAmount);
             Assert.Empty(Errors);
         }
@@ -212,34 +211,97 @@ namespace Tests
         [Fact]
         public void CommonTabUnlocksRandomItemForRewardedVideo()
         {
-            var network = new GameObject("Ads").AddComponent<AdsStandIn>();
-            network.gameObject.AddComponent<AdsManager>();
+            OpenShop(() =>
+            {
+                foreach (var item in Scenes.WeaponItems.Where(item => item.rarityType == WeaponItemData.RarityType.Common && item.IsLocked))
+                    item.unlocksAsGift = true;
+            });
+            var network = Object.FindObjectOfType<AdsStandIn>();
             network.Deinitialize();     // no video loaded
             int shown = 0;
             network.OnAdShowedEvent += _ => shown++;
-            var items = Items(2);
-            foreach (var item in items)
-            {
-                item.unlocksAsGift = true;
-                item.originalSprite = new Sprite("Logo");
-            }
-            OpenShop(items);
+            var tab = Tab<CommonTabPresenter>();
+            var rvButton = Widget<Button>(tab, "unlockRandomRVButton");
 
             // No video to show: nothing is unlocked and the buttons come back.
-            Host.Click(_rvButton.gameObject);
-            Assert.Equal(0, Unlocked());
-            Assert.True(_rvButton.interactable);
+            Host.Click(rvButton.gameObject);
+            Assert.Equal(1, Unlocked());
+            Assert.True(rvButton.interactable);
 
             network.LoadMediatorAds(AdType.RewardedVideo);
-            Host.Click(_rvButton.gameObject);
+            Host.Click(rvButton.gameObject);
             Assert.Equal(1, shown);
-            Assert.True(Host.RunUntil(() => Unlocked() == 1, 120));
+            Assert.True(Host.RunUntil(() => Unlocked() == 2, 120));
             Host.Frame();
-            Assert.True(_rvButton.interactable);
+            Assert.True(rvButton.interactable);
             // The level-reward tile of the unlocked item shows the weapon again.
-            var tile = _tab.GetComponentsInChildren<RewardItemPresenter>().Single(item => item.Data.IsUnlocked);
-            Assert.Equal("Logo", Host.Get<Image>(tile, "itemImage").sprite.name);
+            var tile = tab.GetComponentsInChildren<RewardItemPresenter>().Single(item => item.Data.IsUnlocked);
+            Assert.Equal(tile.Data.name, Widget<Image>(tile, "itemImage").sprite.name);
             Assert.Equal(99999, EconomicSystem.MoneyAmount);
+            Assert.Empty(Errors);
+        }
+
+        [Fact]
+        public void RareTabBuysItsItemWithMoney_AndPaysMoneyForAVideo()
+        {
+            OpenShop();
+            var tab = Tab<RareTabPresenter>();
+            Host.Click(Widget<Button>(tab, "unlockRandomWithMoneyButton").gameObject);
+            Assert.Equal(96999, EconomicSystem.MoneyAmount);
+            Assert.Equal("6,000", Widget<Text>(tab, "unlockRandomWithMoneyAmountText").text);
+            Assert.True(Host.RunUntil(() => Tile(tab, "Spear").Data.IsUnlocked, 120));
+
+            var earn = Widget<Button>(tab, "earnMoneyRVButton");
+            Assert.Equal("500", Widget<TMPro.TMP_Text>(tab, "earnMoneyRVButtonMoneyAmountText").text);
+            Host.Click(earn.gameObject);
+            Assert.Equal(97499, EconomicSystem.MoneyAmount);
+            Assert.True(earn.interactable);
+            Assert.Empty(Errors);
+        }
+
+        [Fact]
+        public void EpicTab_ALockedWeaponTappedOffersAVideo_WhichUnlocksIt()
+        {
+            OpenShop();
+            var tab = Tab<EpicTabPresenter>();
+            var unlock = Widget<Button>(tab, "unlockRVButton");
+            Assert.Equal(3, tab.GetComponentsInChildren<ItemPresenter>().Length);
+
+            var katana = Tile(tab, "Katana");
+            Host.PointerDown(katana.gameObject, Vector2.zero);
+            Assert.True(unlock.gameObject.activeSelf);
+            Assert.True(Widget<TMPro.TMP_Text>(tab, "watchAdsToUnlockText").gameObject.activeSelf);
+            Host.Click(unlock.gameObject);
+            Assert.True(katana.Data.IsUnlocked);
+            Assert.Contains("\"unlocked\":true", File.ReadAllText(Path.Combine(Application.persistentDataPath, "ItemsData.json")));
+
+            // An unlocked weapon tapped offers nothing.
+            Host.PointerDown(katana.gameObject, Vector2.zero);
+            Assert.False(unlock.gameObject.activeSelf);
+            Assert.Empty(Errors);
+        }
+
+        [Fact]
+        public void TappingAnUnlockedWeaponSelectsIt_ALockedOneChangesNothing()
+        {
+            OpenShop(() => Scenes.WeaponItems.Single(item => item.name == "Spear").unlocked = true);
+            var common = Tab<CommonTabPresenter>();
+            var rare = Tab<RareTabPresenter>();
+
+            Host.PointerDown(Tile(common, "Knife").gameObject, Vector2.zero);
+            Assert.Equal("Knife", ItemsManager.SelectedItem.name);
+            Assert.True(Framed(Tile(common, "Knife")));
+
+            Host.PointerDown(Tile(rare, "Spear").gameObject, Vector2.zero);
+            Assert.Equal("Spear", ItemsManager.SelectedItem.name);
+            Assert.True(Framed(Tile(rare, "Spear")));
+            Assert.False(Framed(Tile(common, "Knife")));
+            Assert.Contains("\"selected\":true", File.ReadAllText(Path.Combine(Application.persistentDataPath, "ItemsData.json")));
+
+            Host.PointerDown(Tile(common, "Axe").gameObject, Vector2.zero);
+            Assert.Equal("Spear", ItemsManager.SelectedItem.name);
+            Assert.False(Framed(Tile(common, "Axe")));
+            Assert.True(Framed(Tile(rare, "Spear")));
             Assert.Empty(Errors);
         }
     }

@@ -95,6 +95,7 @@ public class UIManager : MonoBehaviour
     {
         Instance = this;
         LevelSlider = new LevelProgressSlider(levelSlider, levelSliderBackground);
+        _levelNumber = SaveManager.Settings.Level;
     }
 
     private void OnEnable()

@@ -91,11 +91,11 @@ namespace HitMasters3D.Manager
         /// </summary>
         private void ShowPlayerControlScreen()
         {
-            UIManager.Instance.ShowControlScreen();
-            
             // Build index 0 shows no level number label.
             if (LevelLoaderController.Instance.activeScene.buildIndex != 0)
                 UIManager.Instance.UpdateUILevelNumberLabelText(_localLevelIndexService.GetLevelNumber());
+
+            UIManager.Instance.ShowControlScreen();
 
             PlayerControlController.Instance.JoystickPannel = UIManager.Instance.joystickPanel;
             HapticManager.Instance.gameObject.SetActive(false);

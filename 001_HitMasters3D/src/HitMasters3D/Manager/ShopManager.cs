@@ -1,4 +1,5 @@
 using HitMasters3D.Model;
+using HitMasters3D.Presenter;
 using HitMasters3D.Service;
 using UnityEngine;
 
@@ -22,6 +23,8 @@ namespace HitMasters3D.Manager
         /// </summary>
         private ShopScreenData _shopScrennData;
 
+        private TabPresenter[] _tabs;
+
         private void Awake()
         {
             Instance = SingletonExtension.Singleton(Instance, gameObject);
@@ -43,6 +46,30 @@ namespace HitMasters3D.Manager
             _shopScrennData = new ShopScreenData();
             // Init receives Camera.main, which is null without a camera tagged MainCamera.
             _shopScrennData.Init(Camera.main);
+
+            // A weapon tapped in any tab is selected there.
+            _tabs = FindObjectsOfType<TabPresenter>();
+            foreach (var tab in _tabs)
+                tab.ItemSelecting += OnItemSelecting;
+        }
+
+        /// <summary>
+        /// An unlocked weapon becomes the selected one, and only its tile shows the selection
+        /// frame; a locked one changes nothing.
+        /// </summary>
+        private void OnItemSelecting(WeaponItemData itemData)
+        {
+            if (itemData.IsLocked)
+                return;
+
+            ItemsManager.SetSelectedItem(itemData);
+            foreach (var tab in _tabs)
+            {
+                tab.DeselectAllItems();
+                foreach (var item in tab.GetComponentsInChildren<ItemPresenter>())
+                    if (item.Data == itemData)
+                        item.ShowSelection();
+            }
         }
 
         public void ExitShop()

@@ -76,6 +76,8 @@ namespace HitMasters3D.Presenter
 
             _playerInventoryService.Coins -= _data.BoostPriceInCoins;
             _data.IncreasePurchasePrice();
+            unlockRandomWithMoneyAmountText.text =
+                _data.BoostPriceInCoins.ToString("#,##0", System.Globalization.CultureInfo.InvariantCulture);
             
             UnlockRandomItem();
             UnblockAllButtons();

@@ -61,6 +61,8 @@ namespace HitMasters3D.Presenter
 
             _playerInventoryService.Coins -= _data.UnlockPriceInCoins;
             _data.IncreasePurchasePrice();
+            unlockRandomWithMoneyAmountText.text =
+                _data.UnlockPriceInCoins.ToString("#,##0", System.Globalization.CultureInfo.InvariantCulture);
 
             UnlockRandomItem();
             UnblockAllButtons();
