@@ -21,11 +21,13 @@ namespace Example
 
         public static int Main()
         {
-            // A fresh device: the session starts at level 1 with no money and no saved items.
+            // A fresh device: the session starts at level 1 with no saved items, holding the money
+            // the shop step spends.
             Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "game-start");
             if (Directory.Exists(Application.persistentDataPath))
                 Directory.Delete(Application.persistentDataPath, true);
             PlayerPrefs.DeleteAll();
+            PlayerStats.AddMoney(99999);
             Scenes.Register();
 
             Step("Boot: loading the boot scene");

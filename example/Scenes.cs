@@ -100,6 +100,7 @@ namespace Example
                 var map = Widget<HitMasters3D.Component.MapProgressComponent>(screen, "mapProgressComponent");
                 Widget<Text>(map, "currentLevelNumText");
                 var levelsRoot = Widget<RectTransform>(map, "levelsRoot");
+                levelsRoot.sizeDelta = new Vector2(500f, 40f);
                 Child(levelsRoot, "Mark", typeof(HitMasters3D.Component.LevelMark)).GetComponent<Image>().sprite = MarkSprites[0];
                 Widget<Image>(map, "currentLocationImage");
                 Widget<Image>(map, "nextLocationImage");

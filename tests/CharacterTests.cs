@@ -192,9 +192,9 @@ namespace Tests
             Assert.Equal(3, changes);
             var hips = Part(_player, "Hips").GetComponent<Rigidbody>();
 
-            // Both player parts lie in the strike's sphere: 20 damage each.
+            // Both player parts lie in the strike's sphere: the strike costs 20 once.
             Assert.True(Host.RunUntil(() => GameManager.HardModePlayerHealth < GameManager.MaxPlayerHealth, 120));
-            Assert.Equal(60f, GameManager.HardModePlayerHealth);
+            Assert.Equal(80f, GameManager.HardModePlayerHealth);
             Assert.False(_player.IsDead);
             Assert.False(hips.isKinematic);
             Assert.IsType<AttackState>(machine.CurrentState);
@@ -202,7 +202,7 @@ namespace Tests
             Assert.True(Host.RunUntil(() => hips.isKinematic, 70));
 
             Assert.True(Host.RunUntil(() => _player.IsDead, 300));
-            Assert.Equal(-20f, GameManager.HardModePlayerHealth);
+            Assert.Equal(0f, GameManager.HardModePlayerHealth);
             Assert.Equal(1, kills);
             Assert.False(hips.isKinematic);
             Assert.NotEqual(Vector3.zero, Object.FindObjectOfType<CameraPresenter>().transform.localPosition);

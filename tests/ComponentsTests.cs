@@ -102,10 +102,13 @@ namespace Tests
             var locations = new[] { new Sprite("L0"), new Sprite("L1"), new Sprite("L2") };
             var marks = new[] { new Sprite("Mark"), new Sprite("Reached") };
 
+            root.sizeDelta = new Vector2(500f, 20f);
             map.Init(new MapProgressData(7, 5, locations, marks));
             map.Init(new MapProgressData(7, 5, locations, marks));
 
             Assert.Equal(5, root.childCount);
+            // The marks spread along the bar, one fifth of its width apart.
+            Assert.Equal(new[] { 0f, 100f, 200f, 300f, 400f }, Enumerable.Range(0, 5).Select(i => ((RectTransform)root.GetChild(i)).anchoredPosition.x));
             var sprites = Enumerable.Range(0, 5).Select(i => root.GetChild(i).GetComponent<LevelMark>().Image.sprite.name);
             Assert.Equal(new[] { "Reached", "Reached", "Reached", "Mark", "Mark" }, sprites);
             Assert.Equal("3", text.text);
@@ -243,6 +246,17 @@ namespace Tests
             Assert.Equal(90f, body.eulerAngles.y, 2);
             Assert.Equal(0f, body.eulerAngles.x, 2);
             Assert.Equal(0f, body.eulerAngles.z, 2);
+
+            // A null and a destroyed target count for nothing: from (0,0,4) the average of A and B
+            // lies along (10,0,-4).
+            body.position = new Vector3(0f, 0f, 4f);
+            alignment.AddTarget(null);
+            var gone = new GameObject("C") { transform = { position = new Vector3(0f, 0f, 40f) } };
+            alignment.AddTarget(gone.transform);
+            UnityEngine.Object.Destroy(gone);
+            Host.Frame();
+            alignment.UpdateLocal(1f);
+            Assert.Equal(111.8f, body.eulerAngles.y, 1);
         }
     }
 }

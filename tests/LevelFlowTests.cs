@@ -117,6 +117,7 @@ namespace Tests
             Assert.Equal(2, near.TargetsAmount);
             Assert.Equal(2, near.AcceptableTargetsAmount);
             Assert.Equal(1, far.TargetsAmount);
+            Assert.Equal(3, PlatformsManager.TargetsAmount);
 
             // A target more than 8 units behind the player is no longer counted.
             var enemy = near.Targets[0].Transform;

@@ -149,10 +149,12 @@ namespace Tests
             var views = new[] { "a", "b", "c" }.Select(n => new GameObject(n).AddComponent<SortedView>()).ToArray();
             foreach (var view in views)
                 ViewsSorter.OnViewShowed(view);
-            Assert.Equal(new[] { (3, -20f), (2, -10f), (1, 0f) }, views.Select(v => v.Applied));
+            // The newest, shown last, draws on top and nearest.
+            Assert.Equal(new[] { (1, 0f), (2, -10f), (3, -20f) }, views.Select(v => v.Applied));
 
             ViewsSorter.OnViewHided(views[1]);
-            Assert.Equal((2, -10f), views[0].Applied);
+            Assert.Equal((1, 0f), views[0].Applied);
+            Assert.Equal((2, -10f), views[2].Applied);
 
             Object.Destroy(views[2].gameObject);
             ViewsSorter.SortViews();

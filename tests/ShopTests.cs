@@ -152,11 +152,12 @@ namespace Tests
         // ---- the shop ----
 
         /// <summary>
-        /// Boots the game and opens the start's shop scene with the main menu's shop button; runs
-        /// until the tabs have opened.
+        /// Boots the game with the player's saved money and opens the start's shop scene with the
+        /// main menu's shop button; runs until the tabs have opened.
         /// </summary>
-        private static void OpenShop(Action beforeLoad = null)
+        private static void OpenShop(Action beforeLoad = null, int money = 10000)
         {
+            PlayerStats.AddMoney(money);
             Boot(beforeLoad);
             Host.Click(Host.Get<Button>(UiScreenManager.Instance.GetActiveScreen<MainMenuScreen>(ModuleScreenKey.MainMenu), "shopButton").gameObject);
             Host.Frame();
@@ -179,32 +180,35 @@ namespace Tests
         [Fact]
         public void CommonTabBuysRandomItemWithMoney_ItsLabelShowsTheNextPrice()
         {
-            OpenShop();
+            OpenShop(money: 2500);
             var tab = Tab<CommonTabPresenter>();
             var moneyButton = Widget<Button>(tab, "unlockRandomWithMoneyButton");
             var rvButton = Widget<Button>(tab, "unlockRandomRVButton");
             Assert.Equal(3, tab.GetComponentsInChildren<ItemPresenter>().Length);
-            Assert.Equal(99999, EconomicSystem.MoneyAmount);
+            // The shop keeps the player's saved money.
+            Assert.Equal(2500, EconomicSystem.MoneyAmount);
 
             Host.Click(moneyButton.gameObject);
-            Assert.Equal(98999, EconomicSystem.MoneyAmount);
+            Assert.Equal(1500, EconomicSystem.MoneyAmount);
             Assert.Equal("2,000", Widget<Text>(tab, "unlockRandomWithMoneyAmountText").text);
             // The locked items are highlighted in turn; the buttons wait for the unlock.
             Host.Frame();
             Assert.False(moneyButton.interactable);
             Host.Click(moneyButton.gameObject);
-            Assert.Equal(98999, EconomicSystem.MoneyAmount);
+            Assert.Equal(1500, EconomicSystem.MoneyAmount);
 
             Assert.True(Host.RunUntil(() => Unlocked() == 2, 120));
             Host.Frame();
-            Assert.True(moneyButton.interactable);
+            // 1,500 does not pay the next 2,000: only the video is offered.
+            Assert.False(moneyButton.interactable);
+            Assert.True(rvButton.interactable);
             Assert.Contains("\"unlocked\":true", File.ReadAllText(Path.Combine(Application.persistentDataPath, "ItemsData.json")));
 
-            // The last locked item: once it is bought, nothing is left to buy.
-            Host.Click(moneyButton.gameObject);
+            // The last locked item: once it is unlocked, nothing is left to unlock.
+            Host.Click(rvButton.gameObject);
             Assert.True(Host.RunUntil(() => Unlocked() == 3, 120));
             Assert.False(moneyButton.interactable || rvButton.interactable);
-            Assert.Equal(96999, EconomicSystem.MoneyAmount);
+            Assert.Equal(1500, EconomicSystem.MoneyAmount);
             Assert.Empty(Errors);
         }
 
@@ -237,7 +241,7 @@ namespace Tests
             // The level-reward tile of the unlocked item shows the weapon again.
             var tile = tab.GetComponentsInChildren<RewardItemPresenter>().Single(item => item.Data.IsUnlocked);
             Assert.Equal(tile.Data.name, Widget<Image>(tile, "itemImage").sprite.name);
-            Assert.Equal(99999, EconomicSystem.MoneyAmount);
+            Assert.Equal(10000, EconomicSystem.MoneyAmount);
             Assert.Empty(Errors);
         }
 
@@ -247,14 +251,14 @@ namespace Tests
             OpenShop();
             var tab = Tab<RareTabPresenter>();
             Host.Click(Widget<Button>(tab, "unlockRandomWithMoneyButton").gameObject);
-            Assert.Equal(96999, EconomicSystem.MoneyAmount);
+            Assert.Equal(7000, EconomicSystem.MoneyAmount);
             Assert.Equal("6,000", Widget<Text>(tab, "unlockRandomWithMoneyAmountText").text);
             Assert.True(Host.RunUntil(() => Tile(tab, "Spear").Data.IsUnlocked, 120));
 
             var earn = Widget<Button>(tab, "earnMoneyRVButton");
             Assert.Equal("500", Widget<TMPro.TMP_Text>(tab, "earnMoneyRVButtonMoneyAmountText").text);
             Host.Click(earn.gameObject);
-            Assert.Equal(97499, EconomicSystem.MoneyAmount);
+            Assert.Equal(7500, EconomicSystem.MoneyAmount);
             Assert.True(earn.interactable);
             Assert.Empty(Errors);
         }

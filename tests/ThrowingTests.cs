@@ -96,8 +96,11 @@ namespace Tests
             Assert.Equal(1, throws);
             Assert.False(system.CanThrow);
             var start = knife.transform.position;
+            var spin = knife.transform.Find("stuckPoint/rotationPoint");
+            float yaw = spin.eulerAngles.y;
             Host.Frames(3);
             Assert.True((knife.transform.position - start).magnitude > 0.3f, "the knife flies");
+            Assert.NotEqual(yaw, spin.eulerAngles.y);
             Assert.Empty(hits);
 
             Assert.True(Host.RunUntil(() => hits.Count > 0, 120));

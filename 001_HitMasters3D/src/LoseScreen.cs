@@ -57,8 +57,10 @@ public class LoseScreen : AnimatedScreen
                 noThanksButton.onClick.AddListener(OnNoThanksButtonClick);
                 noThanksButton.gameObject.SetActive(true);
                 
-                // Stop any earlier countdown so two never drain the image together.
+                // Stop any earlier countdown so two never drain the image together; each one
+                // starts from a full image.
                 if (_timerCoroutine != null) StopCoroutine(_timerCoroutine);
+                timerImage.fillAmount = 1f;
                 _timerCoroutine = StartCoroutine(TimerRoutine(ShowRestartButton));
                 return;   
             }

@@ -131,7 +131,15 @@ public class PlatformsManager : MonoBehaviour, ITickable
 
     private void Update()
     {
+        if (!Application.isPlaying)
+        {
+            UpdateInEditMode();
+            return;
+        }
+
         bool toUpdate = false;
+        TargetsAmount = 0;
+        AcceptableTargetsAmount = 0;
         for (int i = 0; i < platforms.Count; i++)
         {
             var platform = platforms[i];
@@ -143,8 +151,6 @@ public class PlatformsManager : MonoBehaviour, ITickable
 
             platform.TargetsAmount = 0;
             platform.AcceptableTargetsAmount = 0;
-            TargetsAmount = 0;
-            AcceptableTargetsAmount = 0;
 
             for (int g = 0; g < platform.Targets.Count; g++)
             {

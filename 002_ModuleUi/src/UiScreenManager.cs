@@ -52,7 +52,7 @@ namespace Module.Ui
             // Removes the dialog from tracking once its hide finishes.
             dialog.SetHideEndCallback((BaseView) =>
             {
-                HideScreen(ModuleScreenKey.Dialog);
+                activeScreens.Remove(dialog);
             });
             return dialog;
         }
@@ -73,9 +73,8 @@ namespace Module.Ui
                 activeScreens.Add(screenToShow);
             }
 
-            // Attaches to the newest tracked screen, which is the reused screen only when it
-            // happens to be last in the list.
-            activeScreens[activeScreens.Count - 1].SetHideBeginCallback((hidedView) =>
+            // Attaches to the screen shown, a new one or a reused one.
+            screenToShow.SetHideBeginCallback((hidedView) =>
             {
                 // Iterates from newest to oldest so listeners hear about the screen in stacking
                 // order.

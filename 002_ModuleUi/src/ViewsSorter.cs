@@ -44,14 +44,14 @@ namespace Module.Ui
 
         static float GetPositionZ(int index)
         {
-            // Each step moves the view toward the camera, e.g. index 2 gives -20.
-            return index * OffsetZ * OffsetZDirection;
+            // Each newer view sits a step nearer the camera, e.g. index 0 of three gives -20.
+            return (views.Count - 1 - index) * OffsetZ * OffsetZDirection;
         }
 
         static int GetSortingOrder(int itemIndex)
         {
-            // Starts at 1, so index 0 gets order 1.
-            return itemIndex + 1;
+            // The newest view (index 0) draws on top; the oldest gets order 1.
+            return views.Count - itemIndex;
         }
     }
 }

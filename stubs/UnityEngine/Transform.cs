@@ -112,6 +112,16 @@ public class Transform : Component
 public sealed class RectTransform : Transform
 {
     [SerializeField] Vector2 m_AnchoredPosition;
+    [SerializeField] Vector2 m_SizeDelta;
     internal RectTransform() { }
     public Vector2 anchoredPosition { get => m_AnchoredPosition; set => m_AnchoredPosition = value; }
+    public Vector2 sizeDelta { get => m_SizeDelta; set => m_SizeDelta = value; }
+    // Anchors are not modelled: the rectangle is the size, centred on the pivot.
+    public Rect rect => new Rect(-m_SizeDelta.x / 2f, -m_SizeDelta.y / 2f, m_SizeDelta.x, m_SizeDelta.y);
+}
+
+public struct Rect
+{
+    public float x, y, width, height;
+    public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
 }

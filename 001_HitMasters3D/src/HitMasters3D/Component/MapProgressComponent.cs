@@ -34,10 +34,10 @@ namespace HitMasters3D.Component
                 TransformScaler.AddComponent(g, 1.25f, 1.25f);
                 var childTransform = g.transform as RectTransform;
 
-                // For example, 4 levels give an offset of 25, so mark 2 sits at x = 25 * 2 / 100 =
-                // 0.5.
+                // For example, 4 levels give an offset of 25, so on a bar 400 wide mark 2 sits at
+                // x = 400 * 25 * 2 / 100 = 200.
                 float posOffset = 100f / data.LocationLevelCount;
-                childTransform!.anchoredPosition = new Vector2((posOffset * levelMarkNum) / 100, 0f);
+                childTransform!.anchoredPosition = new Vector2(levelsRoot.rect.width * (posOffset * levelMarkNum) / 100, 0f);
                 var image = childTransform.GetComponent<LevelMark>().Image;
 
                 // A mark counts as reached when the current level's place in its location is at or

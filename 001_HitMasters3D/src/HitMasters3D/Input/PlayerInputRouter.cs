@@ -4,6 +4,7 @@ using HitMasters3D.Gameplay.LevelStages;
 using HitMasters3D.Input.InputHandlersStrategy;
 using HitMasters3D.Presenter;
 using HitMasters3D.Systems;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using Utilities;
@@ -87,9 +88,9 @@ namespace HitMasters3D.Input
                 (worldPointerPosition - MainCamera.transform.position).normalized,
                 1000f);
 
-            // Colliders without a presenter are passed over. Only the first presenter in the array
-            // is looked at, and RaycastAll does not sort it by distance.
-            foreach (var hit in hits)
+            // Colliders without a presenter are passed over. Only the nearest presenter is looked
+            // at, since RaycastAll does not sort its hits by distance.
+            foreach (var hit in hits.OrderBy(hit => hit.distance))
             {
                 if (!PresentersController.InteractablePresenters.TryGetValue(hit.collider, out var presenter))
                 {

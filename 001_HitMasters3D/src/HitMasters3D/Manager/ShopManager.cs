@@ -37,11 +37,14 @@ namespace HitMasters3D.Manager
 
         private void Start()
         {
+#if UNITY_EDITOR
+            // Editor tries only: a player's saved items, level and money are kept.
             DataManager.Data.Player.CurrentGun = 0;
             DataManager.Data.Player.CurrentKnife = 0;
             DataManager.Data.Player.CurrentSkin = 0;
             DataManager.Data.Player.CurrentScene = (int)SceneState.Stage_1;
             DataManager.Data.Player.MoneyAmount = 99999;
+#endif
 
             _shopScrennData = new ShopScreenData();
             // Init receives Camera.main, which is null without a camera tagged MainCamera.

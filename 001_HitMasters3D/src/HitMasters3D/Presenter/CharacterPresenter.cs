@@ -180,7 +180,7 @@ namespace HitMasters3D.Presenter
                     // cost health and push.
                     if (person == BodyPart.Person.Enemy)
                     {
-                     BodyPartHit?.Invoke(BodyPart.Type.Limb,position,this);   
+                     BodyPartHit?.Invoke(type,position,this);   
                     }
                 
                     break;

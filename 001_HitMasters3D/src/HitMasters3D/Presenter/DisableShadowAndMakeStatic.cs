@@ -9,8 +9,9 @@ namespace HitMasters3D.Presenter
         {
             // The renderer is switched off and then restored to its earlier state. In edit mode
             // the component must remove itself with DestroyImmediate.
-            var rendererIsEnabled = GetComponent<Renderer>().enabled;
-            GetComponent<Renderer>().enabled = false;
+            var renderer = GetComponent<Renderer>();
+            var rendererIsEnabled = renderer.enabled;
+            renderer.enabled = false;
             if (Application.isPlaying)
             {
                 Destroy(GetComponent<DisableShadowAndMakeStatic>());
@@ -20,7 +21,7 @@ namespace HitMasters3D.Presenter
                 DestroyImmediate(GetComponent<DisableShadowAndMakeStatic>());
             }
 
-            GetComponent<Renderer>().enabled = rendererIsEnabled;
+            renderer.enabled = rendererIsEnabled;
         }
     }
 }

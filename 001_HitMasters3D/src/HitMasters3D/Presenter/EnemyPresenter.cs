@@ -328,8 +328,8 @@ namespace HitMasters3D.Presenter
 
                     var health = GameManager.HardModePlayerHealth;
 
-                    // Every matching player collider in the sphere subtracts Damage again, so one
-                    // strike can reduce health several times.
+                    // One strike costs Damage once, however many player colliders the sphere
+                    // holds: the first one found takes it.
                     health -= Damage;
 
                     GameManager.HardModePlayerHealth = health;
@@ -359,6 +359,8 @@ namespace HitMasters3D.Presenter
                     {
                         playerPresenter.ProcessPartiallyRecoverableDamage(strikingPoint, currentPositionOfPlayer, bodyType, person);
                     }
+
+                    break;
                 }
             }
 

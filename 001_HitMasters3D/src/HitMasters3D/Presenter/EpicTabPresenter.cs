@@ -46,6 +46,8 @@ namespace HitMasters3D.Presenter
             _maxSdkService.CallRewardedVideo(() =>
             {
                 _selectedItemData.Unlock();
+                // Unlocked now, it offers no more videos.
+                OnSelecting(_selectedItemData);
             });
         }
         

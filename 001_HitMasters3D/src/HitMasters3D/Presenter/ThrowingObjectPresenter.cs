@@ -71,9 +71,9 @@ namespace HitMasters3D.Presenter
                 else if (_spinningMoveRoutine != null)
                 {
                     // While spinning with nothing ahead, the box widens to a full unit and
-                    // velocity follows the object's own facing instead of _direction.
+                    // velocity keeps to the thrown direction.
                     boxCastScaleMultiplier = 1f;
-                    _rigidbody.velocity = _transform.forward * _speed;
+                    _rigidbody.velocity = _direction * _speed;
                 }
             }
         }
@@ -136,14 +136,16 @@ namespace HitMasters3D.Presenter
 
         private IEnumerator SpinnigMoveRoutine(Vector3 direction)
         {
-            // Ends on its own once the field is cleared, which FixedUpdate does on a hit.
-            while (_spinningMoveRoutine != null)
+            // Ends on its own once the field is cleared, which FixedUpdate does on a hit. The
+            // first pass runs inside StartCoroutine, before Throw has stored the routine.
+            do
             {
                 // Random yaw between -150 and 150 degrees every frame.
                 rotationPoint.Rotate(0, Random.Range(_throwingStartRotation.x, _throwingStartRotation.y), 0);
 
                 yield return null;
             }
+            while (_spinningMoveRoutine != null);
         }
 
         private void OnCollisionEnter(Collision inputCollision)

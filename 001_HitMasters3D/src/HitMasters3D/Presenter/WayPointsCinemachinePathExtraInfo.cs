@@ -88,15 +88,22 @@ namespace HitMasters3D.Presenter
                 // Drawing also adds a default entry for any waypoint without one, so the list
                 // fills as the scene view repaints.
                 var info = displayList.Find(item => item.point.Equals(wayPoint));
+                // A moved waypoint keeps its settings: the entry that no waypoint holds any more
+                // takes its new point.
+                if (info == null)
+                    info = displayList.Find(item => SmoothPath.m_Waypoints.All(thatPoint => !thatPoint.Equals(item.point)));
                 if (info == null)
                 {
                     info = new PathWayPointInfo(wayPoint);
                     displayList.Add(info);
                 }
+                info.waypoint = wayPoint;
 
                 var tangent = Vector3.zero;
-                // Needs at least two waypoints, since the first one reads index 1.
-                if (i == 0)
+                // A lone waypoint has no neighbour to take a tangent from.
+                if (SmoothPath.m_Waypoints.Length < 2)
+                    tangent = Vector3.zero;
+                else if (i == 0)
                     tangent = Vector3.Normalize(SmoothPath.m_Waypoints[i + 1].position - wayPoint.position);
                 else if(i == SmoothPath.m_Waypoints.Length - 1)
                     tangent = Vector3.Normalize(wayPoint.position - SmoothPath.m_Waypoints[i - 1].position);

@@ -69,15 +69,22 @@ namespace HitMasters3D.Presenter
                 var wayPoint = SmoothPath.m_Waypoints[i];
                 // Missing entries are created here, so drawing is what fills the list.
                 var info = displayList.Find(item => item.point.Equals(wayPoint));
+                // A moved waypoint keeps its settings: the entry that no waypoint holds any more
+                // takes its new point.
+                if (info == null)
+                    info = displayList.Find(item => SmoothPath.m_Waypoints.All(thatPoint => !thatPoint.Equals(item.point)));
                 if (info == null)
                 {
                     info = new WayPointInfo(wayPoint);
                     displayList.Add(info);
                 }
+                info.waypoint = wayPoint;
 
                 var tangent = Vector3.zero;
-                // The first waypoint reads index 1, so at least two waypoints are required.
-                if (i == 0)
+                // A lone waypoint has no neighbour to take a tangent from.
+                if (SmoothPath.m_Waypoints.Length < 2)
+                    tangent = Vector3.zero;
+                else if (i == 0)
                     tangent = Vector3.Normalize(SmoothPath.m_Waypoints[i + 1].position - wayPoint.position);
                 else if(i == SmoothPath.m_Waypoints.Length - 1)
                     tangent = Vector3.Normalize(wayPoint.position - SmoothPath.m_Waypoints[i - 1].position);

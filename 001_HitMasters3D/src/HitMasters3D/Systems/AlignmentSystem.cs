@@ -25,16 +25,22 @@ namespace HitMasters3D.Systems
                 return;
 
             var lookPoint = default(Vector3);
+            var count = 0;
             foreach (var target in Targets)
             {
-                if (target is null)
+                // Null and destroyed targets count for nothing.
+                if (!target)
                     continue;
 
                 lookPoint += target.position;
+                count++;
             }
 
+            if (count == 0)
+                return;
+
             // Average of the target positions, e.g. (0,0,0) and (4,0,2) give (2,0,1).
-            var point = lookPoint / Targets.Count;
+            var point = lookPoint / count;
 
             var direction = (point - _transform.position).normalized; 
             // Dropping height keeps the turn around the vertical axis only.

@@ -48,7 +48,7 @@ namespace HitMasters3D.Systems
 			CanThrow = false;
 			_reloadTimeLeft = _data.reloadingRate;
 
-			// Facing the aim, since a spinning object flies along its own forward.
+			// Facing the aim it flies at.
 			var direction = _worldPoint - MountPoint.position;
 			_activeObject = _data.throwingObject.Clone();
 			_activeObject.transform.position = MountPoint.position;
