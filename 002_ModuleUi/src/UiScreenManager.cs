@@ -109,8 +109,8 @@ namespace Module.Ui
                 screenToHide.SetHideEndCallback(callback);
             }
 
-            // The screen stays in activeScreens after this; only HideScreenImmediately removes it
-            // from the list.
+            // The screen stays in activeScreens until its hide ends and destroys it; only
+            // HideScreenImmediately removes it at once.
             screenToHide.Hide();
         }
 
