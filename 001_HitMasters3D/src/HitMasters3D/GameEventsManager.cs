@@ -8,6 +8,10 @@ using System;
 using System.Linq;
 using UnityEngine;
 using Timers;
+using System.Diagnostics;
+using Module.Ui;
+using Debug = UnityEngine.Debug;
+using Random = UnityEngine.Random;
 
 namespace HitMasters3D
 {

@@ -1,6 +1,5 @@
 namespace HitMasters3D.Systems
 {
-    // Token: 0x0200005B RID: 91
     public partial class AttackState : State<EnemyStateMachine>
     {
         public override void Begin()

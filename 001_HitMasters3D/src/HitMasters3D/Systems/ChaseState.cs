@@ -4,7 +4,6 @@ using UnityEngine;
 
 namespace HitMasters3D.Systems
 {
-    // Token: 0x0200005C RID: 92
     public partial class ChaseState : State<EnemyStateMachine>, ITickable
     {
         public override void Begin()
