@@ -318,20 +318,20 @@ public class PlatformsManager : MonoBehaviour, ITickable
         // Lays platforms end to end ahead of the player and shows only those ending before 75
         // units. Example with lengths 30, 30, 30: offsets are 0 and 30, and the third is hidden
         // because 60 + 30 is not under 75.
-        int num = 0;
+        int offset = 0;
         foreach (var platform in platforms)
         {
-            if (num + platform.Length < 75f)
+            if (offset + platform.Length < 75f)
             {
                 platform.gameObject.SetActive(true);
-                platform.transform.position = playerPresenter.transform.position + Vector3.forward * num;
+                platform.transform.position = playerPresenter.transform.position + Vector3.forward * offset;
                 platform.CustomUpdate();
             }
             else
             {
                 platform.gameObject.SetActive(false);
             }
-            num += platform.Length;
+            offset += platform.Length;
         }
     }
 
@@ -339,19 +339,19 @@ public class PlatformsManager : MonoBehaviour, ITickable
     {
         for (int i = 0; i < GetComponentsInChildren<PlatformPresenter>().Length; i++)
         {
-            var exampleTransform = GetComponentsInChildren<PlatformPresenter>()[i].transform;
+            var platformTransform = GetComponentsInChildren<PlatformPresenter>()[i].transform;
             // Outlines a 4 by 4 square one unit behind each platform, spanning 2 to 6 units left
             // and 2 units above to 2 below its position.
-            var zero = exampleTransform.position - Vector3.forward + Vector3.up * 2f + Vector3.left * 2f;
-            var vec = zero + Vector3.left * 4f;
-            var vec2 = zero + Vector3.left * 4f - Vector3.up * 4f;
-            var vec3 = zero + Vector3.left * 0f - Vector3.up * 4f;
-            var vec4 = zero + Vector3.left * 0f;
-            Debug.DrawLine(zero, vec, Color.white);
-            Debug.DrawLine(zero, vec4, Color.white);
-            Debug.DrawLine(vec4, vec3, Color.white);
-            Debug.DrawLine(vec3, vec2, Color.white);
-            Debug.DrawLine(vec2, vec, Color.white);
+            var start = platformTransform.position - Vector3.forward + Vector3.up * 2f + Vector3.left * 2f;
+            var topLeft = start + Vector3.left * 4f;
+            var bottomLeft = start + Vector3.left * 4f - Vector3.up * 4f;
+            var bottomRight = start + Vector3.left * 0f - Vector3.up * 4f;
+            var topRight = start + Vector3.left * 0f;
+            Debug.DrawLine(start, topLeft, Color.white);
+            Debug.DrawLine(start, topRight, Color.white);
+            Debug.DrawLine(topRight, bottomRight, Color.white);
+            Debug.DrawLine(bottomRight, bottomLeft, Color.white);
+            Debug.DrawLine(bottomLeft, topLeft, Color.white);
         }
     }
 }

@@ -30,14 +30,14 @@ namespace HitMasters3D.Component
             // LocationLevelCount marks.
             for (int levelMarkNum = 1; levelMarkNum < data.LocationLevelCount; ++levelMarkNum)
             {
-                var g = Instantiate(levelMark.gameObject, levelsRoot);
-                TransformScaler.AddComponent(g, 1.25f, 1.25f);
-                var childTransform = g.transform as RectTransform;
+                var levelMarkClone = Instantiate(levelMark.gameObject, levelsRoot);
+                TransformScaler.AddComponent(levelMarkClone, 1.25f, 1.25f);
+                var childTransform = levelMarkClone.transform as RectTransform;
 
                 // For example, 4 levels give an offset of 25, so on a bar 400 wide mark 2 sits at
                 // x = 400 * 25 * 2 / 100 = 200.
                 float posOffset = 100f / data.LocationLevelCount;
-                childTransform!.anchoredPosition = new Vector2(levelsRoot.rect.width * (posOffset * levelMarkNum) / 100, 0f);
+                childTransform.anchoredPosition = new Vector2(levelsRoot.rect.width * (posOffset * levelMarkNum) / 100, 0f);
                 var image = childTransform.GetComponent<LevelMark>().Image;
 
                 // A mark counts as reached when the current level's place in its location is at or

@@ -43,7 +43,7 @@ namespace HitMasters3D.Input
 
         public void DoOnEnable()
         {
-            TouchPad.PointerUp += OnPointerDown;
+            TouchPad.PointerUp += OnPointerUp;
 
             if (_touchPad)
                 _touchPad.PointerDownFirstTime += OnPointerDownFirstTime;
@@ -51,7 +51,7 @@ namespace HitMasters3D.Input
 
         public void DoOnDisable()
         {
-            TouchPad.PointerUp -= OnPointerDown;
+            TouchPad.PointerUp -= OnPointerUp;
 
             if (_touchPad)
                 _touchPad.PointerDownFirstTime -= OnPointerDownFirstTime;
@@ -72,7 +72,7 @@ namespace HitMasters3D.Input
         /// <summary>
         /// Runs when the pointer is released, and only in free-roam mode.
         /// </summary>
-        private void OnPointerDown(PointerEventData eventData)
+        private void OnPointerUp(PointerEventData eventData)
         {
             if (ProductSettings.IsRoamingMode == false)
             {

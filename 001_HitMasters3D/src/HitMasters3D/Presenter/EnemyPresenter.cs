@@ -251,10 +251,10 @@ namespace HitMasters3D.Presenter
             {
                 // The outer loop walks a snapshot; an exception in the inner pass skips to the
                 // next snapshot entry.
-                foreach (Transform xPart in GameManager.Instance.PlayerPresenter.AccessibilityRay.GetComponent<ShootRayChecker>().potentialtargets.ToArray())
+                foreach (Transform snapshotTarget in GameManager.Instance.PlayerPresenter.AccessibilityRay.GetComponent<ShootRayChecker>().potentialtargets.ToArray())
                 {
                     // Destroyed Unity objects compare equal to null, so stale entries are skipped.
-                    if (null == xPart) continue;
+                    if (null == snapshotTarget) continue;
 
                     try
                     {
@@ -265,12 +265,12 @@ namespace HitMasters3D.Presenter
                                 continue;
                             }
 
-                            Transform t2 = target.transform;
+                            Transform targetTransform = target.transform;
 
-                            if (null == t2)
+                            if (null == targetTransform)
                                 continue;
 
-                            if (target.transform.Equals(xPart) || xPart.Equals(t2))
+                            if (target.transform.Equals(snapshotTarget) || snapshotTarget.Equals(targetTransform))
                             {
                                 GameManager.Instance.PlayerPresenter.AccessibilityRay.GetComponent<ShootRayChecker>().potentialtargets.Remove(target);
                             }

@@ -18,7 +18,7 @@ namespace HitMasters3D.Presenter
         [SerializeField] 
         private List<PathWayPointInfo> displayList;
         
-        private CinemachinePath _smoothPath;
+        private CinemachinePath _path;
         private bool[] _options;
 
         private float _previousSpeedMultiplier;
@@ -26,25 +26,25 @@ namespace HitMasters3D.Presenter
         /// <summary>
         /// The Unity null check makes a destroyed cached component be fetched again.
         /// </summary>
-        private CinemachinePath SmoothPath => _smoothPath ? _smoothPath : _smoothPath = GetComponent<CinemachinePath>();
+        private CinemachinePath Path => _path ? _path : _path = GetComponent<CinemachinePath>();
 
         public PathWayPointInfo GetClosestStopPointInWorldSpace(Vector3 point)
         {
             // Searches the whole path (radius -1) from segment 0 at 100 steps per segment; whole
             // numbers in the result are waypoint indices.
-            var wayPoint = SmoothPath.FindClosestPoint(point, 0, -1, 100);
+            var wayPoint = Path.FindClosestPoint(point, 0, -1, 100);
             // Rounds to the nearest waypoint, so 2.6 becomes 3. The path needs at least one
             // waypoint, or the clamp yields -1.
-            var index = Mathf.Clamp(Mathf.RoundToInt(wayPoint), 0, SmoothPath.m_Waypoints.Length - 1);
+            var index = Mathf.Clamp(Mathf.RoundToInt(wayPoint), 0, Path.m_Waypoints.Length - 1);
 
             // Null when no entry matches that waypoint.
-            return GetPointData(SmoothPath.m_Waypoints[index]);
+            return GetPointData(Path.m_Waypoints[index]);
         }
 
         public int GetRelatedPointInWorldSpace(Vector3 point, int currentIndex)
         {
-            var closest = SmoothPath.FindClosestPoint(point, 0, -1, 100);
-            var closestPoint = SmoothPath.EvaluatePosition(closest);
+            var closest = Path.FindClosestPoint(point, 0, -1, 100);
+            var closestPoint = Path.EvaluatePosition(closest);
             
             var result = 0;
             // The sign of the world Z of the nearest path position picks the index: below zero
@@ -64,7 +64,7 @@ namespace HitMasters3D.Presenter
         
         private void InEditorUpdate()
         {
-            if (SmoothPath == null)
+            if (Path == null)
                 return;
 
             if (displayList != null && displayList.Count > 0)
@@ -74,24 +74,24 @@ namespace HitMasters3D.Presenter
         private void RemovePointsFromDisplayList()
         {
             // Drops entries whose point equals none of the current waypoints.
-            displayList.RemoveAll(point => SmoothPath.m_Waypoints.All(thatPoint => !thatPoint.Equals(point.point)));
+            displayList.RemoveAll(point => Path.m_Waypoints.All(thatPoint => !thatPoint.Equals(point.point)));
         }
 
         private void OnDrawGizmos()
         {
-            if(SmoothPath == null)
+            if(Path == null)
                 return;
             
-            for (var i = 0; i < SmoothPath.m_Waypoints.Length; i++)
+            for (var i = 0; i < Path.m_Waypoints.Length; i++)
             {
-                var wayPoint = SmoothPath.m_Waypoints[i];
+                var wayPoint = Path.m_Waypoints[i];
                 // Drawing also adds a default entry for any waypoint without one, so the list
                 // fills as the scene view repaints.
                 var info = displayList.Find(item => item.point.Equals(wayPoint));
                 // A moved waypoint keeps its settings: the entry that no waypoint holds any more
                 // takes its new point.
                 if (info == null)
-                    info = displayList.Find(item => SmoothPath.m_Waypoints.All(thatPoint => !thatPoint.Equals(item.point)));
+                    info = displayList.Find(item => Path.m_Waypoints.All(thatPoint => !thatPoint.Equals(item.point)));
                 if (info == null)
                 {
                     info = new PathWayPointInfo(wayPoint);
@@ -101,16 +101,16 @@ namespace HitMasters3D.Presenter
 
                 var tangent = Vector3.zero;
                 // A lone waypoint has no neighbour to take a tangent from.
-                if (SmoothPath.m_Waypoints.Length < 2)
+                if (Path.m_Waypoints.Length < 2)
                     tangent = Vector3.zero;
                 else if (i == 0)
-                    tangent = Vector3.Normalize(SmoothPath.m_Waypoints[i + 1].position - wayPoint.position);
-                else if(i == SmoothPath.m_Waypoints.Length - 1)
-                    tangent = Vector3.Normalize(wayPoint.position - SmoothPath.m_Waypoints[i - 1].position);
+                    tangent = Vector3.Normalize(Path.m_Waypoints[i + 1].position - wayPoint.position);
+                else if(i == Path.m_Waypoints.Length - 1)
+                    tangent = Vector3.Normalize(wayPoint.position - Path.m_Waypoints[i - 1].position);
                 else
                 {
-                    var nextPoint = Vector3.Normalize(SmoothPath.m_Waypoints[i + 1].position - wayPoint.position);
-                    var prePoint = Vector3.Normalize(wayPoint.position - SmoothPath.m_Waypoints[i - 1].position);
+                    var nextPoint = Vector3.Normalize(Path.m_Waypoints[i + 1].position - wayPoint.position);
+                    var prePoint = Vector3.Normalize(wayPoint.position - Path.m_Waypoints[i - 1].position);
 
                     // Averages the normalized outgoing and incoming directions; (0,1,0) and
                     // (1,0,0) give (0.5, 0.5, 0), shorter than one, so corner markers sit nearer
