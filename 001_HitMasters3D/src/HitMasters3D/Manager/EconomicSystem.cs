@@ -22,9 +22,7 @@ namespace HitMasters3D.Manager
         /// </summary>
         public static void ApplyChange(int value)
         {
-            int currentMoneyAmount = MoneyAmount;
-            currentMoneyAmount += value;
-            MoneyAmount = currentMoneyAmount;
+            MoneyAmount += value;
         }
 
         private const string key = "MoneyAmount";

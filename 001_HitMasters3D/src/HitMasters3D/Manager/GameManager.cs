@@ -169,7 +169,7 @@ namespace HitMasters3D.Manager
         /// </summary>
         private void OnActivePlatformTargetsListChanged()
         {
-            UIManager.Instance.LevelSlider.value = 1.0f - (float)ActivePlatform.Instance.HittedTargetAmount / (float)ActivePlatform.Instance.ActivePlatformTargets.Amount;
+            UIManager.Instance.LevelSlider.value = 1.0f - (float)ActivePlatform.Instance.HittedTargetAmount / ActivePlatform.Instance.ActivePlatformTargets.Amount;
 
             if (UIManager.Instance.LevelSlider.value == 1.0f)
                 UIManager.Instance.LevelSlider.gameObject.SetActive(false);

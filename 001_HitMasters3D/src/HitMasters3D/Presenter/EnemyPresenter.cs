@@ -102,9 +102,7 @@ namespace HitMasters3D.Presenter
             _parentConstraints = transform.Find("AimHelpers").GetComponentsInChildren<ParentConstraint>();
             SetActiveAimHelpersFollowingParent(true);
 
-            var enemyFsm = new EnemyStateMachine(this);
-
-            EnemyStateMachine = enemyFsm;
+            EnemyStateMachine = new EnemyStateMachine(this);
             AnimationSystem = new EnemyAnimationSystem(this);
             GroundingCheckSystem = new GroundingCheckSystem(this);
             Weapon = new EnemyWeapon(this);
@@ -130,9 +128,7 @@ namespace HitMasters3D.Presenter
             // existing one; Activate destroys it either way.
             FinishTriggerChecker activitySource = tag == "Untagged" ? gameObject.AddComponent<FinishTriggerChecker>() : GetComponent<FinishTriggerChecker>();
 
-            Transform target = transform;
-
-            _damageSystem = target.GetComponent<DamageReceivingSystem>();
+            _damageSystem = GetComponent<DamageReceivingSystem>();
         }
 
         protected override void OnDisable()
@@ -175,8 +171,6 @@ namespace HitMasters3D.Presenter
             float width = transform.Find("Body").gameObject.GetComponent<CapsuleCollider>().height;
 
 
-            EnemyPresenter enemyStatusChecker = this;
-
             // Start runs after OnEnable, so for Enemy-tagged objects this new component replaces
             // the one OnEnable assigned.
             DamageReceivingSystem damageReceivingSystem = hasTag ? _damageSystem = target.gameObject.AddComponent<DamageReceivingSystem>() : target.GetComponent<DamageReceivingSystem>();
@@ -184,7 +178,7 @@ namespace HitMasters3D.Presenter
             // Damage stays enabled in football mode, or for any object not tagged BotCarNoDriver.
             damageReceivingSystem.enabled = GameManager.Instance.PlayerPresenter is FootballPlayerPresenter || !target.gameObject.CompareTag("BotCarNoDriver");
 
-            damageReceivingSystem.Init(enemyStatusChecker, width, GameManager.IsHardMode, GameManager.Instance.PlayerPresenter is FootballPlayerPresenter);
+            damageReceivingSystem.Init(this, width, GameManager.IsHardMode, GameManager.Instance.PlayerPresenter is FootballPlayerPresenter);
         }
 
         private void SetActiveAimHelpersFollowingParent(bool value)
@@ -338,9 +332,7 @@ namespace HitMasters3D.Presenter
 
                     var playerPresenter = parentOfCurrentCollider.GetComponent<PlayerPresenter>();
 
-                    var startPositionOfPlayer = playerPresenter.transform.position;
-
-                    var currentPositionOfPlayer = new Vector3(startPositionOfPlayer.x, startPositionOfPlayer.y, startPositionOfPlayer.z);
+                    var currentPositionOfPlayer = playerPresenter.transform.position;
 
                     // Uses the sphere's x and z at the player's height plus 1.5.
                     Vector3 strikingPoint = new Vector3(position.x, currentPositionOfPlayer.y + 1.5f, position.z);

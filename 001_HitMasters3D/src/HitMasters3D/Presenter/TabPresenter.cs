@@ -71,7 +71,7 @@ namespace HitMasters3D.Presenter
                 else if (itemData.IsUnlockedByReward)
                 {
                     item = Instantiate(rewardItemPresenter, grid.transform.GetChild(0), true);
-                    (item as RewardItemPresenter).Init(itemData);
+                    item.Init(itemData);
                 }
                 else
                 {
@@ -106,8 +106,7 @@ namespace HitMasters3D.Presenter
         {
             // This includes inactive items, unlike CanUnlockRandomItem.
             List<ItemPresenter> items = grid.GetComponentsInChildren<ItemPresenter>(true)
-                .Select(item => item).
-                Where(item => item.IsLocked).
+                .Where(item => item.IsLocked).
                 ToList();
 
             IsUnlocking = true;

@@ -33,9 +33,7 @@ namespace HitMasters3D.Presenter
             // The nearest whole path position is the waypoint index, so 1.4 gives 1; an empty
             // waypoint array makes the clamp return -1.
             var index = Mathf.Clamp(Mathf.RoundToInt(closest), 0, SmoothPath.m_Waypoints.Length - 1);
-            var closeWaypoint = GetPointData(SmoothPath.m_Waypoints[index]);
-
-            return closeWaypoint;
+            return GetPointData(SmoothPath.m_Waypoints[index]);
         }
 
         public WayPointInfo GetPointData(CinemachineSmoothPath.Waypoint point)
