@@ -56,7 +56,7 @@ namespace Module.Ui
             // A screen shown again is subscribed once: EndHide would otherwise run once per Show.
             StateMachineUnsubscribeEvents();
             StateMachineSubscribeEvents();
-            SetStrigger(ShowKey);
+            SetTrigger(ShowKey);
             mainCanvas.enabled = true;
         }
 
@@ -67,13 +67,13 @@ namespace Module.Ui
         {
             SetInputStateActive(false);
             hideEndCallback = hidedCallback;
-            SetStrigger(HideKey);
+            SetTrigger(HideKey);
         }
 
         public virtual void Hide()
         {
             SetInputStateActive(false);
-            SetStrigger(HideKey);
+            SetTrigger(HideKey);
         }
 
         /// <summary>
@@ -154,7 +154,7 @@ namespace Module.Ui
             });
         }
 
-        protected void SetStrigger(string key)
+        protected void SetTrigger(string key)
         {
             mainAnimator.SetTrigger(key);
         }

@@ -13,19 +13,19 @@ namespace Module.Ui
 
         static List<ISortableView> views = new List<ISortableView>();
 
-        public static void OnViewShowed(ISortableView viewInfo)
+        public static void OnViewShowed(ISortableView view)
         {
             // Removing first keeps a view listed only once when shown again, moving it to the
             // front.
-            views.Remove(viewInfo);
-            views.Insert(0, viewInfo);
+            views.Remove(view);
+            views.Insert(0, view);
 
             SortViews();
         }
 
-        public static void OnViewHided(ISortableView animatorView)
+        public static void OnViewHided(ISortableView view)
         {
-            views.Remove(animatorView);
+            views.Remove(view);
 
             SortViews();
         }
