@@ -26,8 +26,7 @@ namespace Module.Ui
         {
             // When several entries share a type, only the first is used; returns null when the
             // type is missing.
-            var dialog = dialogSettings.FirstOrDefault(item => item.type == type);
-            return dialog;
+            return dialogSettings.FirstOrDefault(item => item.type == type);
         }
     }
 }

@@ -50,7 +50,7 @@ namespace Module.Ui
             // The as-cast yields null if the Dialog prefab is not a DialogScreen.
             var dialog = ShowScreen(ModuleScreenKey.Dialog, data) as DialogScreen;
             // Removes the dialog from tracking once its hide finishes.
-            dialog.SetHideEndCallback((BaseView) =>
+            dialog.SetHideEndCallback((hidedView) =>
             {
                 activeScreens.Remove(dialog);
             });
@@ -80,9 +80,7 @@ namespace Module.Ui
                 // order.
                 for (int i = activeScreens.Count - 1; i >= 0; i--)
                 {
-                    var element = activeScreens[i];
-
-                    var listener = element as IShowStateListener;
+                    var listener = activeScreens[i] as IShowStateListener;
 
                     if (listener != null)
                     {
@@ -132,9 +130,7 @@ namespace Module.Ui
 
         public bool IsScreenActive(string key)
         {
-            AnimatedScreen screenToFind = GetActiveScreen<AnimatedScreen>(key);
-
-            return screenToFind != null;
+            return GetActiveScreen<AnimatedScreen>(key) != null;
         }
 
         public T GetActiveScreen<T>(string key) where T : AnimatedScreen
@@ -148,8 +144,7 @@ namespace Module.Ui
 
         private AnimatedScreen GetScreenPrefab(string key)
         {
-            var screenPrefab = viewsStorage.GetScreen(key);
-            return screenPrefab;
+            return viewsStorage.GetScreen(key);
         }
     }
 }
