@@ -264,7 +264,7 @@ namespace HitMasters3D.Presenter
                             if (null == targetTransform)
                                 continue;
 
-                            if (target.transform.Equals(snapshotTarget) || snapshotTarget.Equals(targetTransform))
+                            if (targetTransform.Equals(snapshotTarget) || snapshotTarget.Equals(targetTransform))
                             {
                                 GameManager.Instance.PlayerPresenter.AccessibilityRay.GetComponent<ShootRayChecker>().potentialtargets.Remove(target);
                             }
